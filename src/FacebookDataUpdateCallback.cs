@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the player whose data was updated.
+/// </summary>
+public delegate void FacebookDataUpdateCallback(FacebookPlayer player);

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Prime31
+{
+	/// <summary>
+	/// Empty component.
+	/// </summary>
+	public class GoogleIABEventListener : MonoBehaviour
+	{
+	}
+}
