@@ -359,7 +359,7 @@ public class ActionController : MonoBehaviour {
             Debug.LogWarning("Problem of supercharge setting");
         }
 
-        if (superCharge.CurrencyType == IAPType.REAL_MONEY) {
+        if (superCharge.CurrencyType == StoreCurrency.RealCurrency) {
             if (!AppDataManager.IsNetworkReachable) {
                 PopupManager.Instance.showNoInternetWarning();
                 return;

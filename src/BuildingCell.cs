@@ -70,7 +70,7 @@ public class BuildingCell : GameTableViewCell {
 		buildingIcon.sprite = BuildingsTableView.Instance.Images.GetSpriteByName(InvestmentData.IconName);
 		buildingName.text =Localization.Get(InvestmentData.Name);
 
-        double resultCPS;
+        string resultCPS;
         string resultUnit;
 		int investmentamount = GameSave.GetInvestmentAmountByKey(InvestmentData.Id);
         // Shows three significant digits plus a unit suffix, taking the friend and people bonus
@@ -79,7 +79,7 @@ public class BuildingCell : GameTableViewCell {
         buildingDescription.text = ("+ " + resultCPS + resultUnit + Localization.Get("txt_per_second"))
         + (investmentamount>0 ? " x " + investmentamount.ToString():string.Empty);
 
-        double resultPrice;
+        string resultPrice;
         string resultPriceUnit;
         resultPrice = Calculation.GetSignificantDisplay(DataCenter.Instance.GetInvestmentPriceById(InvestmentData.Id), out resultPriceUnit, 3);
 		price.text = (resultPrice+ resultPriceUnit);

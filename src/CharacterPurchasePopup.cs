@@ -77,6 +77,6 @@ public class CharacterPurchasePopup : SimplePopup
 
 		//After closing character purchased popup, return a normal character
 		SpineAnimationController.Instance.CancelPreview ();
-		EventManager.TriggerEvent (EventManager.EventName.OnCharacterSelectionChanged, null);
+		EventManager.TriggerEvent (EventList.OnCharacterSelectionChanged, null);
 	}
 }

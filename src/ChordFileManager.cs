@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using CalviNor;
 using DalriTra;
+using UnityEngine;
 
 public class ChordFileManager : FileManager {
     public static bool WriteChordFile(string filename, List<Chord> content) {

@@ -88,8 +88,8 @@ public class CountDownController : MonoBehaviour
 	/// </summary>
 	public void SetTapCountDown(int time, int modifier, float percentage)
 	{
-		int minute = time / TaskButton.SecondPerMinute;
-		int second = time % TaskButton.SecondPerMinute;
+		int minute = time / TaskMainGame.SecondPerMinute;
+		int second = time % TaskMainGame.SecondPerMinute;
 
 		tapDescText.text = modifier.ToString() + "X";
 
@@ -99,8 +99,8 @@ public class CountDownController : MonoBehaviour
 
 	public void SetInvestmentCountDown(int time, int modifier, float percentage)
 	{
-		int minute = time / TaskButton.SecondPerMinute;
-		int second = time % TaskButton.SecondPerMinute;
+		int minute = time / TaskMainGame.SecondPerMinute;
+		int second = time % TaskMainGame.SecondPerMinute;
 
 		investmentText.text = modifier + "X";
 		investmentCountText.text = minute.ToString() + ":" + second.ToString("00");

@@ -20,7 +20,7 @@ public class EasterEggHandler : MonoBehaviour
 	[SerializeField]
 	ParticleSystem emitter;
 	[SerializeField]
-	SpriteColorAnimation colorAnimation;
+	SpriteDissolve colorAnimation;
 	bool isOpen;
 
 	void OnMouseDown()

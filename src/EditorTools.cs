@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEditor;
 
-public delegate void EditFunction<T>(T obj);
 public static class EditorTools {
 	public static void ApplyFunction<T>(object[] selection, EditFunction<T> function,bool includeChild){
 		foreach (var obj in selection) {

@@ -15,7 +15,7 @@ public class ExchangeCell : GameTableViewCell {
 		// At least one times the quantity, so a zero or negative increase still shows the base
 		// quantity.
 		var resourceAmount = System.Math.Max(1, DataCenter.Instance.BasicInvestmentIncrease) * storeItem.Quantity;
-        double result;
+        string result;
         string resultUnit;
         result = Calculation.GetSignificantDisplay(resourceAmount, out resultUnit, 3);
         exchangeAmount.text = result + resultUnit;

@@ -49,7 +49,7 @@ public class GameCenterPopup : SimplePopup
                 // With no network the button does nothing and shows no warning.
                 if (AppDataManager.IsNetworkReachable)
                 {
-                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSController.GoogleCloudMenu.SaveToCloud);
+                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSAction.SaveGame);
                 }
 
                 break;
@@ -58,7 +58,7 @@ public class GameCenterPopup : SimplePopup
             case 1:
                 if (AppDataManager.IsNetworkReachable)
                 {
-                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSController.GoogleCloudMenu.LoadFromCloud);
+                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSAction.LoadSave);
                 }
 
                 break;

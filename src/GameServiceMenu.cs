@@ -83,7 +83,7 @@ public class GameServiceMenu:MonoBehaviour
             case 0:
                 if (AppDataManager.IsNetworkReachable)
                 {
-                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSController.GPGSMenu.LeaderBoard);
+                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSAction.Leaderboard);
                 }
                 else
                 {
@@ -95,7 +95,7 @@ public class GameServiceMenu:MonoBehaviour
             case 1:
                 if (AppDataManager.IsNetworkReachable)
                 {
-                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSController.GPGSMenu.Achievement);
+                    Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSAction.Achievement);
                 }
                 else
                 {
@@ -114,7 +114,7 @@ public class GameServiceMenu:MonoBehaviour
                     }
                     else
                     {
-                        Singleton<GPGSController>.Instance.LoginInWithAction((int)GPGSController.GPGSMenu.None);
+                        Singleton<GPGSController>.Instance.LoginInWithAction(0);
                         
                     }
                 }

@@ -55,6 +55,7 @@ public class GameStartController : MonoBehaviour {
 	public void StartGame()
 	{
 		GameController.IsGameStart = true;
+		EventManager.TriggerEvent(EventList.OnGameDidStarted, null);
         
 		// During the tutorial the main UI and the happy dance popup are held back; the tutorial
 		// finish handler shows the music button later.

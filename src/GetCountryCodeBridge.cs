@@ -15,7 +15,7 @@ public class GetCountryCodeBridge : Singleton<GetCountryCodeBridge> {
 	/// Logs and closes the loading popup; the callback argument is not used, and the country code
 	/// keeps its default "US".
 	/// </summary>
-	public void GetCountryCode(MethodVoid callback){
+	public void GetCountryCode(MethodVoid callback = null){
 		
 		Debug.Log ("get country code");
 

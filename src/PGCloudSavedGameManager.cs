@@ -130,9 +130,9 @@ public class PGCloudSavedGameManager : CalviNor.Singleton<PGCloudSavedGameManage
 
 		Debug.Log("#Cloud: Data Set: " + saveData.Count);
 
-		SetValue(GameSave.IntKey,PlayerPrefs.SetInt,int.TryParse,saveData);
+		SetValue<int>(GameSave.IntKey,PlayerPrefs.SetInt,int.TryParse,saveData);
 
-		SetValue(GameSave.StringKey,PlayerPrefs.SetString,StringConvert,saveData);
+		SetValue<string>(GameSave.StringKey,PlayerPrefs.SetString,StringConvert,saveData);
 
 		IsGameSaveRestored = true;
 		UnityEngine.SceneManagement.SceneManager.LoadScene("ResetScene");

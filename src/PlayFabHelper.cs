@@ -33,7 +33,7 @@ public class PlayFabHelper : Singleton<PlayFabHelper>
         EventManager.StartListening("OnGameDidStarted", OnGameDidStarted);
     }
 
-    void Disable()
+    void OnDisable()
     {
         Timer.UpdateFunction -= TimeUpdateEvent;
         Timer.LowFrequencyUpdateFunction -= LowFrequencyTimeUpdateEvent;

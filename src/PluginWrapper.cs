@@ -40,7 +40,6 @@ public class PluginWrapper : MonoBehaviour
     //For debugging
     private string debugLogPrefix = "[PluginWrapper]";
     public delegate void resultCallback(bool success);
-    public delegate void MethodVoid();
     public delegate void SetAgeCallback(bool isValidAge);
     public static event MethodVoid OnReceivedCargo;
     public static event SetAgeCallback OnAgeSet;

@@ -81,7 +81,7 @@ public class ReferralPage : MonoBehaviour
             Debug.Log("PlayFab Gem Balance : " + PlayFabManager.Instance.GemBalance + " | Collected FriendCode Reward: " + GameSave.CollectedFriendCodeReward);
 
             ActionController.Instance.GainPremiumCurrency(collectedGem, ActionSource.Gift);
-            TapEffectController.Instance.PlayEffect(collectedGem.ToString(), collectButton.transform.position);
+            TapEffectController.Instance.PlayEffect(collectedGem.ToString(), collectButton.transform.position, null, true);
 
             EventManager.TriggerEvent("FriendCodeRewardCollected");
         }

@@ -1,4 +1,4 @@
 /// <summary>
 /// Free is zero, so an unassigned spin type reads as Free.
 /// </summary>
-public enum SpinType{Free,Standard,Premium}
+public enum SpinType{Free,Standard,Premium,False}

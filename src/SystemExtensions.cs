@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using SimpleJSON;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -241,6 +242,10 @@ public static class SystemExtensions
             self.localPosition = pos;
         }
     }
+    public static Vector3 VectorZZero(this Vector3 self)
+    {
+        return new Vector3(self.x, self.y, 0);
+    }
 
     /// <summary>
     /// Depth-first search that checks each child before going into it, returning the first match.
@@ -290,6 +295,26 @@ public static class SystemExtensions
     public static string ToJson(this object value)
     {
         return JsonConvert.SerializeObject(value);
+    }
+
+    public static Dictionary<string, string> GetDictionaryStringString(this JSONClass self)
+    {
+        var dic = new Dictionary<string, string>();
+        foreach (KeyValuePair<string, JSONNode> pair in self)
+        {
+            dic[pair.Key] = pair.Value.Value;
+        }
+        return dic;
+    }
+
+    public static Dictionary<string, bool> GetDictionaryStringBool(this JSONClass self)
+    {
+        var dic = new Dictionary<string, bool>();
+        foreach (KeyValuePair<string, JSONNode> pair in self)
+        {
+            dic[pair.Key] = pair.Value.AsBool;
+        }
+        return dic;
     }
 
     public static string GetVersionCode(this string input)

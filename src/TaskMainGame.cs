@@ -8,6 +8,8 @@ using CalviNor;
 /// </summary>
 public class TaskMainGame : MonoBehaviour, TimerCallback {
 
+	public const int SecondPerMinute = 60;
+
 	public Text Content;
 	public Image rewardImage;
 	public Sprite[] rewardSprite;
@@ -114,13 +116,13 @@ public class TaskMainGame : MonoBehaviour, TimerCallback {
 	
 	void OnEnable () 
 	{
-		CalviNor.Timer.UpdateFunction += OnTimerUpdate;
-		CalviNor.Timer.LowFrequencyUpdateFunction += OnLowFrequencyTimerUpdate;
+		Timer.UpdateFunction += OnTimerUpdate;
+		Timer.LowFrequencyUpdateFunction += OnLowFrequencyTimerUpdate;
 	}
 	void OnDisable () 
 	{
-		CalviNor.Timer.UpdateFunction -= OnTimerUpdate;
-		CalviNor.Timer.LowFrequencyUpdateFunction -= OnLowFrequencyTimerUpdate;
+		Timer.UpdateFunction -= OnTimerUpdate;
+		Timer.LowFrequencyUpdateFunction -= OnLowFrequencyTimerUpdate;
 	}
 
 	public void ClickTaskPopUp()

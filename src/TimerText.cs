@@ -22,7 +22,7 @@ public class TimerText : MonoBehaviour
 	{
 		// Unsubscribes on disable, so a hidden label stops counting and does not fire its time-up
 		// action.
-		CalviNor.Timer.FixedUpdateFunction -= UpdateCountDown;
+		Timer.FixedUpdateFunction -= UpdateCountDown;
 	}
 
 	public void StartTimer(int remainingTime, UnityAction timesupAction, string additionalStringFormat = null)
@@ -34,7 +34,7 @@ public class TimerText : MonoBehaviour
 		UpdateCountDown ();
 		// Calling StartTimer again while running subscribes twice and makes the count go down two
 		// steps per tick.
-		CalviNor.Timer.FixedUpdateFunction += UpdateCountDown;
+		Timer.FixedUpdateFunction += UpdateCountDown;
 	}
 
 	void UpdateCountDown()
@@ -74,7 +74,7 @@ public class TimerText : MonoBehaviour
 			// Runs when the count reaches zero or below, then unsubscribes so the action fires
 			// only once.
 			timesupAction.Invoke();
-            CalviNor.Timer.FixedUpdateFunction -= UpdateCountDown;
+            Timer.FixedUpdateFunction -= UpdateCountDown;
         }
 	}
 }

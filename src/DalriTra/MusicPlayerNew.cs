@@ -151,7 +151,7 @@ namespace DalriTra
         {
             if (!isPlayingDefaultSong())
             {
-                return Singleton<PGMPPlayerBridge>.Instance.GetTotalTime();
+                return (float)Singleton<PGMPPlayerBridge>.Instance.GetTotalTime();
             }
             else
             {
@@ -166,7 +166,7 @@ namespace DalriTra
         {
             if (!isPlayingDefaultSong())
             {
-                return Singleton<PGMPPlayerBridge>.Instance.GetCurrentTime();
+                return (float)Singleton<PGMPPlayerBridge>.Instance.GetCurrentTime();
             }
             else
             {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SpriteDictionary : MonoBehaviour {
-	public static SpriteDictionary instance;
+public class SpriteReference : MonoBehaviour {
+	public static SpriteReference instance;
 	public Sprite[] SpriteImage;
 	private Dictionary<string, int> ImageIndex = new Dictionary<string, int>();
 
@@ -11,10 +11,10 @@ public class SpriteDictionary : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Built in Start so every sprite array is set before indexing; lookups made earlier in another
-	/// Awake find nothing.
+	/// Indexes SpriteImage by sprite name; the loader calls it once the sprites are set, and lookups
+	/// made before it find nothing.
 	/// </summary>
-	private void Start () {
+	public void GenerateSpriteDictionary () {
 		for (var i = 0; i < SpriteImage.Length; ++i) {
 			if (SpriteImage[i] == null) continue;
 			// When names repeat, the first index wins.
@@ -26,7 +26,7 @@ public class SpriteDictionary : MonoBehaviour {
 	/// <summary>
 	/// Returns null for unknown names instead of throwing.
 	/// </summary>
-	public Sprite getImage (string name) {
+	public Sprite GetSpriteByName (string name) {
 		if (ImageIndex.ContainsKey(name)) {
 			return SpriteImage[ImageIndex[name]];
 		}

@@ -1,0 +1,61 @@
+// Stand-in for the Unity engine's AnimationCurve: keys sorted by time, evaluated as a cubic Hermite spline between
+// neighbouring keys (using their tangents), clamped to the first/last key's value outside the key range.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public class AnimationCurve
+	{
+		Keyframe[] m_Keys;
+
+		public AnimationCurve()
+		{
+			m_Keys = new Keyframe[0];
+		}
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			this.keys = keys;
+		}
+
+		public Keyframe[] keys
+		{
+			get { return (Keyframe[])m_Keys.Clone(); }
+			set
+			{
+				m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
+				Array.Sort(m_Keys, (p, q) => p.time.CompareTo(q.time));
+			}
+		}
+
+		public float Evaluate(float time)
+		{
+			int n = m_Keys.Length;
+			if (n == 0)
+				return 0f;
+			if (n == 1 || time <= m_Keys[0].time)
+				return m_Keys[0].value;
+			if (time >= m_Keys[n - 1].time)
+				return m_Keys[n - 1].value;
+			int i = 1;
+			while (m_Keys[i].time < time)
+				i++;
+			Keyframe k0 = m_Keys[i - 1];
+			Keyframe k1 = m_Keys[i];
+			float dt = k1.time - k0.time;
+			if (dt <= 0f)
+				return k1.value;
+			if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent))
+				return k0.value;
+			float s = (time - k0.time) / dt;
+			float s2 = s * s;
+			float s3 = s2 * s;
+			float h00 = 2f * s3 - 3f * s2 + 1f;
+			float h10 = s3 - 2f * s2 + s;
+			float h01 = -2f * s3 + 3f * s2;
+			float h11 = s3 - s2;
+			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+		}
+	}
+}

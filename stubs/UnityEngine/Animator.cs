@@ -1,0 +1,64 @@
+// Stand-in for the Unity engine's Animator: no animation plays here, but it keeps its state: Play/CrossFade move a
+// layer to the named state at once (its nameHash is that of "Base.<state>" on layer 0, "Layer<n>.<state>" on
+// others), integer parameters and speed are stored; StringToHash is a CRC-32 of the name.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<int, string> currentStates = new Dictionary<int, string>();
+		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+
+		public float speed { get; set; } = 1f;
+
+		public void Play(string stateName)
+		{
+			Play(stateName, -1, float.NegativeInfinity);
+		}
+
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			currentStates[layer < 0 ? 0 : layer] = stateName;
+		}
+
+		public void CrossFade(string stateName, float normalizedTransitionDuration)
+		{
+			Play(stateName);
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			string state;
+			if (!currentStates.TryGetValue(layerIndex, out state))
+				return new AnimatorStateInfo(0);
+			if (!state.Contains("."))
+				state = (layerIndex == 0 ? "Base" : "Layer" + layerIndex) + "." + state;
+			return new AnimatorStateInfo(StringToHash(state));
+		}
+
+		public void SetInteger(string name, int value)
+		{
+			integers[name] = value;
+		}
+
+		public int GetInteger(string name)
+		{
+			int value;
+			integers.TryGetValue(name, out value);
+			return value;
+		}
+
+		public static int StringToHash(string name)
+		{
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in System.Text.Encoding.UTF8.GetBytes(name))
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++)
+					crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+			}
+			return (int)~crc;
+		}
+	}
+}

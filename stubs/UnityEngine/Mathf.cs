@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine's Mathf: the float maths helpers src uses, computed with System.Math.
+using System;
+
+namespace UnityEngine
+{
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Abs(int value) { return Math.Abs(value); }
+		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Round(float f) { return (float)Math.Round(f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Log(float f) { return (float)Math.Log(f); }
+		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
+	}
+}

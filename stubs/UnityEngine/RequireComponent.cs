@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine's RequireComponent attribute: AddComponent adds the named components first.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public Type m_Type1;
+		public Type m_Type2;
+
+		public RequireComponent(Type requiredComponent)
+		{
+			m_Type0 = requiredComponent;
+		}
+	}
+}

@@ -1,0 +1,170 @@
+// Stand-in for the Unity engine's Resources: loads from the folder "Resources" beside the running assembly.
+// A TextAsset from <path>.json/.txt/.csv/.bytes; a prefab from <path>.prefab, a text file naming the components
+// its root carries, one class name a line (blank lines and lines starting with '#' are skipped); any other asset
+// type gives a blank placeholder named after the last part of the path. Loaded assets are cached by path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly string[] TextExtensions = { ".json", ".txt", ".csv", ".bytes" };
+		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+		static Dictionary<string, List<Type>> componentTypes;
+		static int assemblyCount;
+
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path, typeof(T)) as T;
+		}
+
+		public static ResourceRequest LoadAsync(string path)
+		{
+			return new ResourceRequest { loaded = Load(path), done = true };
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation { done = true };
+		}
+
+		internal static void Forget()
+		{
+			cache.Clear();
+		}
+
+		static Object Load(string path, Type type)
+		{
+			bool wantsPrefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+			if (wantsPrefab)
+			{
+				GameObject prefab = Cached(path + "#prefab", () => LoadPrefab(path)) as GameObject;
+				if (prefab != null)
+					return type == typeof(Object) || type == typeof(GameObject) ? prefab : (Object)prefab.GetComponent(type);
+			}
+			if (type == typeof(Object) || type == typeof(TextAsset))
+				return Cached(path + "#text", () => LoadText(path));
+			if (!wantsPrefab && !type.IsAbstract)
+				return Cached(path + "#" + type.FullName, () => SerializedFields.BlankAsset(type, LastPart(path), new List<Type>()));
+			return null;
+		}
+
+		static Object Cached(string key, Func<Object> load)
+		{
+			if (cache.TryGetValue(key, out Object found) && found)
+				return found;
+			found = load();
+			if (found != null)
+				cache[key] = found;
+			return found;
+		}
+
+		static string LastPart(string path)
+		{
+			int slash = path.LastIndexOf('/');
+			return slash < 0 ? path : path.Substring(slash + 1);
+		}
+
+		/// <summary>The file for a resource path and extension, matching names without regard to case as Unity does.</summary>
+		static string FindFile(string path, string extension)
+		{
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
+			string[] parts = (path + extension).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < parts.Length; i++)
+			{
+				string exact = Path.Combine(dir, parts[i]);
+				bool last = i == parts.Length - 1;
+				if (last ? File.Exists(exact) : Directory.Exists(exact))
+				{
+					dir = exact;
+					continue;
+				}
+				if (!Directory.Exists(dir))
+					return null;
+				IEnumerable<string> entries = last ? Directory.GetFiles(dir) : Directory.GetDirectories(dir);
+				string match = entries.FirstOrDefault(e => string.Equals(Path.GetFileName(e), parts[i], StringComparison.OrdinalIgnoreCase));
+				if (match == null)
+					return null;
+				dir = match;
+			}
+			return dir;
+		}
+
+		static Object LoadText(string path)
+		{
+			foreach (string ext in TextExtensions)
+			{
+				string file = FindFile(path, ext);
+				if (file != null)
+					return new TextAsset(File.ReadAllBytes(file)) { name = LastPart(path) };
+			}
+			return null;
+		}
+
+		static Object LoadPrefab(string path)
+		{
+			string file = FindFile(path, ".prefab");
+			if (file == null)
+				return null;
+			PlayerLoop.nextIsAsset = true;
+			var root = new GameObject(LastPart(path));
+			foreach (string raw in File.ReadAllLines(file))
+			{
+				string line = raw.Trim();
+				if (line.Length == 0 || line.StartsWith("#"))
+					continue;
+				Type type = FindComponentType(line);
+				if (type == null)
+					Debug.LogError("Prefab '" + path + "': no component class named '" + line + "'.");
+				else
+					root.AddComponent(type);
+			}
+			return root;
+		}
+
+		static Type FindComponentType(string name)
+		{
+			System.Reflection.Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+			if (componentTypes == null || assemblies.Length != assemblyCount)
+			{
+				assemblyCount = assemblies.Length;
+				componentTypes = new Dictionary<string, List<Type>>();
+				foreach (System.Reflection.Assembly asm in assemblies)
+				{
+					Type[] types;
+					try
+					{
+						types = asm.GetTypes();
+					}
+					catch (System.Reflection.ReflectionTypeLoadException e)
+					{
+						types = e.Types.Where(t => t != null).ToArray();
+					}
+					foreach (Type t in types)
+						if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+						{
+							foreach (string key in new[] { t.Name, t.FullName })
+							{
+								if (!componentTypes.TryGetValue(key, out List<Type> list))
+									componentTypes[key] = list = new List<Type>();
+								list.Add(t);
+							}
+						}
+				}
+			}
+			if (!componentTypes.TryGetValue(name, out List<Type> candidates))
+				return null;
+			return candidates.FirstOrDefault(t => t.FullName == name)
+				?? candidates.FirstOrDefault(t => t.Namespace == null)
+				?? candidates[0];
+		}
+	}
+}

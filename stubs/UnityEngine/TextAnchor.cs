@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's TextAnchor: where text sits in its rectangle.
+namespace UnityEngine
+{
+	public enum TextAnchor
+	{
+		UpperLeft, UpperCenter, UpperRight,
+		MiddleLeft, MiddleCenter, MiddleRight,
+		LowerLeft, LowerCenter, LowerRight
+	}
+}
