@@ -1,11 +1,14 @@
 // Stand-in for the Unity engine's Resources: loads from the folder "Resources" beside the running assembly.
 // A TextAsset from <path>.json/.txt/.csv/.bytes; a prefab from <path>.prefab, a text file naming the components
-// its root carries, one class name a line (blank lines and lines starting with '#' are skipped); any other asset
+// its root carries, one class name a line (blank lines and lines starting with '#' are skipped), and where a view
+// can't work without them, lines "Class.field = values" that fill an array or List field: blank assets named by the
+// values (a sprite set), or as many blank children as the value says (see SerializedFields.Set); any other asset
 // type gives a blank placeholder named after the last part of the path. Loaded assets are cached by path.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -121,6 +124,17 @@ namespace UnityEngine
 				string line = raw.Trim();
 				if (line.Length == 0 || line.StartsWith("#"))
 					continue;
+				int eq = line.IndexOf('=');
+				if (eq > 0)
+				{
+					// Class.field, or Class.field.field... down serialized references to the component that holds the last field.
+					string[] target = line.Substring(0, eq).Trim().Split('.');
+					Component host = root.GetComponent(FindComponentType(target[0]));
+					for (int i = 1; i < target.Length - 1; i++)
+						host = (Component)host.GetType().GetField(target[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(host);
+					SerializedFields.Set(host, target[target.Length - 1], line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+					continue;
+				}
 				Type type = FindComponentType(line);
 				if (type == null)
 					Debug.LogError("Prefab '" + path + "': no component class named '" + line + "'.");

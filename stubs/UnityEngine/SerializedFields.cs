@@ -128,6 +128,22 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Fills a serialized array or List field of a view's component from its .prefab line: blank assets named by
+		/// the values (a sprite set), or for components and GameObjects as many blank children as the one value says.</summary>
+		internal static void Set(Component host, string field, string[] values)
+		{
+			FieldInfo f = Array.Find(Of(host.GetType()), x => x.Name == field);
+			Type type = f.FieldType, element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			bool children = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
+			var items = new List<object>();
+			for (int i = 0; i < (children ? int.Parse(values[0]) : values.Length); i++)
+				items.Add(children ? Blank(element, field + i, host, new List<Type>(), 0) : BlankAsset(element, values[i], new List<Type>()));
+			Array array = Array.CreateInstance(element, items.Count);
+			for (int i = 0; i < items.Count; i++)
+				array.SetValue(items[i], i);
+			f.SetValue(host, type.IsArray ? array : Activator.CreateInstance(type, array));
+		}
+
 		static GameObject NewChild(Component host, string name)
 		{
 			var go = new GameObject(name);

@@ -5,6 +5,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+	// A button made in the editor carries the Image it shows (its target graphic), so a blank one does too.
+	[RequireComponent(typeof(Image))]
 	public class Button : Selectable, IPointerClickHandler
 	{
 		[Serializable]
