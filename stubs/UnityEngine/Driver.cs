@@ -47,7 +47,8 @@ namespace UnityEngine
 				PlayerLoop.RunFrame();
 		}
 
-		/// <summary>Sends OnApplicationPause(true) and OnApplicationQuit to every live component and saves PlayerPrefs.</summary>
+		/// <summary>Sends OnApplicationPause(true) and OnApplicationQuit to every live component, destroys every object
+		/// (OnDisable, OnDestroy) and saves PlayerPrefs, as the player does when it closes.</summary>
 		public static void Quit()
 		{
 			PlayerLoop.Quit();

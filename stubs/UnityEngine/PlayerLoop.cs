@@ -517,6 +517,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (mb.awoken && !mb.destroyed)
 					Messages.Call(mb, "OnApplicationQuit", null);
+			// As the player closes: every object goes, with OnDisable and OnDestroy, before the prefs are written.
+			foreach (GameObject go in objects.ToArray())
+				if (!go.isAsset && go.transform.parentTransform == null)
+					DestroyNow(go);
 			PlayerPrefs.Save();
 		}
 
