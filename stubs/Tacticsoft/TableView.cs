@@ -1,12 +1,15 @@
 // Stand-in for Tacticsoft's TableView: a list that pulls its rows from an ITableViewDataSource. Setting the data
 // source or ReloadData asks for the row count and a cell for every row (there is no screen, so every row counts
 // as visible), parents the cells under the table, and keeps the cells of the previous load in a reuse pool by
-// reuseIdentifier. There is no layout: row heights and scrollY are not used for placement.
+// reuseIdentifier. There is no layout: row heights and scrollY are not used for placement. Like the library's, it
+// sits on a ScrollRect, which a view reads from it.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Tacticsoft
 {
+	[RequireComponent(typeof(ScrollRect))]
 	public class TableView : MonoBehaviour
 	{
 		ITableViewDataSource m_dataSource;

@@ -2,7 +2,8 @@
 // A TextAsset from <path>.json/.txt/.csv/.bytes; a prefab from <path>.prefab, a text file naming the components
 // its root carries, one class name a line (blank lines and lines starting with '#' are skipped), and where a view
 // can't work without them, lines "Class.field = values" that fill an array or List field: blank assets named by the
-// values (a sprite set), or as many blank children as the value says (see SerializedFields.Set); any other asset
+// values (a sprite set), or as many blank children as the value says (see SerializedFields.Set); for a single
+// reference field, "Class.field = Class2" puts Class2 on the object the field refers to; any other asset
 // type gives a blank placeholder named after the last part of the path. Loaded assets are cached by path.
 using System;
 using System.Collections.Generic;
@@ -132,7 +133,16 @@ namespace UnityEngine
 					Component host = root.GetComponent(FindComponentType(target[0]));
 					for (int i = 1; i < target.Length - 1; i++)
 						host = (Component)host.GetType().GetField(target[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(host);
-					SerializedFields.Set(host, target[target.Length - 1], line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+					string[] values = line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					// A single reference field: the object it refers to carries the named components too (a RectTransform that is a button).
+					object single = host.GetType().GetField(target[target.Length - 1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(host);
+					if (single is Component || single is GameObject)
+					{
+						foreach (string value in values)
+							(single as GameObject ?? ((Component)single).gameObject).AddComponent(FindComponentType(value));
+						continue;
+					}
+					SerializedFields.Set(host, target[target.Length - 1], values);
 					continue;
 				}
 				Type type = FindComponentType(line);

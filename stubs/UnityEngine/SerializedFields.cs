@@ -81,6 +81,9 @@ namespace UnityEngine
 			{
 				if (f.FieldType.IsValueType || f.GetValue(target) != null)
 					continue;
+				// A reference hidden from the inspector is never assigned in a scene: it loads as null.
+				if (f.IsDefined(typeof(HideInInspector), true) && typeof(Object).IsAssignableFrom(f.FieldType))
+					continue;
 				object value = Blank(f.FieldType, f.Name, host, creating, 0);
 				if (value != null)
 					f.SetValue(target, value);
