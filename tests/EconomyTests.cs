@@ -1,0 +1,435 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using CalviNor;
+using Tacticsoft;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class EconomyTests
+{
+	[Fact]
+	public void TappingThePlanetPaysTheTapValueIntoTheShownCash()
+	{
+		using var run = GameRun.Started();
+		WireCoinEffect();
+		DataCenter.Instance.RealTimeCash = 1000;
+		Assert.Equal(1, DataCenter.Instance.GetIncreaseByTap());
+
+		GameRun.Find<ScrollInput>().OnPointerUp(new PointerEventData { pressPosition = new Vector2(500, 300) });
+		run.Run(1);
+
+		// The coin flies to the counter, then the tap is paid.
+		Assert.Equal(1001, DataCenter.Instance.RealTimeCash);
+		Assert.Equal("1.001k", TopPanelReference.instance.TotalCapacity.text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void DraggingThePlanetTurnsItToTheNextBuildingAndTheReleaseIsNoTap()
+	{
+		using var run = GameRun.Started();
+		WireCoinEffect();
+		DataCenter.Instance.RealTimeCash = 1000;
+		ScrollInput input = GameRun.Find<ScrollInput>();
+		Assert.True(PlanetController.Instance.EnableDrag);
+		Assert.Equal(0, GameSave.FocusingBuilding);
+
+		input.OnPointerDown(new PointerEventData());
+		// Each step turns at most 8 degrees; past half of the 35 degrees between buildings the next one has the focus.
+		for (int i = 0; i < 3; i++)
+			input.OnDrag(new PointerEventData { delta = new Vector2(100, 0) });
+		Assert.Equal(24, PlanetController.Instance.PlanetRotation);
+		Assert.Equal(1, GameSave.FocusingBuilding);
+
+		input.OnPointerUp(new PointerEventData { delta = new Vector2(100, 0) });
+		input.OnPointerClick(new PointerEventData());
+		run.Run(1);
+
+		Assert.Equal(1000, DataCenter.Instance.RealTimeCash);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void BuyingABuildingPaysItsPriceAndTheCellShowsTheNextPrice()
+	{
+		using var run = GameRun.Started();
+		DataCenter.Instance.RealTimeCash = 1000;
+		var cell = (BuildingCell)Field<TableView>(BuildingsTableView.Instance, "tableViewScript").GetCellAtRow(0);
+		Assert.Equal("60", Field<Text>(cell, "price").text);
+
+		cell.OnButtonClicked();
+
+		Assert.Equal(940, DataCenter.Instance.RealTimeCash);
+		Assert.Equal(1, GameSave.GetInvestmentAmountByKey(1));
+		Assert.Equal("69", Field<Text>(cell, "price").text);
+		Assert.Equal("+ 1/s x 1", Field<Text>(cell, "buildingDescription").text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void ABuildingsPriceGrowsByItsModifierPerOwnedAClickWithinTheLockAndOneWithTooLittleCashBuyNothing()
+	{
+		using var run = GameRun.Started();
+		DataCenter.Instance.RealTimeCash = 300;
+		var cell = (BuildingCell)Field<TableView>(BuildingsTableView.Instance, "tableViewScript").GetCellAtRow(0);
+
+		cell.OnButtonClicked();
+		cell.OnButtonClicked();
+		Assert.Equal(1, GameSave.GetInvestmentAmountByKey(1));
+		run.Run(0.3f);
+		cell.OnButtonClicked();
+		run.Run(0.3f);
+		cell.OnButtonClicked();
+		run.Run(0.3f);
+
+		// The second click fell within the 0.2 s lock; three bought, the next costs 60 x 1.15^3.
+		Assert.Equal(3, GameSave.GetInvestmentAmountByKey(1));
+		Assert.Equal(60 * Math.Pow(1.15, 3), DataCenter.Instance.GetInvestmentPriceById(1), 9);
+		Assert.Equal("91", Field<Text>(cell, "price").text);
+		DataCenter.Instance.RealTimeCash = 90;
+		cell.OnButtonClicked();
+		Assert.Equal(3, GameSave.GetInvestmentAmountByKey(1));
+		Assert.Equal(90, DataCenter.Instance.RealTimeCash);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void BuyingAMinerRaisesTheTapValueAndTheCellShowsTheNextLevel()
+	{
+		using var run = GameRun.Started();
+		List<UpgradeCell> cells = WireUpgradeCells();
+		DataCenter.Instance.RealTimeCash = 1000;
+		Assert.Equal("200", Field<Text>(cells[0], "price").text);
+
+		cells[0].OnButtonClicked();
+
+		Assert.Equal(800, DataCenter.Instance.RealTimeCash);
+		Assert.Equal(2, GameSave.MinerLevel);
+		Assert.Equal(2, DataCenter.Instance.GetIncreaseByTap());
+		Assert.Equal("2", Field<Text>(cells[0], "currentLevel").text);
+		Assert.Equal("2/tap", Field<Text>(cells[0], "description").text);
+		Assert.Equal("320", Field<Text>(cells[0], "price").text);
+
+		// With too little cash nothing is bought.
+		run.Run(0.3f);
+		DataCenter.Instance.RealTimeCash = 100;
+		cells[0].OnButtonClicked();
+		Assert.Equal(2, GameSave.MinerLevel);
+		Assert.Equal(100, DataCenter.Instance.RealTimeCash);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void UpgradingTheOfflineStorageRaisesItsVolumeAndTheCellShowsTheNextLevel()
+	{
+		using var run = GameRun.Started();
+		List<UpgradeCell> cells = WireUpgradeCells();
+		DataCenter.Instance.RealTimeCash = 1000;
+		Assert.Equal("1000", Field<Text>(cells[1], "description").text);
+
+		cells[1].OnButtonClicked();
+
+		Assert.Equal(500, DataCenter.Instance.RealTimeCash);
+		Assert.Equal(2, GameSave.OfflineContainerLevel);
+		Assert.Equal(2800, DataCenter.Instance.OfflineContainerVolume);
+		Assert.Equal("2", Field<Text>(cells[1], "currentLevel").text);
+		Assert.Equal("2.800k", Field<Text>(cells[1], "description").text);
+		Assert.Equal("1.100k", Field<Text>(cells[1], "price").text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void AGapOfOverAMinuteSinceTheLastSessionOpensTheOfflineBonusAndCollectingPaysIt()
+	{
+		string folder;
+		using (var first = GameRun.Started())
+		{
+			folder = first.SaveFolder;
+			DataCenter.Instance.RealTimeCash = 60;
+			Assert.True(ActionController.Instance.InvestmentPurchase(1));
+		}
+
+		// Away for 400 s, with 100 not yet collected.
+		using var run = new GameRun(folder);
+		GameSave.LastActiveTime = Timer.CurrentTime - 400;
+		GameSave.OfflineClaimAmount = "100";
+		run.Run(8);
+		WireCoinEffect();
+		CloseHappyDancePopup();
+		run.Run(1);
+
+		OfflineBonus popup = GameRun.Find<OfflineBonus>();
+		Assert.NotNull(popup);
+		// Income with the friend bonus times the gap (and the few seconds the test took), under the 1000 the storage holds.
+		double claim = double.Parse(GameSave.OfflineClaimAmount), income = DataCenter.Instance.BasicInvestmentIncrease;
+		Assert.InRange(claim, Math.Round(income * 400 + 100), Math.Round(income * 420 + 100));
+		Assert.Equal(claim + " ", popup.OfflineBonusValue.text);
+
+		double cash = DataCenter.Instance.RealTimeCash;
+		popup.CollectOfflineBonus();
+		run.Run(1);
+
+		Assert.True(DataCenter.Instance.RealTimeCash >= cash + claim);
+		Assert.Equal("0", GameSave.OfflineClaimAmount);
+		Assert.Null(GameRun.Find<OfflineBonus>());
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void TheOfflineClaimIsCappedAtTheStorageVolume()
+	{
+		string folder;
+		using (var first = GameRun.Started())
+		{
+			folder = first.SaveFolder;
+			DataCenter.Instance.RealTimeCash = 60;
+			Assert.True(ActionController.Instance.InvestmentPurchase(1));
+		}
+
+		using var run = new GameRun(folder);
+		GameSave.LastActiveTime = Timer.CurrentTime - 5000;
+		run.Run(8);
+		CloseHappyDancePopup();
+		run.Run(1);
+
+		Assert.Equal("1000", GameSave.OfflineClaimAmount);
+		Assert.Equal("1000 ", GameRun.Find<OfflineBonus>().OfflineBonusValue.text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void SuperchargingWithGemsStartsTheBoostAndWithTooFewGemsOffersTheStore()
+	{
+		using var run = GameRun.Started();
+		GameSave.Gem = 25;
+		TableView table = Field<TableView>(SuperchargeTableView.Instance, "tableViewScript");
+		var tapBoost = (SuperchargeCell)table.GetCellAtRow(0);
+		Assert.Equal("   20", Field<Text>(tapBoost, "price").text);
+
+		tapBoost.OnButtonClicked();
+
+		// Effect 35: taps pay 5 times as much for 300 s.
+		Assert.Equal(5, GameSave.Gem);
+		Assert.Equal("5", TopPanelReference.instance.TotalGem.text);
+		Assert.Equal(5, DataCenter.Instance.GetIncreaseByTap());
+
+		((SuperchargeCell)table.GetCellAtRow(1)).OnButtonClicked();
+		run.Run(1);
+
+		Assert.Equal(5, GameSave.Gem);
+		Assert.Equal(1, DataCenter.Instance.TemporaryInvestmentBonus);
+		ConfirmPopup popup = GameRun.Find<ConfirmPopup>();
+		Assert.NotNull(popup);
+		Assert.Equal("Not enough Gems. Visit the store?", Field<Text>(popup, "descriptionText").text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void ASuperchargeForRealMoneySaysThereIsNoConnection()
+	{
+		using var run = GameRun.Started();
+		var cell = (SuperchargeCell)Field<TableView>(SuperchargeTableView.Instance, "tableViewScript").GetCellAtRow(3);
+		Assert.Equal("$  4.99", Field<Text>(cell, "price").text);
+
+		cell.OnButtonClicked();
+		run.Run(1);
+
+		Assert.False(GameSave.IsDoubleCurrency);
+		ReusablePopup popup = GameRun.Find<ReusablePopup>();
+		Assert.Equal("No internet connection. Please try again later.", Field<Text>(popup, "descriptionText").text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void ExchangingGemsPaysCashForTheIncomeAndWithTooFewGemsOffersTheStore()
+	{
+		using var run = GameRun.Started();
+		GameSave.Gem = 15;
+		DataCenter.Instance.RealTimeCash = 0;
+		TableView table = Field<TableView>(ExchangeTableView.Instance, "tableViewScript");
+		var cell = (ExchangeCell)table.GetCellAtRow(0);
+		Assert.Equal("600", Field<Text>(cell, "exchangeAmount").text);
+		Assert.Equal("10", Field<Text>(cell, "price").text);
+
+		cell.OnButtonClicked();
+
+		// No income yet, so the floor of 1/s: 600 s worth of it.
+		Assert.Equal(600, DataCenter.Instance.RealTimeCash);
+		Assert.Equal(5, GameSave.Gem);
+		Assert.Equal("5", TopPanelReference.instance.TotalGem.text);
+
+		cell.OnButtonClicked();
+		run.Run(1);
+
+		Assert.Equal(600, DataCenter.Instance.RealTimeCash);
+		Assert.Equal(5, GameSave.Gem);
+		Assert.NotNull(GameRun.Find<ConfirmPopup>());
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void TheGameDataIsReadFromTheSettingFilesWithEachBuildingsPriceByTheNumberOwned()
+	{
+		using var run = GameRun.Started();
+		string path = Path.Combine(AppContext.BaseDirectory, "Resources", "GameSetting", "GameConfiguration.json");
+		using JsonDocument file = JsonDocument.Parse(File.ReadAllText(path));
+
+		JsonElement investments = file.RootElement.GetProperty("investmentList");
+		Assert.Equal(investments.GetArrayLength(), DataCenter.Instance.AmountOfInvestment);
+		foreach (JsonElement entry in investments.EnumerateArray())
+		{
+			Investment investment = DataCenter.Instance.GetInvestmentById(entry.GetProperty("id").GetInt32());
+			Assert.Equal(entry.GetProperty("name").GetString(), investment.Name);
+			Assert.Equal(entry.GetProperty("iconName").GetString(), investment.IconName);
+			Assert.Equal(entry.GetProperty("baseCps").GetDouble(), investment.BaseCps);
+			double cost = entry.GetProperty("cost").GetDouble(), modifier = entry.GetProperty("priceModifier").GetDouble();
+			Assert.Equal(cost, DataCenter.Instance.GetInvestmentPriceById(investment.Id));
+			Assert.Equal(cost * Math.Pow(modifier, 7), investment.GetCost(7), 6);
+		}
+
+		JsonElement miners = file.RootElement.GetProperty("minerList");
+		Assert.Equal(miners.GetArrayLength(), DataCenter.Instance.MaxMinerLevel);
+		Assert.Equal(miners[2].GetProperty("cost").GetDouble(), DataCenter.Instance.MinerList[2].Cost);
+		Assert.Equal(miners[2].GetProperty("modifier").GetDouble(), DataCenter.Instance.MinerList[2].Modifier);
+
+		SuperCharge boost = DataCenter.Instance.SuperChargeList[3];
+		Assert.Equal("supercharge05", boost.BundleID);
+		Assert.Equal(StoreCurrency.RealCurrency, boost.CurrencyType);
+		Assert.Equal(StoreCurrency.PremiumCurrency, DataCenter.Instance.SuperChargeList[0].CurrencyType);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void ARandomDrawNeverPicksAZeroWeightAndFollowsTheWeights()
+	{
+		var weights = new List<ProbabilitySet> { new ProbabilitySet(7, 0), new ProbabilitySet(8, 3), new ProbabilitySet(9, 0), new ProbabilitySet(10, 1), new ProbabilitySet(11, 0) };
+		var counts = new Dictionary<int, int> { { 7, 0 }, { 8, 0 }, { 9, 0 }, { 10, 0 }, { 11, 0 } };
+		for (int i = 0; i < 8000; i++)
+			counts[Calculation.GetRandomID(weights)]++;
+
+		Assert.Equal(0, counts[7] + counts[9] + counts[11]);
+		Assert.InRange(counts[8], 5700, 6300);
+		Assert.Equal(3, Calculation.GetRandomID(new List<ProbabilitySet> { new ProbabilitySet(5, 0), new ProbabilitySet(6, 0), new ProbabilitySet(7, 0), new ProbabilitySet(8, 2) }, 1));
+	}
+
+	[Fact]
+	public void LargeNumbersShowWithTheirUnitTerm()
+	{
+		Assert.Equal("1000", Calculation.GetSignificantDisplay(1000));
+		Assert.Equal("1.001 k", Calculation.GetSignificantDisplay(1001));
+		Assert.Equal("999.99 k", Calculation.GetSignificantDisplay(999990));
+		Assert.Equal("1.0000 M", Calculation.GetSignificantDisplay(1e6));
+		Assert.Equal("12.346 M", Calculation.GetSignificantDisplay(12345678));
+		Assert.Equal("1.0000 aa", Calculation.GetSignificantDisplay(1e9));
+		Assert.Equal("1.0000 zz", Calculation.GetSignificantDisplay(1e84));
+		Assert.Equal("1.0000 E87", Calculation.GetSignificantDisplay(1e87));
+
+		string unit;
+		Assert.Equal("999", Calculation.GetSignificantDisplay(999.4, out unit, 3));
+		Assert.Equal("", unit);
+		Assert.Equal("1.23", Calculation.GetSignificantDisplay(1234567, out unit, 3));
+		Assert.Equal("M", unit);
+		Assert.Equal("123", Calculation.GetSignificantDisplay(123456, out unit, 3));
+		Assert.Equal("k", unit);
+	}
+
+	[Fact]
+	public void TheSaveIsReadBackByTheNextStart()
+	{
+		string folder;
+		using (var first = GameRun.Started())
+		{
+			folder = first.SaveFolder;
+			WireUpgradeCells();
+			DataCenter.Instance.RealTimeCash = 1000;
+			GameSave.Gem = 42;
+			Assert.True(ActionController.Instance.InvestmentPurchase(1));
+			first.Run(0.3f);
+			Assert.True(ActionController.Instance.InvestmentPurchase(1));
+			first.Run(0.3f);
+			Assert.True(ActionController.Instance.MinerPurchase());
+			first.Run(0.3f);
+			Assert.True(ActionController.Instance.OfflineContainerPurchase());
+			Assert.Empty(first.Exceptions);
+		}
+
+		using var run = new GameRun(folder);
+		run.Run(8);
+		Assert.True(GameController.IsGameStart);
+		Assert.Equal(2, GameSave.GetInvestmentAmountByKey(1));
+		Assert.Equal(60 * 1.15 * 1.15, DataCenter.Instance.GetInvestmentPriceById(1), 9);
+		Assert.Equal(2, GameSave.MinerLevel);
+		Assert.Equal(2, DataCenter.Instance.GetIncreaseByTap());
+		Assert.Equal(2800, DataCenter.Instance.OfflineContainerVolume);
+		Assert.Equal(42, GameSave.Gem);
+		Assert.Equal("42", TopPanelReference.instance.TotalGem.text);
+		Assert.InRange(DataCenter.Instance.RealTimeCash, 1000 - 60 - 69 - 200 - 500, 1000);
+		Assert.Empty(run.Exceptions);
+	}
+
+	/// <summary>
+	/// What the InGame scene wires into TapEffectController and the player leaves unset: the coin's start point of each of
+	/// the three screen columns, and the coin prefab (a TapAnimation with its icon's SpriteRenderer, its text's TextMesh
+	/// and its coin sprites). The blank coin Start made is dropped, so the next coin is made from the prefab.
+	/// </summary>
+	static void WireCoinEffect()
+	{
+		var coin = new GameObject("TapEffect").AddComponent<TapAnimation>();
+		Field<GameObject>(coin, "currencyIcon").AddComponent<SpriteRenderer>();
+		Field<GameObject>(coin, "textObject").AddComponent<TextMesh>();
+		SetField(coin, "currencySprites", new[] { Sprite.Create(null, new Rect(), Vector2.zero) });
+		TapEffectController effects = TapEffectController.Instance;
+		SetField(effects, "refPoints", new[] { new GameObject("Left").transform, new GameObject("Middle").transform, new GameObject("Right").transform });
+		SetField(effects, "tapEffect", coin.transform);
+		SetField(effects, "tapEffects", new List<TapAnimation>());
+	}
+
+	/// <summary>The first main screen of a save queues the one-time happy dance popup first; the user closes it.</summary>
+	static void CloseHappyDancePopup()
+	{
+		SimplePopup dance = Array.Find(UnityEngine.Object.FindObjectsOfType<SimplePopup>(), p => p.name.StartsWith("HappyDancePopup"));
+		dance.CloseThisPopup();
+	}
+
+	/// <summary>
+	/// What the InGame scene wires into BaseUpgradeView and the player leaves unset: its two cells, the miner (row 0)
+	/// and the offline storage (row 1), each given its row as BaseUpgradeView.Start does.
+	/// </summary>
+	static List<UpgradeCell> WireUpgradeCells()
+	{
+		var cells = Field<List<UpgradeCell>>(BaseUpgradeView.Instance, "cellList");
+		for (int row = 0; row < 2; row++)
+		{
+			var cell = new GameObject("UpgradeCell" + row).AddComponent<UpgradeCell>();
+			cell.transform.SetParent(BaseUpgradeView.Instance.transform);
+			cells.Add(cell);
+			cell.SetRowNumber(row);
+		}
+		return cells;
+	}
+
+	static System.Reflection.FieldInfo FieldOf(object target, string name)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+			if (field != null)
+				return field;
+		}
+		throw new MissingFieldException(target.GetType().Name, name);
+	}
+
+	static T Field<T>(object target, string name)
+	{
+		return (T)FieldOf(target, name).GetValue(target);
+	}
+
+	static void SetField(object target, string name, object value)
+	{
+		FieldOf(target, name).SetValue(target, value);
+	}
+}

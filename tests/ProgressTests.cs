@@ -1,0 +1,303 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using CalviNor;
+using DalriTra;
+using Tacticsoft;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ProgressTests
+{
+	/// <summary>Buys the buildings up to n, waiting out the pause between purchases.</summary>
+	static void BuyBuildings(GameRun run, int n)
+	{
+		DataCenter.Instance.RealTimeCash = 1e30;
+		for (int id = GameSave.HighestInvestmentLevel + 1; id <= n; id++)
+		{
+			Assert.True(ActionController.Instance.InvestmentPurchase(id));
+			run.Run(1);
+		}
+	}
+
+	[Fact]
+	public void ResetButtonPrestigesKeepingGemsAndTheNextRunPlaysTheResetTutorialWithDoubleBonus()
+	{
+		using var run = GameRun.Started();
+		GameSave.Gem = 40;
+		double bonus = DataCenter.Instance.TapBonus;
+		TableView table = GameRun.Find<BuildingsTableView>().GetComponentInChildren<TableView>();
+		ResetButton cell = (ResetButton)table.GetCellAtRow(GameSetting.EffectiveResetGameLevel);
+		// Below the reset level (10 with no reset yet) the button does nothing.
+		BuyBuildings(run, 9);
+		SimplePopup before = PopupManager.Instance.activePopup;
+		cell.OnClick();
+		Assert.Same(before, PopupManager.Instance.activePopup);
+
+		BuyBuildings(run, 10);
+		cell.OnClick();
+		ConfirmPopup confirm = PopupManager.Instance.activePopup as ConfirmPopup;
+		Assert.True(confirm.gameObject.activeInHierarchy);
+		Assert.Contains(confirm.GetComponentsInChildren<Text>(), t => t.text.EndsWith("Your bonus goes from 100% to 200%."));
+		// The popup's confirm button calls this.
+		confirm.ClickConfirmButton();
+
+		Assert.Equal(1, GameSave.GameResetNumber);
+		Assert.Equal(40, GameSave.Gem);
+		Assert.Equal(0, GameSave.HighestInvestmentLevel);
+		Assert.True(GameSave.IsResetGame);
+
+		// The rocket takes the crowd away; then the newspaper shows, and its confirm button reloads the game.
+		run.Run(20);
+		ResetGameNews news = GameRun.Find<ResetGameNews>();
+		Assert.NotNull(news);
+		news.ComfirmBtn.onClick.Invoke();
+		run.Run(8);
+
+		Assert.True(GameController.IsGameStart);
+		Assert.Equal("Reset", TutorialManager.Instance.CurrentTutorialName);
+		// Its one step started the game; its end clears the reset mark.
+		Assert.False(GameSave.IsResetGame);
+		Assert.Equal(2 * bonus, DataCenter.Instance.TapBonus, 6);
+		Assert.Equal(40, GameSave.Gem);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void MusicButtonOpensThePlayerWithNoSongsAndOurLikesOfflineShowsTheNoInternetWarning()
+	{
+		using var run = GameRun.Started();
+		TopPanelController.Instance.ClickEventForPopUp(4);
+		run.Run(2);
+
+		MusicPlayerPopUp popup = MusicPlayerPopUp.instance;
+		Assert.NotNull(popup);
+		Assert.True(popup.gameObject.activeInHierarchy);
+		// The library tab: the default song list is empty and there is no native library.
+		popup.showLibrary();
+		Assert.Equal(0, MusicPlayerNew.Instance.Songs.Count);
+		Assert.Null(popup.GetLibraryCell(0));
+
+		// The "our likes" tab needs the Parse list, which the offline device can't load.
+		popup.showMuneris();
+		run.Run(1);
+		Assert.Empty(Parsing.instance.topList);
+		SimplePopup warning = PopupManager.Instance.activePopup;
+		Assert.True(warning.gameObject.activeInHierarchy);
+		Assert.Contains(warning.GetComponentsInChildren<Text>(), t => t.text == Localization.Get("txt_connection_fail"));
+		Assert.Empty(run.Exceptions);
+	}
+
+	/// <summary>What the InGame scene gives the encounters that the player's blank scene objects lack: the warning arrow's
+	/// sprites for the UFO and the car, the UFO's two colliders, and the fortune's popup (hidden).</summary>
+	static void WireEncounters()
+	{
+		SetField(WarningController.Instance, "directionSprites", new[] { new Sprite(), new Sprite() });
+		SetField(WarningController.Instance, "uiIconSprites", new[] { new Sprite(), new Sprite() });
+		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
+		SetField(ufo, "buttonDetect", new[] { new GameObject("ufo").AddComponent<BoxCollider>(), new GameObject("car").AddComponent<BoxCollider>() });
+		GameObject fortunePopup = EncounterController.Instance.GetComponentInChildren<Fortune>().FortunePopUp;
+		fortunePopup.AddComponent<FortunePopUp>();
+		fortunePopup.SetActive(false);
+	}
+
+	static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	[Fact]
+	public void After40IdleSecondsTheScreensaverStartsAndTheInfoBarShowsATip()
+	{
+		using var run = GameRun.Started();
+		WireEncounters();
+		// The info bar's GameInfoController is a scene object that no code reaches, so the player's InGame lacks it: placed here.
+		InformationBarController.Instance.gameObject.AddComponent<GameInfoController>();
+		Text bar = InformationBarController.Instance.GetComponentInChildren<Localize>().GetComponent<Text>();
+		run.Run(1);
+		string[] tips = { "txt_gameInfo_1", "txt_gameInfo_2", "txt_gameInfo_3", "txt_gameInfo_4" };
+		Assert.Contains(bar.text, Array.ConvertAll(tips, Localization.Get));
+		Assert.False(Timer.Instance.IsSleepingMode);
+
+		run.Run(45);
+		Assert.True(Timer.Instance.IsSleepingMode);
+		// The screensaver spins the planet.
+		float angle = PlanetController.Instance.PlanetRotation;
+		run.Run(1);
+		Assert.True(PlanetController.Instance.PlanetRotation > angle);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void CharacterShopPreviewsAndBuysACharacterWithGemsAndSendsAShortPlayerToTheBank()
+	{
+		using var run = GameRun.Started();
+		GameSave.Gem = 35;
+		// The shop is a page of the scene's menu that no code reaches, so the player's InGame lacks it: placed here.
+		CharacterShop shop = new GameObject("CharacterShop").AddComponent<CharacterShop>();
+		run.Run(1);
+		CharacterItem[] items = shop.GetComponentsInChildren<CharacterItem>();
+		Assert.Equal(4, items.Length);
+
+		// Mia, 30 gems: the row's button previews her and asks.
+		items[0].OnClick();
+		run.Run(1);
+		Assert.True(SpineAnimationController.Instance.IsPreviewing);
+		CharacterPurchasePopup popup = CharacterPurchasePopup.Instance;
+		Assert.Contains(popup.GetComponentsInChildren<Text>(), t => t.text == "Invite Mia");
+		popup.Purchase();
+		run.Run(1);
+		Assert.Equal(5, GameSave.Gem);
+		Assert.True(CustomizationController.GetAvaliabilityOfCharacter(7));
+		Assert.Contains("7", GameSave.CharacterAvaliability);
+		PeopleAnimation mia;
+		Assert.True(SpineAnimationController.Instance.TryGetSpecialCharacter(7, out mia));
+		Assert.Equal("purchased", items[0].GetComponent<Button>().image.sprite.name);
+
+		// Otto, 40 gems, is 35 short: the bank offers gems instead.
+		items[1].OnClick();
+		run.Run(1);
+		CharacterPurchasePopup.Instance.Purchase();
+		Assert.IsType<BankPopup>(PopupManager.Instance.activePopup);
+		Assert.True(PopupManager.Instance.activePopup.gameObject.activeInHierarchy);
+		Assert.False(CustomizationController.GetAvaliabilityOfCharacter(8));
+		Assert.Equal(5, GameSave.Gem);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void StyleRowsShowLockedUntilTheMinerLevelTheyNeed()
+	{
+		using var run = GameRun.Started();
+		TableView table = GameRun.Find<UpgradesTableView>().GetComponentInChildren<TableView>();
+		Assert.Equal(1, GameSave.MinerLevel);
+		for (int row = 0; row < 4; row++)
+		{
+			StyleUpgrade style = DataCenter.Instance.StyleUpgradeList[row];
+			Text[] shown = table.GetCellAtRow(row).GetComponentsInChildren<Text>();
+			Assert.Contains(shown, t => t.text == Localization.Get(style.Name));
+			bool locked = Array.Exists(shown, t => t.text == string.Format(Localization.Get(style.Description), style.Condition));
+			Assert.Equal(style.Condition > 1, locked);
+		}
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void TheCrowdStepRestoresTheSavedCharactersAndTheQueueMovesOn()
+	{
+		string folder;
+		using (var run = GameRun.Started())
+		{
+			folder = run.SaveFolder;
+			ActionController.Instance.AddPeople(12, true);
+			ActionController.Instance.AddPeople(1, false);
+			ActionController.Instance.AddPeople(1, false);
+		}
+		using (var run = new GameRun(folder))
+		{
+			run.Run(6);
+			Assert.Contains("12", GameSave.CharacterAvaliability);
+			Assert.Equal(QueueStatus.Completed, SpineAnimationController.Instance.Status);
+			Assert.Equal(QueueStatus.Completed, EncounterController.Instance.Status);
+			PeopleAnimation[] crowd = UnityEngine.Object.FindObjectsOfType<PeopleAnimation>();
+			// The main character, the free 5 and 6, the bought 12, and the two people of building 1.
+			Assert.Equal(new[] { 0, 1, 1, 5, 6, 12 }, Array.ConvertAll(crowd, p => p.Id).OrderBy(id => id));
+			PeopleAnimation kit;
+			Assert.True(SpineAnimationController.Instance.TryGetSpecialCharacter(12, out kit));
+			Assert.Empty(run.Exceptions);
+		}
+	}
+
+	/// <summary>A singleton of the test's own, counting how often one is made.</summary>
+	class Keeper : Singleton<Keeper>
+	{
+		public static int Made;
+
+		protected override void Awake()
+		{
+			Made++;
+			base.Awake();
+		}
+	}
+
+	[Fact]
+	public void ASingletonIsMadeOnceAndOutlivesTheSceneLoad()
+	{
+		using var run = new GameRun(null, new DateTime(1990, 1, 1).ToString());
+		Keeper.Made = 0;
+		Keeper first = Keeper.Instance;
+		Assert.Same(first, Keeper.Instance);
+		// InitScene loads InGame.
+		run.Run(8);
+		Assert.NotNull(GameRun.Find<GameController>());
+		Assert.True(first != null);
+		Assert.Same(first, Keeper.Instance);
+		Assert.Equal(1, Keeper.Made);
+	}
+
+	/// <summary>A queue step that completes only when told to.</summary>
+	class Step : QueueObject
+	{
+		public int Starts;
+
+		public override void QueueStart()
+		{
+			status = QueueStatus.Executing;
+			Starts++;
+		}
+
+		public override void QueueCompleted()
+		{
+			status = QueueStatus.Completed;
+		}
+	}
+
+	/// <summary>An empty scene holding a QueueSystem, and steps queued on it in order, already running.</summary>
+	static Step[] RunQueue(int count)
+	{
+		Driver.Reset();
+		new GameObject("QueueSystem").AddComponent<QueueSystem>();
+		var steps = new Step[count];
+		for (int i = 0; i < count; i++)
+		{
+			steps[i] = new GameObject("Step" + i).AddComponent<Step>();
+			QueueSystem.AddWaitingQueue(steps[i]);
+		}
+		QueueSystem.ExecuteQueues();
+		return steps;
+	}
+
+	[Fact]
+	public void AQueueStepThatCompletesLaterHoldsTheNextBackUntilItDoes()
+	{
+		Step[] steps = RunQueue(2);
+		Driver.RunSeconds(2);
+		Assert.Equal(new[] { 1, 0 }, new[] { steps[0].Starts, steps[1].Starts });
+		steps[0].QueueCompleted();
+		Driver.RunSeconds(0.5f);
+		Assert.Equal(1, steps[1].Starts);
+	}
+
+	[Fact]
+	public void ATimedOutStepWithItsObjectInactiveDropsTheRestAndCompulsoryEndQueueEndsAnActiveOne()
+	{
+		Step[] steps = RunQueue(3);
+		steps[0].gameObject.SetActive(false);
+		Driver.RunSeconds(3);
+		Assert.Equal(new[] { 1, 0, 0 }, new[] { steps[0].Starts, steps[1].Starts, steps[2].Starts });
+		// The queue is free again: a new step starts at once.
+		Step late = new GameObject("Late").AddComponent<Step>();
+		QueueSystem.AddQueueWithExecution(late);
+		Assert.Equal(1, late.Starts);
+
+		// Within the 2.5 s the step is not cut short; once past them it is, and the next one starts.
+		steps = RunQueue(2);
+		Driver.RunSeconds(1);
+		QueueSystem.CompulsoryEndQueue();
+		Assert.Equal(0, steps[1].Starts);
+		Driver.RunSeconds(2);
+		QueueSystem.CompulsoryEndQueue();
+		Assert.Equal(1, steps[1].Starts);
+	}
+}

@@ -1,0 +1,266 @@
+using System.Collections.Generic;
+using System.Reflection;
+using CalviNor;
+using Tacticsoft;
+using UnityEngine;
+using Xunit;
+
+public class RewardTests
+{
+	static T GetField<T>(object target, string field)
+	{
+		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	/// <summary>What the InGame scene holds and the player's blank scene objects lack: the tap-effect template (a flying coin,
+	/// TapAnimation, with its icon, text and a coin sprite; the controller's first copy is made again from it), and for the
+	/// UFO its two colliders and the warning arrow's sprites for the UFO and the car; the tap-bonus texts' end animation.</summary>
+	static void WireScene()
+	{
+		TapEffectController effects = TapEffectController.Instance;
+		TapAnimation coin = GetField<Transform>(effects, "tapEffect").gameObject.AddComponent<TapAnimation>();
+		GetField<GameObject>(coin, "currencyIcon").AddComponent<SpriteRenderer>();
+		GetField<GameObject>(coin, "textObject").AddComponent<TextMesh>();
+		SetField(coin, "currencySprites", new[] { new Sprite() });
+		GetField<List<TapAnimation>>(effects, "tapEffects").Clear();
+		SetField(WarningController.Instance, "directionSprites", new[] { new Sprite(), new Sprite() });
+		SetField(WarningController.Instance, "uiIconSprites", new[] { new Sprite(), new Sprite() });
+		BonusStatTextsController.Instance.Parent.AddComponent<Animation>();
+		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
+		SetField(ufo, "buttonDetect", new[] { new GameObject("ufo").AddComponent<BoxCollider>(), new GameObject("car").AddComponent<BoxCollider>() });
+	}
+
+	static BuildingCell FirstBuildingCell()
+	{
+		return (BuildingCell)BuildingsTableView.Instance.GetComponentInChildren<TableView>().GetCellAtRow(0);
+	}
+
+	[Fact]
+	public void BuyingTheTargetBuildingCompletesTheFirstTaskAndCollectingPaysItsRewardAndGivesTheNext()
+	{
+		using var run = GameRun.Started();
+		WireScene();
+		// The task banner is a part of the main screen's view.
+		TaskMainGame banner = new GameObject("TaskMainGame").AddComponent<TaskMainGame>();
+		run.Run(2);
+		// The first preset task: buy 1-3 of the next building.
+		Assert.Equal(1, GameSave.CurrentTask);
+		Assert.Equal(1, GameSave.TaskTargetID);
+		int target = (int)TaskController.TaskTarget;
+		Assert.StartsWith("Buy " + target + " Music Box [0/" + target + "]", banner.Content.text);
+
+		DataCenter.Instance.RealTimeCash = 1000;
+		for (int i = 0; i < target; i++)
+		{
+			FirstBuildingCell().OnButtonClicked();
+			run.Run(1);
+		}
+		Assert.Equal(0, GameSave.CurrentTask);
+		Assert.Equal(1f, banner.Filter.fillAmount);
+
+		banner.ClickTaskPopUp();
+		run.Run(1);
+		TaskPopUp popup = GameRun.Find<TaskPopUp>();
+		Assert.True(popup.CollectButton.activeSelf);
+		Assert.Equal("120 seconds of income", popup.RewardContent.text);
+		double cash = DataCenter.Instance.RealTimeCash, income = DataCenter.Instance.BasicInvestmentIncrease;
+		popup.ClickCollect();
+		run.Run(0.9f);
+
+		// Quest reward 20: 120 x income/s, paid when the coin lands (plus the heartbeat's income meanwhile).
+		Assert.InRange(DataCenter.Instance.RealTimeCash - cash, 120 * income, 122 * income);
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.Equal(1, GameSave.CompletedTask);
+		Assert.Equal(3, GameSave.CurrentTask);
+		run.Run(1);
+		Assert.StartsWith("Tap ", banner.Content.text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void OwningTwentyFiveOfABuildingUnlocksItsAchievementAndCollectingPaysTheGemsOnce()
+	{
+		using var run = GameRun.Started();
+		WireScene();
+		GameSave.AddInvestmentByKey(1, 24);
+		DataCenter.Instance.RealTimeCash = 1e6;
+		FirstBuildingCell().OnButtonClicked();
+		run.Run(1);
+		Assert.True(GameSave.CheckAchievementStatus(1));
+		Assert.Equal(1, GameSave.AchievementCompleted);
+
+		var cell = (AchievementCell)AchievementsTableView.Instance.GetComponentInChildren<TableView>().GetCellAtRow(0);
+		int gems = GameSave.Gem;
+		cell.CollectReward();
+		cell.CollectReward();
+		run.Run(2);
+		Assert.Equal(gems + 5, GameSave.Gem);
+		Assert.False(AchievementController.Instance.GetRewardAvailabilities(1));
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void TheUfoSpawnsAfterItsTicksAndTappingItExplodesItAndPaysItsEffect()
+	{
+		using var run = GameRun.Started();
+		WireScene();
+		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
+		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
+		ufo.SetEncounter(10);   // armed again with the UFO's bag of notes (30 x income/s): 15-30 ticks to go
+		run.Run(13.5f);
+		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
+		run.Run(17);
+		Assert.Equal(EncunterStatus.Playing, ufo.EncounterStatus);
+		Assert.True(WarningController.Instance.IsPlaying);
+
+		double cash = DataCenter.Instance.RealTimeCash;
+		ufo.OnClick();   // the UFO's collider is wired to OnClick in the scene
+		run.Run(0.9f);
+		Assert.Equal(cash + 30, DataCenter.Instance.RealTimeCash, 6);
+		Assert.Equal(1, GameSave.DestroyedUFO);
+		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void WithNoVideoTheUfoIsNeverTheVideoCarAndTheFortuneNeverShows()
+	{
+		using var run = GameRun.Started();
+		WireScene();
+		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
+		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
+		fortune.FortuneButton.SetActive(false);   // hidden in the scene until the fortune plays
+		Assert.False(PluginWrapper.Instance.IsVideoAvailable);
+		for (int i = 0; i < 100; i++)
+		{
+			ufo.SetEncounter(-1);
+			Assert.InRange(ufo.AssignedEffectId, 10, 14);   // UFO effects, never a mail (video car) one
+		}
+		// 70 ticks of the timer's handler (game time would let the idle player fall asleep at 40 s, which dismisses it).
+		for (int i = 0; i < 70; i++)
+			EncounterController.Instance.OnTimerUpdate();
+		run.Run(1);
+		Assert.Equal(EncunterStatus.Waiting, fortune.EncounterStatus);
+		Assert.False(fortune.FortuneButton.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
+	static JukeBox OpenJukeBox(GameRun run, System.Action<CasinoView> button)
+	{
+		// The casino page is a part of the menu's view.
+		CasinoView casino = new GameObject("CasinoView").AddComponent<CasinoView>();
+		run.Run(1);
+		button(casino);
+		run.Run(1);
+		return GameRun.Find<JukeBox>();
+	}
+
+	[Fact]
+	public void AFreeSpinStartsTheHourCooldownAndAppliesTheDrawnReward()
+	{
+		using var run = GameRun.Started();
+		JukeBox box = OpenJukeBox(run, c => c.FreeSpin());
+		Assert.True(box.gameObject.activeSelf);
+		box.OnClickSpin();
+		Assert.Equal(3600, GameSave.GameTimeCountDown);
+		int reward = GameSave.TemSpinReward;
+		Assert.InRange(reward, 15, 17);
+
+		// The reel's fade clips call the frame steps through animation events, until the last frame.
+		CasinoSpinController reel = GetField<CasinoSpinController>(box, "casinoAnimator");
+		for (int i = 0; i < 30 && GameRun.Find<LuckyDrawResultPopup>() == null; i++)
+		{
+			reel.EndFadeInTransition();
+			reel.EndFadeOutTransition();
+		}
+		LuckyDrawResultPopup result = GameRun.Find<LuckyDrawResultPopup>();
+		Assert.NotNull(result);
+		Assert.Equal(-1, GameSave.TemSpinReward);
+		result.CloseThisPopup();
+		double cash = DataCenter.Instance.RealTimeCash;
+		box.CloseThisPopup();
+		run.Run(1);
+
+		if (reward == 15)
+			Assert.Equal(5, GameSave.Gem);   // gems apply at the draw
+		else if (reward == 16)
+			Assert.True(DataCenter.Instance.RealTimeCash >= cash + 100);   // 100 x max(1, income/s), on closing
+		else
+			Assert.Equal(5, DataCenter.Instance.TemporaryTapBonus);   // taps x5 for 30 s, on closing
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void AStandardSpinCostsTenGemsOrTakesTheNotEnoughGemsPathAndAPremiumSpinOfflineShowsTheConnectionNotice()
+	{
+		using var run = GameRun.Started();
+		JukeBox box = OpenJukeBox(run, c => c.StandardSpin());
+		box.OnClickSpin();
+		Assert.Equal(-1, GameSave.TemSpinReward);
+		Assert.IsType<ConfirmPopup>(PopupManager.Instance.activePopup);
+		Assert.Equal("Not enough Gems. Visit the store?", PopupManager.Instance.activePopup.popupparams.description);
+		PopupManager.Instance.CloseNotEnoughGemsPopup();
+
+		GameSave.Gem = 12;
+		box.OnClickSpin();
+		Assert.Equal(2, GameSave.Gem);
+		Assert.InRange(GameSave.TemSpinReward, 15, 17);
+
+		// Premium: the purchase needs the network, which this device lacks.
+		JukeBox.CurrentSpinType = SpinType.Premium;
+		GetField<List<int>>(box, "bonusList").Clear();
+		SetField(box, "isSpinning", false);
+		box.OnClickSpin();
+		Assert.Equal("txt_connection_fail", PopupManager.Instance.activePopup.popupparams.description);
+		Assert.False(GameSave.CachedPremiumSpin);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void EffectsPayCashByIncomeAtLeastOnePerSecondGemsAndAShareOfCashLost()
+	{
+		using var run = GameRun.Started();
+		DataCenter.Instance.RealTimeCash = 100;
+		BonusEffectController.ExecuteBonusEffect(10);   // cash 30 x max(1, income/s): no income yet
+		Assert.Equal(130, DataCenter.Instance.RealTimeCash, 6);
+		GameSave.AddInvestmentByKey(1, 24);
+		DataCenter.Instance.RealTimeCash = 1e6;
+		FirstBuildingCell().OnButtonClicked();
+		double income = DataCenter.Instance.BasicInvestmentIncrease, cash = DataCenter.Instance.RealTimeCash;
+		Assert.True(income > 1);
+		BonusEffectController.ExecuteBonusEffect(10);
+		Assert.Equal(cash + 30 * income, DataCenter.Instance.RealTimeCash, 6);
+
+		BonusEffectController.ExecuteBonusEffect(14);   // 1 gem, and a doubled gem effect is still 1
+		BonusEffectController.ExecuteBonusEffect(14, true);
+		Assert.Equal(2, GameSave.Gem);
+
+		cash = DataCenter.Instance.RealTimeCash;
+		BonusEffectController.ExecuteBonusEffect(5);    // the event card that loses a quarter of the cash
+		Assert.Equal(cash * 0.75, DataCenter.Instance.RealTimeCash, 6);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void ATimedTapBoostMultipliesTapsUntilItsPeriodEnds()
+	{
+		using var run = GameRun.Started();
+		WireScene();
+		BonusEffectController.ExecuteBonusEffect(12);   // taps x2 for 20 s
+		Assert.True(BonusEffectController.IsTapEffectCounting);
+		Assert.Equal(2, DataCenter.Instance.TemporaryTapBonus);
+		run.Run(15);
+		Assert.Equal(2, DataCenter.Instance.TemporaryTapBonus);
+		Assert.True(GameSave.TapEffectPeriod > 0);
+		run.Run(9);   // the period, then the 2 s end animation
+		Assert.False(BonusEffectController.IsTapEffectCounting);
+		Assert.Equal(0, GameSave.TapEffectPeriod);
+		Assert.Equal(1, DataCenter.Instance.TemporaryTapBonus);
+		Assert.Empty(run.Exceptions);
+	}
+}

@@ -1,0 +1,473 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CalviNor;
+using Muneris.Virtualgood;
+using Tacticsoft;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The services the game reaches and that aren't here (store, ads, cloud save, game services, Facebook, PlayFab),
+/// each on the path the game takes without them and offline; and the settings, language and bottom menu.
+/// </summary>
+public class ServiceTests
+{
+	static GemCell StoreCell(int row)
+	{
+		return (GemCell)GemTableView.Instance.GetComponentInChildren<TableView>().GetCellAtRow(row);
+	}
+
+	static string[] Texts(Component view)
+	{
+		return view.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();
+	}
+
+	/// <summary>The popup shown last (the queue's or one shown at once), if it is on screen.</summary>
+	static SimplePopup Shown()
+	{
+		SimplePopup popup = PopupManager.Instance.activePopup;
+		return popup != null && popup.gameObject.activeSelf ? popup : null;
+	}
+
+	static T GetField<T>(object target, string field)
+	{
+		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	/// <summary>What the InGame scene wires into TapEffectController and the player leaves unset: the flying-gem template
+	/// (a TapAnimation with its icon and text).</summary>
+	static void WireTapEffect()
+	{
+		TapEffectController effects = TapEffectController.Instance;
+		TapAnimation coin = GetField<Transform>(effects, "tapEffect").gameObject.AddComponent<TapAnimation>();
+		GetField<GameObject>(coin, "currencyIcon").AddComponent<SpriteRenderer>();
+		GetField<GameObject>(coin, "textObject").AddComponent<TextMesh>();
+		SetField(coin, "currencySprites", new[] { new Sprite() });
+		GetField<List<TapAnimation>>(effects, "tapEffects").Clear();
+	}
+
+	/// <summary>What the InGame scene wires into MenuController and the player leaves unset: a button and a sliding
+	/// panel for each MenuContent, Building to GameService; the button images are read in Start, so it runs again.</summary>
+	static UITweenPosition[] WireBottomMenu()
+	{
+		MenuController menu = MenuController.Instance;
+		var buttons = new Button[6];
+		var panels = new UITweenPosition[6];
+		for (int i = 0; i < 6; i++)
+		{
+			buttons[i] = new GameObject("MenuButton" + i).AddComponent<Button>();
+			panels[i] = new GameObject("MenuPanel" + i).AddComponent<UITweenPosition>();
+			panels[i].gameObject.SetActive(false);
+		}
+		SetField(menu, "menuButtons", buttons);
+		SetField(menu, "menuAnimations", panels);
+		typeof(MenuController).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, null);
+		return panels;
+	}
+
+	static SettingMenu OpenSettings(GameRun run)
+	{
+		// The top panel's settings button.
+		TopPanelController.Instance.ClickEventForPopUp(1);
+		run.Run(1);
+		SettingMenu settings = GameRun.Find<SettingMenu>();
+		Assert.NotNull(settings);
+		Assert.Same(settings, Shown());
+		return settings;
+	}
+
+	// J15: buying a gem pack offline warns of no connection and adds nothing; no loading popup is left behind.
+	[Fact]
+	public void BuyingAGemPackOfflineShowsTheNoConnectionWarningAndAddsNoGems()
+	{
+		using var run = GameRun.Started();
+		int gems = GameSave.Gem;
+		GemCell pack = StoreCell(0);
+		Assert.Contains("100 Gems", Texts(pack));
+		Assert.Contains("$ 0.99", Texts(pack));
+
+		pack.OnButtonClicked();
+		run.Run(2);
+
+		SimplePopup warning = Shown();
+		Assert.NotNull(warning);
+		Assert.Contains("No internet connection. Please try again later.", Texts(warning));
+		Assert.True(PopupManager.Instance.LoadingPopup == null || !PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+		Assert.Equal(gems, GameSave.Gem);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J15: the billing step that InAppPurchase takes once online (PluginWrapper.PurchaseProduct): unpaid, the game shows
+	// its purchase-failed popup and adds nothing; paid (the stand-in's test hook), the gems come through the
+	// acknowledgment's remote credit, with the success popup, and the cached credit is cleared.
+	[Fact]
+	public void APurchaseTheStoreDeclinesShowsTheFailurePopupAndAPaidOneAddsTheGemsThroughTheRemoteCredit()
+	{
+		// The store's goods are found when PluginWrapper starts.
+		VirtualGoods.TestGoods.Add(new VirtualGood("gems_100", "0.99", "USD", "Gems", 100));
+		try
+		{
+			using var run = GameRun.Started();
+			int gems = GameSave.Gem;
+			// The store's price replaces the table's "$ " price.
+			Assert.Contains("0.99", Texts(StoreCell(0)));
+
+			PluginWrapper.Instance.PurchaseProduct("gems_100");
+			run.Run(1);
+			Assert.Contains("The purchase did not go through.", Texts(Shown()));
+			Assert.Equal(PurchaseStatus.Fail, PluginWrapper.CurrentPurchaseStatus);
+			Assert.Equal(gems, GameSave.Gem);
+			Shown().CloseThisPopup();
+			run.Run(1);
+
+			VirtualGoods.TestPurchasePays = true;
+			PluginWrapper.Instance.PurchaseProduct("gems_100");
+			run.Run(1);
+			Assert.Equal(gems + 100, GameSave.Gem);
+			Assert.Equal(PurchaseStatus.Suceess, PluginWrapper.CurrentPurchaseStatus);
+			Assert.Contains("Thank you! Your purchase is complete.", Texts(Shown()));
+			Assert.Empty(PluginWrapper.Instance.CachedRemoteCredits.RemoteCreditList);
+			Assert.Equal(string.Empty, GameSave.CachedRemoteCredits);
+			Assert.Empty(run.Exceptions);
+		}
+		finally
+		{
+			VirtualGoods.TestGoods.Clear();
+			VirtualGoods.TestPurchasePays = false;
+			DataCenter.ProductLocalPriceList.Clear();
+		}
+	}
+
+	// J15: restoring purchases from the settings offline closes its loading popup and warns of no connection.
+	[Fact]
+	public void RestoringPurchasesOfflineWarnsOfNoConnection()
+	{
+		using var run = GameRun.Started();
+		SettingMenu settings = OpenSettings(run);
+
+		settings.onClickBottomButton(3);
+		run.Run(1);
+
+		Assert.True(SettingMenu.restorePurchaseButtonClicked);
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+		Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J17: with no ad available the free-gems row can't be pressed, and a press shows nothing and pays nothing.
+	[Fact]
+	public void TheFreeGemsRowHasNoAdToShowAndPaysNothing()
+	{
+		using var run = GameRun.Started();
+		int gems = GameSave.Gem;
+		GemCell free = StoreCell(3);
+		Assert.Contains("1 Free Gem", Texts(free));
+		Assert.Contains("Watch", Texts(free));
+		Assert.False(free.GetComponentsInChildren<Button>(true).Single().interactable);
+
+		free.OnButtonClicked();
+		run.Run(3);
+
+		Assert.Null(PluginWrapper.rewardVideoCallback);
+		Assert.Null(Shown());
+		Assert.Equal(gems, GameSave.Gem);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J29: offline, the cloud save and load buttons of the settings and the game-center popup do nothing (the game
+	// shows no warning there).
+	[Fact]
+	public void CloudButtonsOfflineDoNothing()
+	{
+		using var run = GameRun.Started();
+		SettingMenu settings = OpenSettings(run);
+		settings.onClickCloudButton(0);
+		settings.onClickCloudButton(1);
+		run.Run(1);
+		Assert.Same(settings, Shown());
+		settings.Close();
+		run.Run(1);
+
+		TopPanelController.Instance.ShowGameCenter();
+		run.Run(1);
+		GameCenterPopup gameCenter = GameRun.Find<GameCenterPopup>();
+		Assert.Contains("Google Play Games", Texts(gameCenter));
+		gameCenter.onClickCloudButton(0);
+		gameCenter.onClickCloudButton(1);
+		run.Run(1);
+		Assert.Same(gameCenter, Shown());
+		Assert.Equal("-", GameSave.LastCloudUpdate);
+		Assert.False(PGCloudSavedGameManager.IsGameSaveRestored);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J29/J30: the sign-in that the cloud and game-service buttons start once online fails (nobody is signed in): a cloud
+	// save is told so in a notice; a leaderboard request shows nothing.
+	[Fact]
+	public void SigningInToGameServicesFailsWithANoticeForCloudSaveOnly()
+	{
+		using var run = GameRun.Started();
+		// The cloud save manager of the scene (made on first use), started.
+		Assert.NotNull(Singleton<PGCloudSavedGameManager>.Instance);
+		run.Run(1);
+
+		Singleton<GPGSController>.Instance.LoginInWithAction(1);
+		run.Run(1);
+		Assert.Null(Shown());
+
+		Singleton<GPGSController>.Instance.LoginInWithAction(3);
+		run.Run(1);
+		Assert.False(Singleton<GPGSController>.Instance.Authenticated);
+		Assert.Contains("You are not signed in: Failed to Login Social", Texts(Shown()));
+		Assert.Equal("-", GameSave.LastCloudUpdate);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J30: offline, the settings' leaderboard, achievements and sign-in buttons warn of no connection.
+	[Fact]
+	public void GameServiceButtonsOfflineWarnOfNoConnection()
+	{
+		using var run = GameRun.Started();
+		foreach (int button in new[] { 0, 7, 9 })
+		{
+			SettingMenu settings = OpenSettings(run);
+			settings.onClickBottomButton(button);
+			run.Run(1);
+			Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
+			Shown().CloseThisPopup();
+			settings.Close();
+			run.Run(1);
+		}
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J31: sharing a screenshot offline closes the settings and warns of no connection; inviting friends finds no
+	// share link (the link service answers an error) and opens nothing; nobody is logged in to Facebook.
+	[Fact]
+	public void FacebookButtonsOfTheSettingsShareNothing()
+	{
+		using var run = GameRun.Started();
+		SettingMenu settings = OpenSettings(run);
+		settings.onClickSocialButton(0);
+		run.Run(1);
+		Assert.False(settings.gameObject.activeSelf);
+		Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
+		Shown().CloseThisPopup();
+		run.Run(1);
+
+		settings = OpenSettings(run);
+		settings.onClickSocialButton(1);
+		run.Run(1);
+		Assert.Null(Shown());
+		Assert.False(Facebook.Unity.FB.IsLoggedIn);
+		// The invite is not left pending: a second one goes through the same way.
+		Assert.False(GetField<bool>(FacebookController.Instance, "fbRequesting"));
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J32: the ranking popup opens; not logged in to PlayFab, the ranking holds the player and the fixed entry only.
+	[Fact]
+	public void TheRankingPopupOpensWithNoFriendsWhenPlayFabIsNotThere()
+	{
+		using var run = GameRun.Started();
+		BuildingsTableView.Instance.ShowSocialRankingPopup();
+		run.Run(2);
+
+		Assert.IsType<SocialRankingPopup>(Shown());
+		Assert.False(PlayFabManager.IsLoggedIn);
+		Assert.Empty(PlayFabManager.Instance.FriendGameData);
+		// The popup's ranking page.
+		RankingPage page = new GameObject("RankingPage").AddComponent<RankingPage>();
+		ActionController.Instance.UpdateFriendBonus();
+		page.RefreshData();
+		Assert.Equal(1, PlayFabHelper.FriendCount);
+		Assert.Equal("1", GetField<Text>(page, "friendCount").text);
+		Assert.Equal((GameSave.TotalPeopleCount + 10).ToString(), GetField<Text>(page, "peopleCount").text);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J33: a friend code entered before the PlayFab log-in waits, upper-cased, in the saved waiting list; an empty one
+	// is ignored. Collecting the friend rewards pays 10 gems for the fixed entry once, then the button turns off.
+	[Fact]
+	public void AFriendCodeWaitsForTheLogInAndTheFriendRewardIsPaidOnce()
+	{
+		using var run = GameRun.Started();
+		WireTapEffect();
+		// The ranking popup's referral page.
+		ReferralPage page = new GameObject("ReferralPage").AddComponent<ReferralPage>();
+		InputField input = page.GetComponentInChildren<InputField>();
+		page.OnFriendInputConfirm();
+		Assert.Equal(string.Empty, GameSave.FriendWaitingList);
+
+		input.text = "abc123";
+		page.OnFriendInputConfirm();
+		Assert.Equal("[\"ABC123\"]", GameSave.FriendWaitingList);
+		Assert.Empty(PlayFabManager.Instance.FriendGameData);
+
+		Button collect = GetField<Button>(page, "collectButton");
+		Assert.True(collect.interactable);
+		int gems = GameSave.Gem;
+		page.CollectAllReward();
+		run.Run(2);
+		Assert.Equal(gems + 10, GameSave.Gem);
+		Assert.Equal(10, GameSave.CollectedFriendCodeReward);
+		Assert.False(collect.interactable);
+
+		page.CollectAllReward();
+		run.Run(2);
+		Assert.Equal(gems + 10, GameSave.Gem);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J34: the sharing popup opens from the top panel; offline a platform button warns of no connection; closing it
+	// clears the prepared moment.
+	[Fact]
+	public void TheSharingPopupWarnsOfflineAndClosingItClearsTheMoment()
+	{
+		using var run = GameRun.Started();
+		SocialNetworkWrapper.Instance.PrepareTextForSharing("text", "Share this moment");
+		TopPanelController.Instance.ClickEventForPopUp(2);
+		run.Run(1);
+		SocialNetworkSharingPopup sharing = GameRun.Find<SocialNetworkSharingPopup>();
+		Assert.Same(sharing, Shown());
+		Assert.Contains("Share this moment", Texts(sharing));
+
+		sharing.SelectPlatformForSharing((int)SocialNetworkPlatform.Facebook);
+		run.Run(1);
+		Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
+		Shown().CloseThisPopup();
+
+		sharing.CloseThisPopup();
+		run.Run(1);
+		Assert.False(SocialNetworkWrapper.Instance.ReadyToShare);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J35: the music, sound and notification toggles flip and are saved, and the next start shows them so.
+	[Fact]
+	public void SettingsTogglesAreSavedAndShownAgainOnTheNextStart()
+	{
+		string folder;
+		using (var run = GameRun.Started())
+		{
+			folder = run.SaveFolder;
+			SettingMenu settings = OpenSettings(run);
+			Assert.Equal(new[] { 1, 1, 1 }, new[] { GameSave.Music, GameSave.Sfx, GameSave.Noticfication });
+			Assert.True(settings.MusicToggle.isOn && settings.SfxToggle.isOn && settings.NoticficationToggle.isOn);
+
+			settings.onClickTopButton(0);
+			settings.onClickTopButton(1);
+			settings.onClickTopButton(2);
+
+			Assert.Equal(new[] { 0, 0, 0 }, new[] { GameSave.Music, GameSave.Sfx, GameSave.Noticfication });
+			Assert.False(settings.MusicToggle.isOn || settings.SfxToggle.isOn || settings.NoticficationToggle.isOn);
+			Assert.Same(settings.MusicSprite[0], settings.Music.sprite);
+			Assert.Same(settings.NoticficationSprite[0], settings.Noticfication.sprite);
+			Assert.Empty(run.Exceptions);
+		}
+		using (var run = new GameRun(folder))
+		{
+			run.Run(8);
+			// The save's first main screen queues the one-time happy dance popup; the user closes it.
+			Assert.StartsWith("HappyDancePopup", Shown().name);
+			Shown().CloseThisPopup();
+			SettingMenu settings = OpenSettings(run);
+			Assert.False(settings.MusicToggle.isOn || settings.SfxToggle.isOn || settings.NoticficationToggle.isOn);
+			settings.onClickTopButton(0);
+			Assert.Equal(1, GameSave.Music);
+			Assert.True(settings.MusicToggle.isOn);
+			Assert.Empty(run.Exceptions);
+		}
+	}
+
+	// J36: a language button sets and saves the language and the labels refresh (there is only an English table, so
+	// another language shows the keys); English brings the text back.
+	[Fact]
+	public void TheLanguageButtonSwitchesTheLanguageAndTheLabelsRefresh()
+	{
+		using var run = GameRun.Started();
+		try
+		{
+			InformationBarController.Instance.Play("txt_notice", 5);
+			Text label = InformationBarController.Instance.GetComponentInChildren<Localize>().GetComponent<Text>();
+			Assert.Equal("Notice", label.text);
+			SettingMenu settings = OpenSettings(run);
+
+			settings.onClickLanguageButton(1);
+			run.Run(2);
+			Assert.Equal("French", Localization.language);
+			Assert.Equal("French", GameSave.Language);
+			Assert.Equal("txt_notice", label.text);
+			Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+			Assert.Same(settings.LanguageBgSprite[1], settings.LanguageBg[1].sprite);
+			Assert.Same(settings.LanguageBgSprite[0], settings.LanguageBg[0].sprite);
+
+			settings.onClickLanguageButton(0);
+			run.Run(2);
+			Assert.Equal("English", GameSave.Language);
+			Assert.Equal("Notice", label.text);
+			Assert.Empty(run.Exceptions);
+		}
+		finally
+		{
+			Localization.language = "English";
+		}
+	}
+
+	// J36: the table's own rules: a known key gives its text, an unknown key comes back as it is, and setting the
+	// language raises localizeUpdate.
+	[Fact]
+	public void LocalizationGivesTheTextOrTheKeyAndALanguageSwitchTellsTheListeners()
+	{
+		using var run = GameRun.Started();
+		Assert.Equal("Notice", Localization.Get("txt_notice"));
+		Assert.Equal("txt_no_such_key", Localization.Get("txt_no_such_key"));
+		int raised = 0;
+		MethodVoid listener = () => raised++;
+		Localization.localizeUpdate += listener;
+		try
+		{
+			Localization.language = "English";
+		}
+		finally
+		{
+			Localization.localizeUpdate -= listener;
+		}
+		Assert.Equal(1, raised);
+		Assert.Equal("Notice", Localization.Get("txt_notice"));
+	}
+
+	// J40: a bottom-menu button opens its panel; another switches to its panel and closes the first; the same one
+	// again hides the menu.
+	[Fact]
+	public void TheBottomMenuSwitchesPanelsAndTheSameButtonHidesThem()
+	{
+		using var run = GameRun.Started();
+		UITweenPosition[] panels = WireBottomMenu();
+
+		MenuController.Instance.SwitchMenu((int)MenuContent.Purchase);
+		run.Run(1);
+		Assert.Equal(MenuContent.Purchase, MenuController.Instance.CurrentMenu);
+		Assert.True(panels[(int)MenuContent.Purchase].gameObject.activeSelf);
+
+		MenuController.Instance.SwitchMenu((int)MenuContent.Building);
+		run.Run(1);
+		Assert.Equal(MenuContent.Building, MenuController.Instance.CurrentMenu);
+		Assert.True(panels[(int)MenuContent.Building].gameObject.activeSelf);
+		// The old button goes back to white, the new one takes its colour.
+		Assert.Equal(Color.white, GameObject.Find("MenuButton4").GetComponent<Image>().color);
+		Assert.NotEqual(Color.white, GameObject.Find("MenuButton0").GetComponent<Image>().color);
+
+		MenuController.Instance.SwitchMenu((int)MenuContent.Building);
+		run.Run(1);
+		Assert.Equal(MenuContent.Hiden, MenuController.Instance.CurrentMenu);
+		Assert.Empty(run.Exceptions);
+	}
+}
