@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using CalviNor;
-using Tacticsoft;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class EconomyTests
 {
@@ -15,7 +15,6 @@ public class EconomyTests
 	public void TappingThePlanetPaysTheTapValueIntoTheShownCash()
 	{
 		using var run = GameRun.Started();
-		WireCoinEffect();
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal(1, DataCenter.Instance.GetIncreaseByTap());
 
@@ -32,7 +31,6 @@ public class EconomyTests
 	public void DraggingThePlanetTurnsItToTheNextBuildingAndTheReleaseIsNoTap()
 	{
 		using var run = GameRun.Started();
-		WireCoinEffect();
 		DataCenter.Instance.RealTimeCash = 1000;
 		ScrollInput input = GameRun.Find<ScrollInput>();
 		Assert.True(PlanetController.Instance.EnableDrag);
@@ -58,7 +56,7 @@ public class EconomyTests
 	{
 		using var run = GameRun.Started();
 		DataCenter.Instance.RealTimeCash = 1000;
-		var cell = (BuildingCell)Field<TableView>(BuildingsTableView.Instance, "tableViewScript").GetCellAtRow(0);
+		var cell = Cell<BuildingCell>(BuildingsTableView.Instance, 0);
 		Assert.Equal("60", Field<Text>(cell, "price").text);
 
 		cell.OnButtonClicked();
@@ -75,7 +73,7 @@ public class EconomyTests
 	{
 		using var run = GameRun.Started();
 		DataCenter.Instance.RealTimeCash = 300;
-		var cell = (BuildingCell)Field<TableView>(BuildingsTableView.Instance, "tableViewScript").GetCellAtRow(0);
+		var cell = Cell<BuildingCell>(BuildingsTableView.Instance, 0);
 
 		cell.OnButtonClicked();
 		cell.OnButtonClicked();
@@ -101,7 +99,7 @@ public class EconomyTests
 	public void BuyingAMinerRaisesTheTapValueAndTheCellShowsTheNextLevel()
 	{
 		using var run = GameRun.Started();
-		List<UpgradeCell> cells = WireUpgradeCells();
+		List<UpgradeCell> cells = Field<List<UpgradeCell>>(BaseUpgradeView.Instance, "cellList");
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal("200", Field<Text>(cells[0], "price").text);
 
@@ -127,7 +125,7 @@ public class EconomyTests
 	public void UpgradingTheOfflineStorageRaisesItsVolumeAndTheCellShowsTheNextLevel()
 	{
 		using var run = GameRun.Started();
-		List<UpgradeCell> cells = WireUpgradeCells();
+		List<UpgradeCell> cells = Field<List<UpgradeCell>>(BaseUpgradeView.Instance, "cellList");
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal("1000", Field<Text>(cells[1], "description").text);
 
@@ -145,23 +143,7 @@ public class EconomyTests
 	[Fact]
 	public void AGapOfOverAMinuteSinceTheLastSessionOpensTheOfflineBonusAndCollectingPaysIt()
 	{
-		string folder;
-		using (var first = GameRun.Started())
-		{
-			folder = first.SaveFolder;
-			DataCenter.Instance.RealTimeCash = 60;
-			Assert.True(ActionController.Instance.InvestmentPurchase(1));
-		}
-
-		// Away for 400 s, with 100 not yet collected.
-		using var run = new GameRun(folder);
-		GameSave.LastActiveTime = Timer.CurrentTime - 400;
-		GameSave.OfflineClaimAmount = "100";
-		run.Run(8);
-		WireCoinEffect();
-		CloseHappyDancePopup();
-		run.Run(1);
-
+		using var run = ResumedAfter(400);
 		OfflineBonus popup = GameRun.Find<OfflineBonus>();
 		Assert.NotNull(popup);
 		// Income with the friend bonus times the gap (and the few seconds the test took), under the 1000 the storage holds.
@@ -182,20 +164,7 @@ public class EconomyTests
 	[Fact]
 	public void TheOfflineClaimIsCappedAtTheStorageVolume()
 	{
-		string folder;
-		using (var first = GameRun.Started())
-		{
-			folder = first.SaveFolder;
-			DataCenter.Instance.RealTimeCash = 60;
-			Assert.True(ActionController.Instance.InvestmentPurchase(1));
-		}
-
-		using var run = new GameRun(folder);
-		GameSave.LastActiveTime = Timer.CurrentTime - 5000;
-		run.Run(8);
-		CloseHappyDancePopup();
-		run.Run(1);
-
+		using var run = ResumedAfter(5000);
 		Assert.Equal("1000", GameSave.OfflineClaimAmount);
 		Assert.Equal("1000 ", GameRun.Find<OfflineBonus>().OfflineBonusValue.text);
 		Assert.Empty(run.Exceptions);
@@ -206,8 +175,7 @@ public class EconomyTests
 	{
 		using var run = GameRun.Started();
 		GameSave.Gem = 25;
-		TableView table = Field<TableView>(SuperchargeTableView.Instance, "tableViewScript");
-		var tapBoost = (SuperchargeCell)table.GetCellAtRow(0);
+		var tapBoost = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 0);
 		Assert.Equal("   20", Field<Text>(tapBoost, "price").text);
 
 		tapBoost.OnButtonClicked();
@@ -217,7 +185,7 @@ public class EconomyTests
 		Assert.Equal("5", TopPanelReference.instance.TotalGem.text);
 		Assert.Equal(5, DataCenter.Instance.GetIncreaseByTap());
 
-		((SuperchargeCell)table.GetCellAtRow(1)).OnButtonClicked();
+		Cell<SuperchargeCell>(SuperchargeTableView.Instance, 1).OnButtonClicked();
 		run.Run(1);
 
 		Assert.Equal(5, GameSave.Gem);
@@ -232,7 +200,7 @@ public class EconomyTests
 	public void ASuperchargeForRealMoneySaysThereIsNoConnection()
 	{
 		using var run = GameRun.Started();
-		var cell = (SuperchargeCell)Field<TableView>(SuperchargeTableView.Instance, "tableViewScript").GetCellAtRow(3);
+		var cell = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 3);
 		Assert.Equal("$  4.99", Field<Text>(cell, "price").text);
 
 		cell.OnButtonClicked();
@@ -250,8 +218,7 @@ public class EconomyTests
 		using var run = GameRun.Started();
 		GameSave.Gem = 15;
 		DataCenter.Instance.RealTimeCash = 0;
-		TableView table = Field<TableView>(ExchangeTableView.Instance, "tableViewScript");
-		var cell = (ExchangeCell)table.GetCellAtRow(0);
+		var cell = Cell<ExchangeCell>(ExchangeTableView.Instance, 0);
 		Assert.Equal("600", Field<Text>(cell, "exchangeAmount").text);
 		Assert.Equal("10", Field<Text>(cell, "price").text);
 
@@ -344,7 +311,6 @@ public class EconomyTests
 		using (var first = GameRun.Started())
 		{
 			folder = first.SaveFolder;
-			WireUpgradeCells();
 			DataCenter.Instance.RealTimeCash = 1000;
 			GameSave.Gem = 42;
 			Assert.True(ActionController.Instance.InvestmentPurchase(1));
@@ -372,64 +338,24 @@ public class EconomyTests
 	}
 
 	/// <summary>
-	/// What the InGame scene wires into TapEffectController and the player leaves unset: the coin's start point of each of
-	/// the three screen columns, and the coin prefab (a TapAnimation with its icon's SpriteRenderer, its text's TextMesh
-	/// and its coin sprites). The blank coin Start made is dropped, so the next coin is made from the prefab.
+	/// The next start of a save owning a building, away for that many seconds with 100 not yet collected. Its first main
+	/// screen queues the one-time happy dance popup first; the user closes it.
 	/// </summary>
-	static void WireCoinEffect()
+	static GameRun ResumedAfter(int seconds)
 	{
-		var coin = new GameObject("TapEffect").AddComponent<TapAnimation>();
-		Field<GameObject>(coin, "currencyIcon").AddComponent<SpriteRenderer>();
-		Field<GameObject>(coin, "textObject").AddComponent<TextMesh>();
-		SetField(coin, "currencySprites", new[] { Sprite.Create(null, new Rect(), Vector2.zero) });
-		TapEffectController effects = TapEffectController.Instance;
-		SetField(effects, "refPoints", new[] { new GameObject("Left").transform, new GameObject("Middle").transform, new GameObject("Right").transform });
-		SetField(effects, "tapEffect", coin.transform);
-		SetField(effects, "tapEffects", new List<TapAnimation>());
-	}
-
-	/// <summary>The first main screen of a save queues the one-time happy dance popup first; the user closes it.</summary>
-	static void CloseHappyDancePopup()
-	{
-		SimplePopup dance = Array.Find(UnityEngine.Object.FindObjectsOfType<SimplePopup>(), p => p.name.StartsWith("HappyDancePopup"));
-		dance.CloseThisPopup();
-	}
-
-	/// <summary>
-	/// What the InGame scene wires into BaseUpgradeView and the player leaves unset: its two cells, the miner (row 0)
-	/// and the offline storage (row 1), each given its row as BaseUpgradeView.Start does.
-	/// </summary>
-	static List<UpgradeCell> WireUpgradeCells()
-	{
-		var cells = Field<List<UpgradeCell>>(BaseUpgradeView.Instance, "cellList");
-		for (int row = 0; row < 2; row++)
+		string folder;
+		using (var first = GameRun.Started())
 		{
-			var cell = new GameObject("UpgradeCell" + row).AddComponent<UpgradeCell>();
-			cell.transform.SetParent(BaseUpgradeView.Instance.transform);
-			cells.Add(cell);
-			cell.SetRowNumber(row);
+			folder = first.SaveFolder;
+			DataCenter.Instance.RealTimeCash = 60;
+			Assert.True(ActionController.Instance.InvestmentPurchase(1));
 		}
-		return cells;
-	}
-
-	static System.Reflection.FieldInfo FieldOf(object target, string name)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			if (field != null)
-				return field;
-		}
-		throw new MissingFieldException(target.GetType().Name, name);
-	}
-
-	static T Field<T>(object target, string name)
-	{
-		return (T)FieldOf(target, name).GetValue(target);
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		FieldOf(target, name).SetValue(target, value);
+		var run = new GameRun(folder);
+		GameSave.LastActiveTime = Timer.CurrentTime - seconds;
+		GameSave.OfflineClaimAmount = "100";
+		run.Run(8);
+		Array.Find(UnityEngine.Object.FindObjectsOfType<SimplePopup>(), p => p.name.StartsWith("HappyDancePopup")).CloseThisPopup();
+		run.Run(1);
+		return run;
 	}
 }

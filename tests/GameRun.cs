@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using Tacticsoft;
 using UnityEngine;
 using Xunit;
 
@@ -8,8 +10,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One launch of the game through the player's scenes, on a save folder of its own (a new one unless given), with
-/// every exception the game logs collected. Disposing it quits as the player does, which writes the save.
+/// One launch of the game through the player's scenes, each InGame wired as its scene would be (Scene.Wire), on a save
+/// folder of its own (a new one unless given), with every exception the game logs collected. Disposing it quits as the
+/// player does, which writes the save.
 /// </summary>
 public sealed class GameRun : IDisposable
 {
@@ -24,10 +27,13 @@ public sealed class GameRun : IDisposable
 		// What a new process starts with.
 		GameController.IsLoadedScene = false;
 		GameController.IsGameStart = false;
+		typeof(CustomizationController).GetField("characterAvaliability", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		if (birthday != null)
 			GameSave.Birthday = birthday;
 		Driver.LogReceived += OnLog;
 		Player.RegisterScenes();
+		// The scene's wiring after the player's InGame objects.
+		Driver.RegisterScene("InGame", () => { Player.BuildInGame(); Scene.Wire(); });
 		Driver.LoadScene("InitScene");
 	}
 
@@ -54,6 +60,34 @@ public sealed class GameRun : IDisposable
 	public static T Find<T>() where T : UnityEngine.Object
 	{
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	/// <summary>The live cell at a row of the TableView in a table's view.</summary>
+	public static T Cell<T>(Component view, int row) where T : TableViewCell
+	{
+		return (T)view.GetComponentInChildren<TableView>().GetCellAtRow(row);
+	}
+
+	/// <summary>An instance field, public or not, of the object's class or a base class.</summary>
+	static FieldInfo FieldOf(object target, string name)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (field != null)
+				return field;
+		}
+		throw new MissingFieldException(target.GetType().Name, name);
+	}
+
+	public static T Field<T>(object target, string name)
+	{
+		return (T)FieldOf(target, name).GetValue(target);
+	}
+
+	public static void SetField(object target, string name, object value)
+	{
+		FieldOf(target, name).SetValue(target, value);
 	}
 
 	public void Dispose()

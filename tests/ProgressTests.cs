@@ -1,12 +1,11 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using CalviNor;
 using DalriTra;
-using Tacticsoft;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 public class ProgressTests
 {
@@ -27,8 +26,7 @@ public class ProgressTests
 		using var run = GameRun.Started();
 		GameSave.Gem = 40;
 		double bonus = DataCenter.Instance.TapBonus;
-		TableView table = GameRun.Find<BuildingsTableView>().GetComponentInChildren<TableView>();
-		ResetButton cell = (ResetButton)table.GetCellAtRow(GameSetting.EffectiveResetGameLevel);
+		ResetButton cell = Cell<ResetButton>(BuildingsTableView.Instance, GameSetting.EffectiveResetGameLevel);
 		// Below the reset level (10 with no reset yet) the button does nothing.
 		BuyBuildings(run, 9);
 		SimplePopup before = PopupManager.Instance.activePopup;
@@ -89,31 +87,10 @@ public class ProgressTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	/// <summary>What the InGame scene gives the encounters that the player's blank scene objects lack: the warning arrow's
-	/// sprites for the UFO and the car, the UFO's two colliders, and the fortune's popup (hidden).</summary>
-	static void WireEncounters()
-	{
-		SetField(WarningController.Instance, "directionSprites", new[] { new Sprite(), new Sprite() });
-		SetField(WarningController.Instance, "uiIconSprites", new[] { new Sprite(), new Sprite() });
-		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
-		SetField(ufo, "buttonDetect", new[] { new GameObject("ufo").AddComponent<BoxCollider>(), new GameObject("car").AddComponent<BoxCollider>() });
-		GameObject fortunePopup = EncounterController.Instance.GetComponentInChildren<Fortune>().FortunePopUp;
-		fortunePopup.AddComponent<FortunePopUp>();
-		fortunePopup.SetActive(false);
-	}
-
-	static void SetField(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
 	[Fact]
 	public void After40IdleSecondsTheScreensaverStartsAndTheInfoBarShowsATip()
 	{
 		using var run = GameRun.Started();
-		WireEncounters();
-		// The info bar's GameInfoController is a scene object that no code reaches, so the player's InGame lacks it: placed here.
-		InformationBarController.Instance.gameObject.AddComponent<GameInfoController>();
 		Text bar = InformationBarController.Instance.GetComponentInChildren<Localize>().GetComponent<Text>();
 		run.Run(1);
 		string[] tips = { "txt_gameInfo_1", "txt_gameInfo_2", "txt_gameInfo_3", "txt_gameInfo_4" };
@@ -134,10 +111,9 @@ public class ProgressTests
 	{
 		using var run = GameRun.Started();
 		GameSave.Gem = 35;
-		// The shop is a page of the scene's menu that no code reaches, so the player's InGame lacks it: placed here.
-		CharacterShop shop = new GameObject("CharacterShop").AddComponent<CharacterShop>();
+		MenuController.Instance.SwitchMenu((int)MenuContent.Customization);
 		run.Run(1);
-		CharacterItem[] items = shop.GetComponentsInChildren<CharacterItem>();
+		CharacterItem[] items = GameRun.Find<CharacterShop>().GetComponentsInChildren<CharacterItem>();
 		Assert.Equal(4, items.Length);
 
 		// Mia, 30 gems: the row's button previews her and asks.
@@ -170,12 +146,11 @@ public class ProgressTests
 	public void StyleRowsShowLockedUntilTheMinerLevelTheyNeed()
 	{
 		using var run = GameRun.Started();
-		TableView table = GameRun.Find<UpgradesTableView>().GetComponentInChildren<TableView>();
 		Assert.Equal(1, GameSave.MinerLevel);
 		for (int row = 0; row < 4; row++)
 		{
 			StyleUpgrade style = DataCenter.Instance.StyleUpgradeList[row];
-			Text[] shown = table.GetCellAtRow(row).GetComponentsInChildren<Text>();
+			Text[] shown = Cell<StyleUpgradeCell>(UpgradesTableView.Instance, row).GetComponentsInChildren<Text>();
 			Assert.Contains(shown, t => t.text == Localization.Get(style.Name));
 			bool locked = Array.Exists(shown, t => t.text == string.Format(Localization.Get(style.Description), style.Condition));
 			Assert.Equal(style.Condition > 1, locked);

@@ -1,52 +1,16 @@
 using System.Collections.Generic;
-using System.Reflection;
 using CalviNor;
-using Tacticsoft;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 public class RewardTests
 {
-	static T GetField<T>(object target, string field)
-	{
-		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-	}
-
-	static void SetField(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	/// <summary>What the InGame scene holds and the player's blank scene objects lack: the tap-effect template (a flying coin,
-	/// TapAnimation, with its icon, text and a coin sprite; the controller's first copy is made again from it), and for the
-	/// UFO its two colliders and the warning arrow's sprites for the UFO and the car; the tap-bonus texts' end animation.</summary>
-	static void WireScene()
-	{
-		TapEffectController effects = TapEffectController.Instance;
-		TapAnimation coin = GetField<Transform>(effects, "tapEffect").gameObject.AddComponent<TapAnimation>();
-		GetField<GameObject>(coin, "currencyIcon").AddComponent<SpriteRenderer>();
-		GetField<GameObject>(coin, "textObject").AddComponent<TextMesh>();
-		SetField(coin, "currencySprites", new[] { new Sprite() });
-		GetField<List<TapAnimation>>(effects, "tapEffects").Clear();
-		SetField(WarningController.Instance, "directionSprites", new[] { new Sprite(), new Sprite() });
-		SetField(WarningController.Instance, "uiIconSprites", new[] { new Sprite(), new Sprite() });
-		BonusStatTextsController.Instance.Parent.AddComponent<Animation>();
-		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
-		SetField(ufo, "buttonDetect", new[] { new GameObject("ufo").AddComponent<BoxCollider>(), new GameObject("car").AddComponent<BoxCollider>() });
-	}
-
-	static BuildingCell FirstBuildingCell()
-	{
-		return (BuildingCell)BuildingsTableView.Instance.GetComponentInChildren<TableView>().GetCellAtRow(0);
-	}
-
 	[Fact]
 	public void BuyingTheTargetBuildingCompletesTheFirstTaskAndCollectingPaysItsRewardAndGivesTheNext()
 	{
 		using var run = GameRun.Started();
-		WireScene();
-		// The task banner is a part of the main screen's view.
-		TaskMainGame banner = new GameObject("TaskMainGame").AddComponent<TaskMainGame>();
+		TaskMainGame banner = GameRun.Find<TaskMainGame>();
 		run.Run(2);
 		// The first preset task: buy 1-3 of the next building.
 		Assert.Equal(1, GameSave.CurrentTask);
@@ -57,7 +21,7 @@ public class RewardTests
 		DataCenter.Instance.RealTimeCash = 1000;
 		for (int i = 0; i < target; i++)
 		{
-			FirstBuildingCell().OnButtonClicked();
+			Cell<BuildingCell>(BuildingsTableView.Instance, 0).OnButtonClicked();
 			run.Run(1);
 		}
 		Assert.Equal(0, GameSave.CurrentTask);
@@ -86,15 +50,14 @@ public class RewardTests
 	public void OwningTwentyFiveOfABuildingUnlocksItsAchievementAndCollectingPaysTheGemsOnce()
 	{
 		using var run = GameRun.Started();
-		WireScene();
 		GameSave.AddInvestmentByKey(1, 24);
 		DataCenter.Instance.RealTimeCash = 1e6;
-		FirstBuildingCell().OnButtonClicked();
+		Cell<BuildingCell>(BuildingsTableView.Instance, 0).OnButtonClicked();
 		run.Run(1);
 		Assert.True(GameSave.CheckAchievementStatus(1));
 		Assert.Equal(1, GameSave.AchievementCompleted);
 
-		var cell = (AchievementCell)AchievementsTableView.Instance.GetComponentInChildren<TableView>().GetCellAtRow(0);
+		var cell = Cell<AchievementCell>(AchievementsTableView.Instance, 0);
 		int gems = GameSave.Gem;
 		cell.CollectReward();
 		cell.CollectReward();
@@ -108,13 +71,16 @@ public class RewardTests
 	public void TheUfoSpawnsAfterItsTicksAndTappingItExplodesItAndPaysItsEffect()
 	{
 		using var run = GameRun.Started();
-		WireScene();
 		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
 		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
 		ufo.SetEncounter(10);   // armed again with the UFO's bag of notes (30 x income/s): 15-30 ticks to go
-		run.Run(13.5f);
+		// Ticks of the timer's handler, driven here: in game time a tick takes five steps of over 0.2 s (1.17 s at 30 frames a
+		// second), so 30 ticks outlast 30 s.
+		for (int i = 0; i < 14; i++)
+			EncounterController.Instance.OnTimerUpdate();
 		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
-		run.Run(17);
+		for (int i = 0; i < 16; i++)
+			EncounterController.Instance.OnTimerUpdate();
 		Assert.Equal(EncunterStatus.Playing, ufo.EncounterStatus);
 		Assert.True(WarningController.Instance.IsPlaying);
 
@@ -123,6 +89,7 @@ public class RewardTests
 		run.Run(0.9f);
 		Assert.Equal(cash + 30, DataCenter.Instance.RealTimeCash, 6);
 		Assert.Equal(1, GameSave.DestroyedUFO);
+		EncounterController.Instance.OnTimerUpdate();   // the next tick arms it again
 		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
 		Assert.Empty(run.Exceptions);
 	}
@@ -131,10 +98,8 @@ public class RewardTests
 	public void WithNoVideoTheUfoIsNeverTheVideoCarAndTheFortuneNeverShows()
 	{
 		using var run = GameRun.Started();
-		WireScene();
 		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
 		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
-		fortune.FortuneButton.SetActive(false);   // hidden in the scene until the fortune plays
 		Assert.False(PluginWrapper.Instance.IsVideoAvailable);
 		for (int i = 0; i < 100; i++)
 		{
@@ -152,10 +117,9 @@ public class RewardTests
 
 	static JukeBox OpenJukeBox(GameRun run, System.Action<CasinoView> button)
 	{
-		// The casino page is a part of the menu's view.
-		CasinoView casino = new GameObject("CasinoView").AddComponent<CasinoView>();
+		MenuController.Instance.SwitchMenu((int)MenuContent.Casino);
 		run.Run(1);
-		button(casino);
+		button(GameRun.Find<CasinoView>());
 		run.Run(1);
 		return GameRun.Find<JukeBox>();
 	}
@@ -172,7 +136,7 @@ public class RewardTests
 		Assert.InRange(reward, 15, 17);
 
 		// The reel's fade clips call the frame steps through animation events, until the last frame.
-		CasinoSpinController reel = GetField<CasinoSpinController>(box, "casinoAnimator");
+		CasinoSpinController reel = Field<CasinoSpinController>(box, "casinoAnimator");
 		for (int i = 0; i < 30 && GameRun.Find<LuckyDrawResultPopup>() == null; i++)
 		{
 			reel.EndFadeInTransition();
@@ -213,7 +177,7 @@ public class RewardTests
 
 		// Premium: the purchase needs the network, which this device lacks.
 		JukeBox.CurrentSpinType = SpinType.Premium;
-		GetField<List<int>>(box, "bonusList").Clear();
+		Field<List<int>>(box, "bonusList").Clear();
 		SetField(box, "isSpinning", false);
 		box.OnClickSpin();
 		Assert.Equal("txt_connection_fail", PopupManager.Instance.activePopup.popupparams.description);
@@ -230,7 +194,7 @@ public class RewardTests
 		Assert.Equal(130, DataCenter.Instance.RealTimeCash, 6);
 		GameSave.AddInvestmentByKey(1, 24);
 		DataCenter.Instance.RealTimeCash = 1e6;
-		FirstBuildingCell().OnButtonClicked();
+		Cell<BuildingCell>(BuildingsTableView.Instance, 0).OnButtonClicked();
 		double income = DataCenter.Instance.BasicInvestmentIncrease, cash = DataCenter.Instance.RealTimeCash;
 		Assert.True(income > 1);
 		BonusEffectController.ExecuteBonusEffect(10);
@@ -250,7 +214,6 @@ public class RewardTests
 	public void ATimedTapBoostMultipliesTapsUntilItsPeriodEnds()
 	{
 		using var run = GameRun.Started();
-		WireScene();
 		BonusEffectController.ExecuteBonusEffect(12);   // taps x2 for 20 s
 		Assert.True(BonusEffectController.IsTapEffectCounting);
 		Assert.Equal(2, DataCenter.Instance.TemporaryTapBonus);

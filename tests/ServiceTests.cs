@@ -1,12 +1,10 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using CalviNor;
 using Muneris.Virtualgood;
-using Tacticsoft;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The services the game reaches and that aren't here (store, ads, cloud save, game services, Facebook, PlayFab),
@@ -14,11 +12,6 @@ using Xunit;
 /// </summary>
 public class ServiceTests
 {
-	static GemCell StoreCell(int row)
-	{
-		return (GemCell)GemTableView.Instance.GetComponentInChildren<TableView>().GetCellAtRow(row);
-	}
-
 	static string[] Texts(Component view)
 	{
 		return view.GetComponentsInChildren<Text>(true).Select(t => t.text).ToArray();
@@ -29,47 +22,6 @@ public class ServiceTests
 	{
 		SimplePopup popup = PopupManager.Instance.activePopup;
 		return popup != null && popup.gameObject.activeSelf ? popup : null;
-	}
-
-	static T GetField<T>(object target, string field)
-	{
-		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-	}
-
-	static void SetField(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	/// <summary>What the InGame scene wires into TapEffectController and the player leaves unset: the flying-gem template
-	/// (a TapAnimation with its icon and text).</summary>
-	static void WireTapEffect()
-	{
-		TapEffectController effects = TapEffectController.Instance;
-		TapAnimation coin = GetField<Transform>(effects, "tapEffect").gameObject.AddComponent<TapAnimation>();
-		GetField<GameObject>(coin, "currencyIcon").AddComponent<SpriteRenderer>();
-		GetField<GameObject>(coin, "textObject").AddComponent<TextMesh>();
-		SetField(coin, "currencySprites", new[] { new Sprite() });
-		GetField<List<TapAnimation>>(effects, "tapEffects").Clear();
-	}
-
-	/// <summary>What the InGame scene wires into MenuController and the player leaves unset: a button and a sliding
-	/// panel for each MenuContent, Building to GameService; the button images are read in Start, so it runs again.</summary>
-	static UITweenPosition[] WireBottomMenu()
-	{
-		MenuController menu = MenuController.Instance;
-		var buttons = new Button[6];
-		var panels = new UITweenPosition[6];
-		for (int i = 0; i < 6; i++)
-		{
-			buttons[i] = new GameObject("MenuButton" + i).AddComponent<Button>();
-			panels[i] = new GameObject("MenuPanel" + i).AddComponent<UITweenPosition>();
-			panels[i].gameObject.SetActive(false);
-		}
-		SetField(menu, "menuButtons", buttons);
-		SetField(menu, "menuAnimations", panels);
-		typeof(MenuController).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, null);
-		return panels;
 	}
 
 	static SettingMenu OpenSettings(GameRun run)
@@ -89,7 +41,7 @@ public class ServiceTests
 	{
 		using var run = GameRun.Started();
 		int gems = GameSave.Gem;
-		GemCell pack = StoreCell(0);
+		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
 		Assert.Contains("100 Gems", Texts(pack));
 		Assert.Contains("$ 0.99", Texts(pack));
 
@@ -117,7 +69,7 @@ public class ServiceTests
 			using var run = GameRun.Started();
 			int gems = GameSave.Gem;
 			// The store's price replaces the table's "$ " price.
-			Assert.Contains("0.99", Texts(StoreCell(0)));
+			Assert.Contains("0.99", Texts(Cell<GemCell>(GemTableView.Instance, 0)));
 
 			PluginWrapper.Instance.PurchaseProduct("gems_100");
 			run.Run(1);
@@ -167,7 +119,7 @@ public class ServiceTests
 	{
 		using var run = GameRun.Started();
 		int gems = GameSave.Gem;
-		GemCell free = StoreCell(3);
+		GemCell free = Cell<GemCell>(GemTableView.Instance, 3);
 		Assert.Contains("1 Free Gem", Texts(free));
 		Assert.Contains("Watch", Texts(free));
 		Assert.False(free.GetComponentsInChildren<Button>(true).Single().interactable);
@@ -268,7 +220,7 @@ public class ServiceTests
 		Assert.Null(Shown());
 		Assert.False(Facebook.Unity.FB.IsLoggedIn);
 		// The invite is not left pending: a second one goes through the same way.
-		Assert.False(GetField<bool>(FacebookController.Instance, "fbRequesting"));
+		Assert.False(Field<bool>(FacebookController.Instance, "fbRequesting"));
 		Assert.Empty(run.Exceptions);
 	}
 
@@ -288,8 +240,8 @@ public class ServiceTests
 		ActionController.Instance.UpdateFriendBonus();
 		page.RefreshData();
 		Assert.Equal(1, PlayFabHelper.FriendCount);
-		Assert.Equal("1", GetField<Text>(page, "friendCount").text);
-		Assert.Equal((GameSave.TotalPeopleCount + 10).ToString(), GetField<Text>(page, "peopleCount").text);
+		Assert.Equal("1", Field<Text>(page, "friendCount").text);
+		Assert.Equal((GameSave.TotalPeopleCount + 10).ToString(), Field<Text>(page, "peopleCount").text);
 		Assert.Empty(run.Exceptions);
 	}
 
@@ -299,7 +251,6 @@ public class ServiceTests
 	public void AFriendCodeWaitsForTheLogInAndTheFriendRewardIsPaidOnce()
 	{
 		using var run = GameRun.Started();
-		WireTapEffect();
 		// The ranking popup's referral page.
 		ReferralPage page = new GameObject("ReferralPage").AddComponent<ReferralPage>();
 		InputField input = page.GetComponentInChildren<InputField>();
@@ -311,7 +262,7 @@ public class ServiceTests
 		Assert.Equal("[\"ABC123\"]", GameSave.FriendWaitingList);
 		Assert.Empty(PlayFabManager.Instance.FriendGameData);
 
-		Button collect = GetField<Button>(page, "collectButton");
+		Button collect = Field<Button>(page, "collectButton");
 		Assert.True(collect.interactable);
 		int gems = GameSave.Gem;
 		page.CollectAllReward();
@@ -450,7 +401,7 @@ public class ServiceTests
 	public void TheBottomMenuSwitchesPanelsAndTheSameButtonHidesThem()
 	{
 		using var run = GameRun.Started();
-		UITweenPosition[] panels = WireBottomMenu();
+		var panels = Field<UITweenPosition[]>(MenuController.Instance, "menuAnimations");
 
 		MenuController.Instance.SwitchMenu((int)MenuContent.Purchase);
 		run.Run(1);
