@@ -9,11 +9,10 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-	public class PlayGamesPlatform : ISocialPlatform
+	public class PlayGamesPlatform : LocalPlatform
 	{
 		private static PlayGamesPlatform instance;
 
-		private readonly ILocalUser user = new SignedOutUser();
 		private readonly ISavedGameClient savedGame = new UnavailableSavedGameClient();
 
 		private PlayGamesPlatform()
@@ -45,11 +44,6 @@ namespace GooglePlayGames
 			return Instance;
 		}
 
-		public ILocalUser localUser
-		{
-			get { return user; }
-		}
-
 		public ISavedGameClient SavedGame
 		{
 			get { return savedGame; }
@@ -61,24 +55,6 @@ namespace GooglePlayGames
 		}
 
 		public void SignOut()
-		{
-		}
-
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			if (callback != null) callback(false);
-		}
-
-		public void ReportScore(long score, string board, Action<bool> callback)
-		{
-			if (callback != null) callback(false);
-		}
-
-		public void ShowAchievementsUI()
-		{
-		}
-
-		public void ShowLeaderboardUI()
 		{
 		}
 	}

@@ -22,7 +22,7 @@ namespace UnityEngine.SocialPlatforms
 	}
 
 	/// <summary>A user who is not signed in; signing in fails.</summary>
-	internal class SignedOutUser : ILocalUser
+	public class SignedOutUser : ILocalUser
 	{
 		public bool authenticated
 		{
@@ -35,8 +35,9 @@ namespace UnityEngine.SocialPlatforms
 		}
 	}
 
-	/// <summary>The platform before any other is activated: not signed in, every report fails.</summary>
-	internal class LocalPlatform : ISocialPlatform
+	/// <summary>The platform before any other is activated (and the base of the Play Games one): not signed in, every
+	/// report fails.</summary>
+	public class LocalPlatform : ISocialPlatform
 	{
 		private readonly ILocalUser user = new SignedOutUser();
 

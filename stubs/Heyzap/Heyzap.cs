@@ -12,7 +12,8 @@ namespace Heyzap
 		}
 	}
 
-	public static class HZInterstitialAd
+	/// <summary>What both ad kinds offer; nothing is ever available.</summary>
+	public class HZAd
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
 
@@ -34,25 +35,11 @@ namespace Heyzap
 		}
 	}
 
-	public static class HZIncentivizedAd
+	public class HZInterstitialAd : HZAd
 	{
-		public delegate void AdDisplayListener(string adState, string adTag);
+	}
 
-		public static void SetDisplayListener(AdDisplayListener displayListener)
-		{
-		}
-
-		public static void Fetch()
-		{
-		}
-
-		public static bool IsAvailable()
-		{
-			return false;
-		}
-
-		public static void Show()
-		{
-		}
+	public class HZIncentivizedAd : HZAd
+	{
 	}
 }
