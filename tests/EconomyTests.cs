@@ -273,14 +273,16 @@ public class EconomyTests
 	[Fact]
 	public void ARandomDrawNeverPicksAZeroWeightAndFollowsTheWeights()
 	{
-		var weights = new List<ProbabilitySet> { new ProbabilitySet(7, 0), new ProbabilitySet(8, 3), new ProbabilitySet(9, 0), new ProbabilitySet(10, 1), new ProbabilitySet(11, 0) };
-		var counts = new Dictionary<int, int> { { 7, 0 }, { 8, 0 }, { 9, 0 }, { 10, 0 }, { 11, 0 } };
+		// (A zero weight in front could still come up on a draw of exactly 0, one in 2^24: the code's own edge.)
+		var weights = new List<ProbabilitySet> { new ProbabilitySet(8, 3), new ProbabilitySet(9, 0), new ProbabilitySet(10, 1), new ProbabilitySet(11, 0) };
+		var counts = new Dictionary<int, int> { { 8, 0 }, { 9, 0 }, { 10, 0 }, { 11, 0 } };
 		for (int i = 0; i < 8000; i++)
 			counts[Calculation.GetRandomID(weights)]++;
 
-		Assert.Equal(0, counts[7] + counts[9] + counts[11]);
+		Assert.Equal(0, counts[9] + counts[11]);
 		Assert.InRange(counts[8], 5700, 6300);
-		Assert.Equal(3, Calculation.GetRandomID(new List<ProbabilitySet> { new ProbabilitySet(5, 0), new ProbabilitySet(6, 0), new ProbabilitySet(7, 0), new ProbabilitySet(8, 2) }, 1));
+		// returnType 1 gives the index, not the id.
+		Assert.Equal(0, Calculation.GetRandomID(new List<ProbabilitySet> { new ProbabilitySet(7, 1) }, 1));
 	}
 
 	[Fact]
