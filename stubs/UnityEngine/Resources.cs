@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -132,17 +131,8 @@ namespace UnityEngine
 					string[] target = line.Substring(0, eq).Trim().Split('.');
 					Component host = root.GetComponent(FindComponentType(target[0]));
 					for (int i = 1; i < target.Length - 1; i++)
-						host = (Component)host.GetType().GetField(target[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(host);
-					string[] values = line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					// A single reference field: the object it refers to carries the named components too (a RectTransform that is a button).
-					object single = host.GetType().GetField(target[target.Length - 1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(host);
-					if (single is Component || single is GameObject)
-					{
-						foreach (string value in values)
-							(single as GameObject ?? ((Component)single).gameObject).AddComponent(FindComponentType(value));
-						continue;
-					}
-					SerializedFields.Set(host, target[target.Length - 1], values);
+						host = (Component)SerializedFields.Get(host, target[i]);
+					SerializedFields.Set(host, target[target.Length - 1], line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), FindComponentType);
 					continue;
 				}
 				Type type = FindComponentType(line);

@@ -131,11 +131,24 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Fills a serialized array or List field of a view's component from its .prefab line: blank assets named by
-		/// the values (a sprite set), or for components and GameObjects as many blank children as the one value says.</summary>
-		internal static void Set(Component host, string field, string[] values)
+		internal static object Get(Component host, string field)
+		{
+			return Array.Find(Of(host.GetType()), x => x.Name == field).GetValue(host);
+		}
+
+		/// <summary>Applies a view's .prefab line to a serialized field: a single reference gets the named components put on
+		/// the object it refers to; an array or List field gets blank assets named by the values (a sprite set), or for
+		/// components and GameObjects as many blank children as the one value says.</summary>
+		internal static void Set(Component host, string field, string[] values, Func<string, Type> componentType)
 		{
 			FieldInfo f = Array.Find(Of(host.GetType()), x => x.Name == field);
+			object single = f.GetValue(host);
+			if (single is Component || single is GameObject)
+			{
+				foreach (string value in values)
+					(single as GameObject ?? ((Component)single).gameObject).AddComponent(componentType(value));
+				return;
+			}
 			Type type = f.FieldType, element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 			bool children = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
 			var items = new List<object>();
