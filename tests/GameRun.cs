@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -10,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One launch of the game through the player's scenes, each InGame wired as its scene would be (Scene.Wire), on a save
+/// One launch of the game through the player's scenes, as the player registers them, on a save
 /// folder of its own (a new one unless given), with every exception the game logs collected. Disposing it quits as the
 /// player does, which writes the save.
 /// </summary>
@@ -32,18 +33,24 @@ public sealed class GameRun : IDisposable
 			GameSave.Birthday = birthday;
 		Driver.LogReceived += OnLog;
 		Player.RegisterScenes();
-		// The scene's wiring after the player's InGame objects.
-		Driver.RegisterScene("InGame", () => { Player.BuildInGame(); Scene.Wire(); });
 		Driver.LoadScene("InitScene");
 	}
 
-	/// <summary>A launch with a birthday of age saved, run until the game has started and the first tutorial is over.</summary>
+	/// <summary>A launch with a birthday of age saved, run until the game has started and the first tutorial is over
+	/// (the planet named).</summary>
 	public static GameRun Started()
 	{
 		var run = new GameRun(null, new DateTime(1990, 1, 1).ToString());
-		run.Run(8);
+		run.Play("wait 6", "type nameInputField Nova", "tap InputFieldOKButton", "wait 2");
 		Assert.True(GameController.IsGameStart);
+		Assert.False(GameSave.IsTutorial);
 		return run;
+	}
+
+	/// <summary>The player's typed input: runs frames until every line has run.</summary>
+	public void Play(params string[] lines)
+	{
+		Player.Run(new ConcurrentQueue<string>(lines), float.PositiveInfinity, false, true);
 	}
 
 	void OnLog(LogType type, string text)

@@ -236,7 +236,7 @@ public class ServiceTests
 		Assert.False(PlayFabManager.IsLoggedIn);
 		Assert.Empty(PlayFabManager.Instance.FriendGameData);
 		// The popup's ranking page.
-		RankingPage page = new GameObject("RankingPage").AddComponent<RankingPage>();
+		RankingPage page = Shown().GetComponent<RankingPage>();
 		ActionController.Instance.UpdateFriendBonus();
 		page.RefreshData();
 		Assert.Equal(1, PlayFabHelper.FriendCount);
@@ -252,7 +252,9 @@ public class ServiceTests
 	{
 		using var run = GameRun.Started();
 		// The ranking popup's referral page.
-		ReferralPage page = new GameObject("ReferralPage").AddComponent<ReferralPage>();
+		BuildingsTableView.Instance.ShowSocialRankingPopup();
+		run.Run(2);
+		ReferralPage page = Shown().GetComponent<ReferralPage>();
 		InputField input = page.GetComponentInChildren<InputField>();
 		page.OnFriendInputConfirm();
 		Assert.Equal(string.Empty, GameSave.FriendWaitingList);
@@ -338,8 +340,7 @@ public class ServiceTests
 		}
 	}
 
-	// J36: a language button sets and saves the language and the labels refresh (there is only an English table, so
-	// another language shows the keys); English brings the text back.
+	// J36: a language button sets and saves the language and the labels refresh in it; English brings the text back.
 	[Fact]
 	public void TheLanguageButtonSwitchesTheLanguageAndTheLabelsRefresh()
 	{
@@ -355,7 +356,7 @@ public class ServiceTests
 			run.Run(2);
 			Assert.Equal("French", Localization.language);
 			Assert.Equal("French", GameSave.Language);
-			Assert.Equal("txt_notice", label.text);
+			Assert.Equal("Avis", label.text);
 			Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
 			Assert.Same(settings.LanguageBgSprite[1], settings.LanguageBg[1].sprite);
 			Assert.Same(settings.LanguageBgSprite[0], settings.LanguageBg[0].sprite);
@@ -393,6 +394,34 @@ public class ServiceTests
 		}
 		Assert.Equal(1, raised);
 		Assert.Equal("Notice", Localization.Get("txt_notice"));
+	}
+
+	// J36: each language the settings offer has a table with exactly English's keys, in its order, and the same
+	// placeholders in each text.
+	[Fact]
+	public void EveryLanguageOfTheSettingsHasATableWithEnglishKeysAndPlaceholders()
+	{
+		using var run = GameRun.Started();
+		var english = Table("English");
+		foreach (string language in Field<string[]>(OpenSettings(run), "LanguageArray"))
+		{
+			var table = Table(language);
+			Assert.Equal(english.Select(e => e.Key), table.Select(e => e.Key));
+			foreach (var (entry, text) in english.Zip(table.Select(e => e.Value)))
+				Assert.Equal(Placeholders(entry.Value), Placeholders(text));
+		}
+	}
+
+	static (string Key, string Value)[] Table(string language)
+	{
+		var asset = Resources.Load<TextAsset>("Localization/" + language);
+		Assert.NotNull(asset);
+		return System.Text.Json.JsonDocument.Parse(asset.text).RootElement.EnumerateObject().Select(p => (p.Name, p.Value.GetString())).ToArray();
+	}
+
+	static string Placeholders(string text)
+	{
+		return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"\{\d+\}").Select(m => m.Value).OrderBy(v => v));
 	}
 
 	// J40: a bottom-menu button opens its panel; another switches to its panel and closes the first; the same one

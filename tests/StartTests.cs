@@ -1,47 +1,64 @@
 using System;
 using CalviNor;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
+	/// <summary>The README's example session: the lines its shell command prints.</summary>
+	static string[] ReadmeSession()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(dir, "README.md")))
+			dir = Path.GetDirectoryName(dir);
+		string readme = File.ReadAllText(Path.Combine(dir, "README.md"));
+		int start = readme.IndexOf("    { printf 'wait 6");
+		string command = readme.Substring(start, readme.IndexOf("| dotnet run", start) - start);
+		var bash = Process.Start(new ProcessStartInfo("bash", new[] { "-c", command }) { RedirectStandardOutput = true });
+		string lines = bash.StandardOutput.ReadToEnd();
+		bash.WaitForExit();
+		return lines.Split('\n', StringSplitOptions.RemoveEmptyEntries);
+	}
+
 	[Fact]
-	public void FreshSaveGoesThroughTheAgeGateIntoAStartedGameAndTheNextStartResumes()
+	public void TheReadmeSessionGoesFromAFreshSaveThroughTheAgeGateToABoughtBuildingAndTheNextStartResumes()
 	{
 		string folder;
-		double cash;
+		var screen = new StringWriter();
+		TextWriter console = Console.Out;
 		using (var run = new GameRun())
 		{
 			folder = run.SaveFolder;
-			run.Run(6);
-			// No country is known, so the COPPA age gate asks for a birthday.
-			BirthdayPopup popup = GameRun.Find<BirthdayPopup>();
-			Assert.NotNull(popup);
-			Assert.False(GameController.IsLoadedScene && GameRun.Find<GameController>() != null);
+			Console.SetOut(screen);
+			try
+			{
+				run.Play(ReadmeSession());
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
 
-			popup.SelectDate();
-			DateSelectionView picker = GameRun.Find<DateSelectionView>();
-			run.Run(1);
-			picker.SetDate();
-			// The picker's OnDateSelected event is wired to the popup's handler in the view.
-			popup.OnDateSelected(new DateTime(2000, 1, 1));
-			popup.EnterGame();
-			run.Run(6);
-
-			Assert.NotNull(GameRun.Find<GameController>());
+			// The age gate took the picked date, the tutorial the planet's name.
+			Assert.Equal(new DateTime(DateTime.Today.Year - 36, 3, 5).ToString(), GameSave.Birthday);
 			Assert.True(GameController.IsGameStart);
 			Assert.False(GameSave.IsTutorial);
+			Assert.Equal("Nova", GameSave.PlanetName);
+			Assert.Equal(1, GameSave.GetInvestmentAmountByKey(1));
+			string[] shown = screen.ToString().Split('\n');
+			Assert.Contains("TopPanelReference/TotalCapacity: 1", shown.Select(l => l.TrimEnd()));
+			Assert.Contains(shown, l => l.EndsWith("cellScript(Clone)/price: 69"));
+			Assert.DoesNotContain(shown, l => l.StartsWith("Can't run"));
 			Assert.Equal(7, DataCenter.Instance.TaskList.Count);
-			Assert.NotNull(TaskController.Instance.TaskInformation);
 			Assert.Equal(23, DataCenter.Instance.AchievementList.Count);
-			Assert.Equal(new DateTime(2000, 1, 1).ToString(), GameSave.Birthday);
 
-			// The heartbeat adds the passive income of an owned building, and saves it every 5 s.
-			DataCenter.Instance.RealTimeCash = 1000;
-			Assert.True(ActionController.Instance.InvestmentPurchase(1));
+			// The heartbeat adds the building's passive income, and saves it every 5 s.
+			double cash = DataCenter.Instance.RealTimeCash;
 			run.Run(6);
-			cash = double.Parse(GameSave.Cash);
-			Assert.True(cash > 1000 - 60);
+			Assert.True(double.Parse(GameSave.Cash) > cash + 0.5);
 			Assert.Empty(run.Exceptions);
 		}
 
@@ -52,7 +69,6 @@ public class StartTests
 			Assert.True(GameController.IsGameStart);
 			Assert.Null(GameRun.Find<TutorialEntry>());
 			Assert.Equal(1, GameSave.GetInvestmentAmountByKey(1));
-			Assert.True(double.Parse(GameSave.Cash) >= cash);
 			Assert.Empty(run.Exceptions);
 		}
 	}

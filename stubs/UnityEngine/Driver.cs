@@ -32,6 +32,21 @@ namespace UnityEngine
 				PlayerLoop.LoadPendingScene();
 		}
 
+		/// <summary>Holds a key down for the next frame (KeyCode.None: a touch, which only counts as any key).</summary>
+		public static void PressKey(KeyCode key)
+		{
+			if (key != KeyCode.None)
+				Input.down.Add(key);
+			Input.anyDown = true;
+		}
+
+		/// <summary>Where the pointer is on the screen (Input.mousePosition).</summary>
+		public static Vector3 PointerPosition
+		{
+			get { return Input.pointer; }
+			set { Input.pointer = value; }
+		}
+
 		/// <summary>Runs frames.</summary>
 		public static void Step(int frames = 1)
 		{
@@ -59,6 +74,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			PlayerLoop.Reset();
+			Input.EndFrame();
+			Input.pointer = Vector3.zero;
 			Resources.Forget();
 			PlayerPrefs.Forget();
 			FrameTime = DefaultFrameTime;

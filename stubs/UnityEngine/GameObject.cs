@@ -81,6 +81,15 @@ namespace UnityEngine
 			return null;
 		}
 
+		public T[] GetComponents<T>()
+		{
+			var list = new List<T>();
+			foreach (Component c in components)
+				if (!c.destroyed && c is T found)
+					list.Add(found);
+			return list.ToArray();
+		}
+
 		public T GetComponentInChildren<T>()
 		{
 			return GetComponentInChildren<T>(false);

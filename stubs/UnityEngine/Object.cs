@@ -94,6 +94,11 @@ namespace UnityEngine
 			return (T)PlayerLoop.FindObjectOfType(typeof(T));
 		}
 
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return PlayerLoop.FindObjectsOfType(type).ToArray();
+		}
+
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			return PlayerLoop.FindObjectsOfType(typeof(T)).ConvertAll(o => (T)o).ToArray();

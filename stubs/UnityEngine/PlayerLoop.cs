@@ -429,6 +429,7 @@ namespace UnityEngine
 			}
 			finally
 			{
+				Input.EndFrame();
 				inFrame = false;
 				inEndOfFrame = false;
 			}

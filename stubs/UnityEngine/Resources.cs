@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine's Resources: loads from the folder "Resources" beside the running assembly.
 // A TextAsset from <path>.json/.txt/.csv/.bytes; a prefab from <path>.prefab, a text file naming the components
-// its root carries, one class name a line (blank lines and lines starting with '#' are skipped), and where a view
-// can't work without them, lines "Class.field = values" that fill an array or List field: blank assets named by the
+// its root carries, one class name a line (blank lines and lines starting with '#' are skipped; "Child/Class" puts
+// the class on a new child of that name), and where a view can't work without them, lines "Class.field = values" that fill an array or List field: blank assets named by the
 // values (a sprite set), or as many blank children as the value says (see SerializedFields.Set); for a single
-// reference field, "Class.field = Class2" puts Class2 on the object the field refers to; any other asset
+// reference field, "Class.field = Class2" puts Class2 on the object the field refers to; for an event field,
+// "Class.field = Class2.Method" makes it call that public method of the root's Class2; any other asset
 // type gives a blank placeholder named after the last part of the path. Loaded assets are cached by path.
 using System;
 using System.Collections.Generic;
@@ -135,11 +136,20 @@ namespace UnityEngine
 					SerializedFields.Set(host, target[target.Length - 1], line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), FindComponentType);
 					continue;
 				}
+				// "Child/Class": a child of that name carries the class (an object the code finds by name).
+				GameObject owner = root;
+				int slash = line.IndexOf('/');
+				if (slash > 0)
+				{
+					owner = new GameObject(line.Substring(0, slash));
+					owner.transform.SetParent(root.transform, false);
+					line = line.Substring(slash + 1);
+				}
 				Type type = FindComponentType(line);
 				if (type == null)
 					Debug.LogError("Prefab '" + path + "': no component class named '" + line + "'.");
 				else
-					root.AddComponent(type);
+					owner.AddComponent(type);
 			}
 			return root;
 		}

@@ -136,13 +136,20 @@ namespace UnityEngine
 			return Array.Find(Of(host.GetType()), x => x.Name == field).GetValue(host);
 		}
 
-		/// <summary>Applies a view's .prefab line to a serialized field: a single reference gets the named components put on
+		/// <summary>Applies a view's .prefab line to a serialized field: an event gets a persistent call of "Class.Method" on the
+		/// view's root; a single reference gets the named components put on
 		/// the object it refers to; an array or List field gets blank assets named by the values (a sprite set), or for
 		/// components and GameObjects as many blank children as the one value says.</summary>
 		internal static void Set(Component host, string field, string[] values, Func<string, Type> componentType)
 		{
 			FieldInfo f = Array.Find(Of(host.GetType()), x => x.Name == field);
 			object single = f.GetValue(host);
+			if (single is Events.UnityEventBase unityEvent)
+			{
+				int dot = values[0].LastIndexOf('.');
+				unityEvent.AddPersistentListener(host.transform.root.gameObject.GetComponent(componentType(values[0].Substring(0, dot))), values[0].Substring(dot + 1));
+				return;
+			}
 			if (single is Component || single is GameObject)
 			{
 				foreach (string value in values)

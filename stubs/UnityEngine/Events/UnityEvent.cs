@@ -13,7 +13,7 @@ namespace UnityEngine.Events
 
 		public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
-		public void Invoke() { InvokeCalls<UnityAction>(call => call()); }
+		public void Invoke() { InvokeCalls<UnityAction>(new object[0], call => call()); }
 	}
 
 	[Serializable]
@@ -25,6 +25,6 @@ namespace UnityEngine.Events
 
 		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
-		public void Invoke(T0 arg0) { InvokeCalls<UnityAction<T0>>(call => call(arg0)); }
+		public void Invoke(T0 arg0) { InvokeCalls<UnityAction<T0>>(new object[] { arg0 }, call => call(arg0)); }
 	}
 }

@@ -1,15 +1,15 @@
 // Stand-in for the Unity engine's ScrollRect: a scroll view over its content (serialized, so a new ScrollRect gets
-// a blank content object as an unassigned field loads). Dragging is reported through OnBeginDrag/OnEndDrag; after
-// a drag, LateUpdate carries the content on with its velocity, which slows by decelerationRate per second and
-// stops under 1 unit per second, and each move invokes onValueChanged with the normalized scroll position (no
-// elastic bounds here).
+// a blank content object as an unassigned field loads). A drag moves the content by the pointer's delta on the
+// axes it scrolls, between OnBeginDrag and OnEndDrag; after a drag, LateUpdate carries the content on with its
+// velocity, which slows by decelerationRate per second and stops under 1 unit per second, and each move invokes
+// onValueChanged with the normalized scroll position (no elastic bounds here).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class ScrollRect : UIBehaviour, IBeginDragHandler, IEndDragHandler
+	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		[Serializable]
 		public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -38,6 +38,15 @@ namespace UnityEngine.UI
 		{
 			if (IsActive())
 				dragging = true;
+		}
+
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (!dragging || !IsActive())
+				return;
+			Vector2 position = content.anchoredPosition;
+			content.anchoredPosition = new Vector2(position.x + (horizontal ? eventData.delta.x : 0f), position.y + (vertical ? eventData.delta.y : 0f));
+			onValueChanged.Invoke(NormalizedPosition());
 		}
 
 		public virtual void OnEndDrag(PointerEventData eventData)
