@@ -1,5 +1,5 @@
 // Part of the engine stand-in (no Unity counterpart): the objects of the running game and the player loop that
-// drives them as the engine does (messages, coroutines, invokes, deferred destroys, scene loads, time).
+// drives them as the engine does (messages, coroutines, invokes, deferred destroys, scene loads, time, playing sounds).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -436,6 +436,7 @@ namespace UnityEngine
 			realClock += Driver.FrameTime;
 			Time.currentTime = (float)clock;
 			Time.unscaledTime = (float)realClock;
+			AudioSource.Advance(Driver.FrameTime * Time.timeScale);
 		}
 
 		static void RunStarts()
@@ -538,6 +539,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			destroys.Clear();
+			AudioSource.playing.Clear();
 			creating.Clear();
 			scenes.Clear();
 			pendingScene = null;
