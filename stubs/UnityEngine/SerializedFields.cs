@@ -137,8 +137,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Applies a view's .prefab line to a serialized field: a single reference gets the named components put on
-		/// the object it refers to; an array or List field gets blank assets named by the values (a sprite set), or for
-		/// components and GameObjects as many blank children as the one value says.</summary>
+		/// the object it refers to, and then refers to one of those that is of its type (a list's cell class); an array or
+		/// List field gets blank assets named by the values (a sprite set), or for components and GameObjects as many blank
+		/// children as the one value says.</summary>
 		internal static void Set(Component host, string field, string[] values, Func<string, Type> componentType)
 		{
 			FieldInfo f = Array.Find(Of(host.GetType()), x => x.Name == field);
@@ -146,7 +147,11 @@ namespace UnityEngine
 			if (single is Component || single is GameObject)
 			{
 				foreach (string value in values)
-					(single as GameObject ?? ((Component)single).gameObject).AddComponent(componentType(value));
+				{
+					Component added = (single as GameObject ?? ((Component)single).gameObject).AddComponent(componentType(value));
+					if (f.FieldType.IsInstanceOfType(added))
+						f.SetValue(host, added);
+				}
 				return;
 			}
 			Type type = f.FieldType, element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
