@@ -72,7 +72,7 @@ public class ProgressTests
 		MusicPlayerPopUp popup = MusicPlayerPopUp.instance;
 		Assert.NotNull(popup);
 		Assert.True(popup.gameObject.activeInHierarchy);
-		// The library tab: the default song list is empty and there is no native library.
+		// The library tab: songs are imported on a start past the tutorial (MusicTests); there is no native library.
 		popup.showLibrary();
 		Assert.Equal(0, MusicPlayerNew.Instance.Songs.Count);
 		Assert.Null(popup.GetLibraryCell(0));
