@@ -77,7 +77,8 @@ public class TypedInput
 		return found;
 	}
 
-	/// <summary>`Class.Method args` or `Class#N.Method args`: the public handler on the N-th live object of that class.</summary>
+	/// <summary>`Class.Method args` or `Class#N.Method args`: the public handler on the N-th live object of that class (an
+	/// argument left out takes its default).</summary>
 	static void Call(string[] words)
 	{
 		int dot = words[0].LastIndexOf('.');
@@ -99,12 +100,13 @@ public class TypedInput
 		if (index >= live.Length)
 			throw new ArgumentException("no live " + className + (index > 0 ? " #" + index : ""));
 		string[] args = words.Skip(1).ToArray();
-		foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(m => m.Name == methodName && m.GetParameters().Length == args.Length))
+		foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(m => m.Name == methodName
+			&& m.GetParameters().Count(p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters().Length))
 		{
 			object[] values;
 			try
 			{
-				values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+				values = method.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
 			}
 			catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidCastException)
 			{

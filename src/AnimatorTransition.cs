@@ -24,15 +24,16 @@ public class AnimatorTransition : MonoBehaviour {
     protected TransitionEndCallback callback;
 
     /// <summary>
-    /// OnFadedIn and OnFadedOut do the same thing: the first one called runs the pending callback
-    /// and clears it, so it fires only once.
+    /// OnFadedIn and OnFadedOut do the same thing: the first one called clears the pending callback
+    /// and runs it, so it fires only once and may set the next one.
     /// </summary>
     public void OnFadedIn()
     {
         if(callback != null)
         {
-            callback();
+            TransitionEndCallback pending = callback;
             callback = null;
+            pending();
         }
     }
 
@@ -40,8 +41,9 @@ public class AnimatorTransition : MonoBehaviour {
     {
         if(callback != null)
         {
-            callback();
+            TransitionEndCallback pending = callback;
             callback = null;
+            pending();
         }
     }
 

@@ -135,13 +135,8 @@ public class RewardTests
 		int reward = GameSave.TemSpinReward;
 		Assert.InRange(reward, 15, 17);
 
-		// The reel's fade clips call the frame steps through animation events, until the last frame.
-		CasinoSpinController reel = Field<CasinoSpinController>(box, "casinoAnimator");
-		for (int i = 0; i < 30 && GameRun.Find<LuckyDrawResultPopup>() == null; i++)
-		{
-			reel.EndFadeInTransition();
-			reel.EndFadeOutTransition();
-		}
+		// The reel's fade clips call the frame steps through their animation events, until the last frame.
+		run.Run(3);
 		LuckyDrawResultPopup result = GameRun.Find<LuckyDrawResultPopup>();
 		Assert.NotNull(result);
 		Assert.Equal(-1, GameSave.TemSpinReward);

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's Animator: no animation plays here, but it keeps its state: Play/CrossFade move a
 // layer to the named state at once (its nameHash is that of "Base.<state>" on layer 0, "Layer<n>.<state>" on
-// others), integer parameters and speed are stored; StringToHash is a CRC-32 of the name.
+// others), integer parameters and speed are stored; StringToHash is a CRC-32 of the name. A state's clip has no
+// length here, so the animation events that a view gives its clips ("State>Method") fire on the frame after the
+// state is entered, on the first component of the object that has that method.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +11,9 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, string> currentStates = new Dictionary<int, string>();
 		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+
+		[SerializeField]
+		string[] m_Events = new string[0];
 
 		public float speed { get; set; } = 1f;
 
@@ -20,6 +25,17 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			currentStates[layer < 0 ? 0 : layer] = stateName;
+			foreach (string e in m_Events)
+				if (e.StartsWith(stateName + ">"))
+				{
+					string method = e.Substring(stateName.Length + 1);
+					foreach (MonoBehaviour owner in gameObject.GetComponents<MonoBehaviour>())
+						if (Messages.Find(owner.GetType(), method, 0) != null)
+						{
+							PlayerLoop.AddInvoke(owner, method, 0f, 0f);
+							break;
+						}
+				}
 		}
 
 		public void CrossFade(string stateName, float normalizedTransitionDuration)

@@ -4,8 +4,9 @@
 // the class on a new child of that name), and where a view can't work without them, lines "Class.field = values" that fill an array or List field: blank assets named by the
 // values (a sprite set), or as many blank children as the value says (see SerializedFields.Set); for a single
 // reference field, "Class.field = Class2" puts Class2 on the object the field refers to; for an event field,
-// "Class.field = Class2.Method" makes it call that public method of the root's Class2; any other asset
-// type gives a blank placeholder named after the last part of the path. Loaded assets are cached by path.
+// "Class.field = Class2.Method" makes it call that public method of the root's Class2 (a path may also step to
+// another Class on the same object: "Class.field.Animator.m_Events = State>Method" gives a clip its event); any
+// other asset type gives a blank placeholder named after the last part of the path. Loaded assets are cached by path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -128,11 +129,12 @@ namespace UnityEngine
 				int eq = line.IndexOf('=');
 				if (eq > 0)
 				{
-					// Class.field, or Class.field.field... down serialized references to the component that holds the last field.
+					// Class.field, or Class.field.field... down serialized references (or to another Class on the same object)
+					// to the component that holds the last field.
 					string[] target = line.Substring(0, eq).Trim().Split('.');
 					Component host = root.GetComponent(FindComponentType(target[0]));
 					for (int i = 1; i < target.Length - 1; i++)
-						host = (Component)SerializedFields.Get(host, target[i]);
+						host = SerializedFields.Get(host, target[i]) as Component ?? host.gameObject.GetComponent(FindComponentType(target[i]));
 					SerializedFields.Set(host, target[target.Length - 1], line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), FindComponentType);
 					continue;
 				}

@@ -133,13 +133,14 @@ namespace UnityEngine
 
 		internal static object Get(Component host, string field)
 		{
-			return Array.Find(Of(host.GetType()), x => x.Name == field).GetValue(host);
+			return Array.Find(Of(host.GetType()), x => x.Name == field)?.GetValue(host);
 		}
 
 		/// <summary>Applies a view's .prefab line to a serialized field: an event gets a persistent call of "Class.Method" on the
 		/// view's root; a single reference gets the named components put on the object it refers to, and then refers to one
-		/// of those that is of its type (a list's cell class); an array or List field gets blank assets named by the values
-		/// (a sprite set), or for components and GameObjects as many blank children as the one value says.</summary>
+		/// of those that is of its type (a list's cell class); an array or List field gets the values as text, blank assets
+		/// named by the values (a sprite set), or for components and GameObjects as many blank children as the one value
+		/// says.</summary>
 		internal static void Set(Component host, string field, string[] values, Func<string, Type> componentType)
 		{
 			FieldInfo f = Array.Find(Of(host.GetType()), x => x.Name == field);
@@ -164,7 +165,8 @@ namespace UnityEngine
 			bool children = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
 			var items = new List<object>();
 			for (int i = 0; i < (children ? int.Parse(values[0]) : values.Length); i++)
-				items.Add(children ? Blank(element, field + i, host, new List<Type>(), 0) : BlankAsset(element, values[i], new List<Type>()));
+				items.Add(children ? Blank(element, field + i, host, new List<Type>(), 0)
+					: element == typeof(string) ? values[i] : BlankAsset(element, values[i], new List<Type>()));
 			Array array = Array.CreateInstance(element, items.Count);
 			for (int i = 0; i < items.Count; i++)
 				array.SetValue(items[i], i);
