@@ -197,18 +197,19 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void ASuperchargeForRealMoneySaysThereIsNoConnection()
+	public void ASuperchargeForRealMoneyGoesToBillingWhichDeclinesIt()
 	{
+		using var good = new StoreGood("supercharge05");
 		using var run = GameRun.Started();
 		var cell = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 3);
-		Assert.Equal("$  4.99", Field<Text>(cell, "price").text);
+		Assert.Equal("0.99", Field<Text>(cell, "price").text);
 
 		cell.OnButtonClicked();
 		run.Run(1);
 
 		Assert.False(GameSave.IsDoubleCurrency);
-		ReusablePopup popup = GameRun.Find<ReusablePopup>();
-		Assert.Equal("No internet connection. Please try again later.", Field<Text>(popup, "descriptionText").text);
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+		Assert.Equal("txt_IAP_fail", PopupManager.Instance.activePopup.popupparams.description);
 		Assert.Empty(run.Exceptions);
 	}
 

@@ -63,7 +63,7 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void MusicButtonOpensThePlayerWithNoSongsAndOurLikesOfflineShowsTheNoInternetWarning()
+	public void MusicButtonOpensThePlayerWithNoSongsAndOurLikesFindsNoneInParse()
 	{
 		using var run = GameRun.Started();
 		TopPanelController.Instance.ClickEventForPopUp(4);
@@ -77,13 +77,12 @@ public class ProgressTests
 		Assert.Equal(0, MusicPlayerNew.Instance.Songs.Count);
 		Assert.Null(popup.GetLibraryCell(0));
 
-		// The "our likes" tab needs the Parse list, which the offline device can't load.
+		// The "our likes" tab loads the Parse list behind a loading popup: the query answers no tracks for the region,
+		// nor for "DEFAULT", and the popup closes.
 		popup.showMuneris();
 		run.Run(1);
 		Assert.Empty(Parsing.instance.topList);
-		SimplePopup warning = PopupManager.Instance.activePopup;
-		Assert.True(warning.gameObject.activeInHierarchy);
-		Assert.Contains(warning.GetComponentsInChildren<Text>(), t => t.text == Localization.Get("txt_connection_fail"));
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
 		Assert.Empty(run.Exceptions);
 	}
 

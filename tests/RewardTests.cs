@@ -160,8 +160,9 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void AStandardSpinCostsTenGemsOrTakesTheNotEnoughGemsPathAndAPremiumSpinOfflineShowsTheConnectionNotice()
+	public void AStandardSpinCostsTenGemsOrTakesTheNotEnoughGemsPathAndAPremiumSpinGoesToBillingWhichDeclinesIt()
 	{
+		using var good = new StoreGood("premiumspin");
 		using var run = GameRun.Started();
 		JukeBox box = OpenJukeBox(run, c => c.StandardSpin());
 		box.OnClickSpin();
@@ -175,13 +176,18 @@ public class RewardTests
 		Assert.Equal(2, GameSave.Gem);
 		Assert.InRange(GameSave.TemSpinReward, 15, 17);
 
-		// Premium: the purchase needs the network, which this device lacks.
+		// Premium: billing declines the purchase; the game shows its failure popup, closes its loading popup and draws
+		// nothing.
 		JukeBox.CurrentSpinType = SpinType.Premium;
 		Field<List<int>>(box, "bonusList").Clear();
 		SetField(box, "isSpinning", false);
+		GameSave.TemSpinReward = -1;
 		box.OnClickSpin();
-		Assert.Equal("txt_connection_fail", PopupManager.Instance.activePopup.popupparams.description);
+		run.Run(2);
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+		Assert.Equal("The purchase did not go through.", Field<UnityEngine.UI.Text>(GameRun.Find<ReusablePopup>(), "descriptionText").text);
 		Assert.False(GameSave.CachedPremiumSpin);
+		Assert.Equal(-1, GameSave.TemSpinReward);
 		Assert.Empty(run.Exceptions);
 	}
 

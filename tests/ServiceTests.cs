@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using CalviNor;
 using Muneris.Virtualgood;
@@ -8,7 +9,8 @@ using static GameRun;
 
 /// <summary>
 /// The services the game reaches and that aren't here (store, ads, cloud save, game services, Facebook, PlayFab),
-/// each on the path the game takes without them and offline; and the settings, language and bottom menu.
+/// each from its button to the stand-in's answer on the online device, and one on the game's no-connection path; and the
+/// settings, language and bottom menu.
 /// </summary>
 public class ServiceTests
 {
@@ -35,11 +37,13 @@ public class ServiceTests
 		return settings;
 	}
 
-	// J15: buying a gem pack offline warns of no connection and adds nothing; no loading popup is left behind.
+	// J15: the game's no-connection branch, on a device the test takes offline: buying a gem pack warns of no connection
+	// and adds nothing; no loading popup is left behind.
 	[Fact]
 	public void BuyingAGemPackOfflineShowsTheNoConnectionWarningAndAddsNoGems()
 	{
 		using var run = GameRun.Started();
+		Driver.Offline = true;
 		int gems = GameSave.Gem;
 		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
 		Assert.Contains("100 Gems", Texts(pack));
@@ -56,50 +60,43 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J15: the billing step that InAppPurchase takes once online (PluginWrapper.PurchaseProduct): unpaid, the game shows
-	// its purchase-failed popup and adds nothing; paid (the stand-in's test hook), the gems come through the
-	// acknowledgment's remote credit, with the success popup, and the cached credit is cleared.
+	// J15: a gem pack's button goes through InAppPurchase's loading popup to billing: unpaid, the loading popup closes,
+	// the game shows its purchase-failed popup and adds nothing; paid (the stand-in's test hook), the gems come through
+	// the acknowledgment's remote credit, with the success popup, and the cached credit is cleared.
 	[Fact]
 	public void APurchaseTheStoreDeclinesShowsTheFailurePopupAndAPaidOneAddsTheGemsThroughTheRemoteCredit()
 	{
-		// The store's goods are found when PluginWrapper starts.
-		VirtualGoods.TestGoods.Add(new VirtualGood("gems_100", "0.99", "USD", "Gems", 100));
-		try
-		{
-			using var run = GameRun.Started();
-			int gems = GameSave.Gem;
-			// The store's price replaces the table's "$ " price.
-			Assert.Contains("0.99", Texts(Cell<GemCell>(GemTableView.Instance, 0)));
+		using var good = new StoreGood("gems_100");
+		using var run = GameRun.Started();
+		int gems = GameSave.Gem;
+		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
+		// The store's price replaces the table's "$ " price.
+		Assert.Contains("0.99", Texts(pack));
 
-			PluginWrapper.Instance.PurchaseProduct("gems_100");
-			run.Run(1);
-			Assert.Contains("The purchase did not go through.", Texts(Shown()));
-			Assert.Equal(PurchaseStatus.Fail, PluginWrapper.CurrentPurchaseStatus);
-			Assert.Equal(gems, GameSave.Gem);
-			Shown().CloseThisPopup();
-			run.Run(1);
+		pack.OnButtonClicked();
+		run.Run(1);
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+		Assert.Contains("The purchase did not go through.", Texts(Shown()));
+		Assert.Equal(PurchaseStatus.Fail, PluginWrapper.CurrentPurchaseStatus);
+		Assert.Equal(gems, GameSave.Gem);
+		Shown().CloseThisPopup();
+		run.Run(1);
 
-			VirtualGoods.TestPurchasePays = true;
-			PluginWrapper.Instance.PurchaseProduct("gems_100");
-			run.Run(1);
-			Assert.Equal(gems + 100, GameSave.Gem);
-			Assert.Equal(PurchaseStatus.Suceess, PluginWrapper.CurrentPurchaseStatus);
-			Assert.Contains("Thank you! Your purchase is complete.", Texts(Shown()));
-			Assert.Empty(PluginWrapper.Instance.CachedRemoteCredits.RemoteCreditList);
-			Assert.Equal(string.Empty, GameSave.CachedRemoteCredits);
-			Assert.Empty(run.Exceptions);
-		}
-		finally
-		{
-			VirtualGoods.TestGoods.Clear();
-			VirtualGoods.TestPurchasePays = false;
-			DataCenter.ProductLocalPriceList.Clear();
-		}
+		VirtualGoods.TestPurchasePays = true;
+		pack.OnButtonClicked();
+		run.Run(1);
+		Assert.Equal(gems + 100, GameSave.Gem);
+		Assert.Equal(PurchaseStatus.Suceess, PluginWrapper.CurrentPurchaseStatus);
+		Assert.Contains("Thank you! Your purchase is complete.", Texts(Shown()));
+		Assert.Empty(PluginWrapper.Instance.CachedRemoteCredits.RemoteCreditList);
+		Assert.Equal(string.Empty, GameSave.CachedRemoteCredits);
+		Assert.Empty(run.Exceptions);
 	}
 
-	// J15: restoring purchases from the settings offline closes its loading popup and warns of no connection.
+	// J15: restoring purchases from the settings goes to billing, which finds nothing to restore and no error: the game
+	// closes its loading popup and says the purchases are restored.
 	[Fact]
-	public void RestoringPurchasesOfflineWarnsOfNoConnection()
+	public void RestoringPurchasesFindsNothingAndTheGameSaysTheyAreRestored()
 	{
 		using var run = GameRun.Started();
 		SettingMenu settings = OpenSettings(run);
@@ -109,7 +106,7 @@ public class ServiceTests
 
 		Assert.True(SettingMenu.restorePurchaseButtonClicked);
 		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
-		Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
+		Assert.Contains("Your purchases have been restored.", Texts(Shown()));
 		Assert.Empty(run.Exceptions);
 	}
 
@@ -133,75 +130,48 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J29: offline, the cloud save and load buttons of the settings and the game-center popup do nothing (the game
-	// shows no warning there).
+	// J29/J30: the game-service buttons of the settings (leaderboard, achievements, sign-in) close them and sign in, which
+	// fails (nobody is signed in) and shows nothing; the cloud buttons of the settings and the game-center popup sign in
+	// too, and there the failure is told in a notice.
 	[Fact]
-	public void CloudButtonsOfflineDoNothing()
+	public void GameServiceAndCloudButtonsSignInWhichFailsWithANoticeForTheCloudOnly()
 	{
 		using var run = GameRun.Started();
-		SettingMenu settings = OpenSettings(run);
-		settings.onClickCloudButton(0);
-		settings.onClickCloudButton(1);
+		// The cloud save manager of the scene (made on first use), started.
+		Assert.NotNull(Singleton<PGCloudSavedGameManager>.Instance);
 		run.Run(1);
-		Assert.Same(settings, Shown());
-		settings.Close();
+		foreach (int button in new[] { 0, 7, 9 })
+		{
+			SettingMenu settings = OpenSettings(run);
+			settings.onClickBottomButton(button);
+			run.Run(1);
+			Assert.False(settings.gameObject.activeSelf);
+			Assert.Null(Shown());
+		}
+		Assert.False(Singleton<GPGSController>.Instance.Authenticated);
+
+		OpenSettings(run).onClickCloudButton(0);
+		run.Run(1);
+		Assert.Contains("You are not signed in: Failed to Login Social", Texts(Shown()));
+		Shown().CloseThisPopup();
+		GameRun.Find<SettingMenu>().Close();
 		run.Run(1);
 
 		TopPanelController.Instance.ShowGameCenter();
 		run.Run(1);
 		GameCenterPopup gameCenter = GameRun.Find<GameCenterPopup>();
 		Assert.Contains("Google Play Games", Texts(gameCenter));
-		gameCenter.onClickCloudButton(0);
 		gameCenter.onClickCloudButton(1);
 		run.Run(1);
-		Assert.Same(gameCenter, Shown());
+		Assert.Contains("You are not signed in: Failed to Login Social", Texts(Shown()));
 		Assert.Equal("-", GameSave.LastCloudUpdate);
 		Assert.False(PGCloudSavedGameManager.IsGameSaveRestored);
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J29/J30: the sign-in that the cloud and game-service buttons start once online fails (nobody is signed in): a cloud
-	// save is told so in a notice; a leaderboard request shows nothing.
-	[Fact]
-	public void SigningInToGameServicesFailsWithANoticeForCloudSaveOnly()
-	{
-		using var run = GameRun.Started();
-		// The cloud save manager of the scene (made on first use), started.
-		Assert.NotNull(Singleton<PGCloudSavedGameManager>.Instance);
-		run.Run(1);
-
-		Singleton<GPGSController>.Instance.LoginInWithAction(1);
-		run.Run(1);
-		Assert.Null(Shown());
-
-		Singleton<GPGSController>.Instance.LoginInWithAction(3);
-		run.Run(1);
-		Assert.False(Singleton<GPGSController>.Instance.Authenticated);
-		Assert.Contains("You are not signed in: Failed to Login Social", Texts(Shown()));
-		Assert.Equal("-", GameSave.LastCloudUpdate);
-		Assert.Empty(run.Exceptions);
-	}
-
-	// J30: offline, the settings' leaderboard, achievements and sign-in buttons warn of no connection.
-	[Fact]
-	public void GameServiceButtonsOfflineWarnOfNoConnection()
-	{
-		using var run = GameRun.Started();
-		foreach (int button in new[] { 0, 7, 9 })
-		{
-			SettingMenu settings = OpenSettings(run);
-			settings.onClickBottomButton(button);
-			run.Run(1);
-			Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
-			Shown().CloseThisPopup();
-			settings.Close();
-			run.Run(1);
-		}
-		Assert.Empty(run.Exceptions);
-	}
-
-	// J31: sharing a screenshot offline closes the settings and warns of no connection; inviting friends finds no
-	// share link (the link service answers an error) and opens nothing; nobody is logged in to Facebook.
+	// J31: sharing a screenshot closes the settings and logs in to Facebook to publish, which is cancelled, so nothing is
+	// shared or shown; inviting friends finds no share link (the link service answers an error) and opens nothing;
+	// nobody is logged in to Facebook.
 	[Fact]
 	public void FacebookButtonsOfTheSettingsShareNothing()
 	{
@@ -210,9 +180,7 @@ public class ServiceTests
 		settings.onClickSocialButton(0);
 		run.Run(1);
 		Assert.False(settings.gameObject.activeSelf);
-		Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
-		Shown().CloseThisPopup();
-		run.Run(1);
+		Assert.Null(Shown());
 
 		settings = OpenSettings(run);
 		settings.onClickSocialButton(1);
@@ -277,10 +245,10 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J34: the sharing popup opens from the top panel; offline a platform button warns of no connection; closing it
-	// clears the prepared moment.
+	// J34: the sharing popup opens from the top panel; its Facebook button shares no link (nobody is logged in to
+	// PlayFab) and the popup stays; closing it clears the prepared moment.
 	[Fact]
-	public void TheSharingPopupWarnsOfflineAndClosingItClearsTheMoment()
+	public void TheSharingPopupSharesNoLinkWithoutPlayFabAndClosingItClearsTheMoment()
 	{
 		using var run = GameRun.Started();
 		SocialNetworkWrapper.Instance.PrepareTextForSharing("text", "Share this moment");
@@ -292,8 +260,7 @@ public class ServiceTests
 
 		sharing.SelectPlatformForSharing((int)SocialNetworkPlatform.Facebook);
 		run.Run(1);
-		Assert.Contains("No internet connection. Please try again later.", Texts(Shown()));
-		Shown().CloseThisPopup();
+		Assert.Same(sharing, Shown());
 
 		sharing.CloseThisPopup();
 		run.Run(1);
@@ -420,5 +387,24 @@ public class ServiceTests
 		run.Run(1);
 		Assert.Equal(MenuContent.Hiden, MenuController.Instance.CurrentMenu);
 		Assert.Empty(run.Exceptions);
+	}
+}
+
+/// <summary>
+/// A good that the billing stand-in lists while a test runs (it lists none of its own), found when PluginWrapper starts;
+/// paid (the stand-in's test hook), it delivers 100 Gems. Disposing clears the goods, the hook and the store's prices.
+/// </summary>
+public sealed class StoreGood : IDisposable
+{
+	public StoreGood(string id)
+	{
+		VirtualGoods.TestGoods.Add(new VirtualGood(id, "0.99", "USD", "Gems", 100));
+	}
+
+	public void Dispose()
+	{
+		VirtualGoods.TestGoods.Clear();
+		VirtualGoods.TestPurchasePays = false;
+		DataCenter.ProductLocalPriceList.Clear();
 	}
 }

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's Application: an Android player that is not the editor, has no network, keeps its
-// files in persistentDataPath (a folder under the user's home, or UNITY_PERSISTENT_DATA_PATH), logs OpenURL, and
-// asks the driver to stop on Quit.
+// Stand-in for the Unity engine's Application: an Android player that is not the editor, is online (on a local
+// network, unless a test took it offline through Driver.Offline), keeps its files in persistentDataPath (a folder under
+// the user's home, or UNITY_PERSISTENT_DATA_PATH), logs OpenURL, and asks the driver to stop on Quit.
 using System;
 using System.IO;
 
@@ -12,7 +12,10 @@ namespace UnityEngine
 
 		public static bool isEditor { get { return false; } }
 
-		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+		public static NetworkReachability internetReachability
+		{
+			get { return Driver.Offline ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
 
 		public static string persistentDataPath
 		{

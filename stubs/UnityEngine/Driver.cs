@@ -15,6 +15,10 @@ namespace UnityEngine
 		/// <summary>Seconds of game time a frame takes.</summary>
 		public static float FrameTime { get; set; } = DefaultFrameTime;
 
+		/// <summary>For tests only: takes the device offline (Application.internetReachability reports no network).
+		/// Off after Reset.</summary>
+		public static bool Offline { get; set; }
+
 		/// <summary>True once Application.Quit was called.</summary>
 		public static bool QuitRequested { get { return quitRequested; } }
 
@@ -63,6 +67,7 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			FrameTime = DefaultFrameTime;
 			quitRequested = false;
+			Offline = false;
 		}
 
 		internal static void RaiseLog(LogType type, string text)
