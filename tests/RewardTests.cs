@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CalviNor;
 using UnityEngine;
 using Xunit;
@@ -95,23 +96,69 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void WithNoVideoTheUfoIsNeverTheVideoCarAndTheFortuneNeverShows()
+	public void TheUfosVideoCarOffersAVideoWhoseGiftIsPaidOnClosingTheRewardPopup()
 	{
 		using var run = GameRun.Started();
 		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
-		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
-		Assert.False(PluginWrapper.Instance.IsVideoAvailable);
-		for (int i = 0; i < 100; i++)
-		{
+		// While a video is there, about one draw in seven is the video car, with a mail effect (notes: 200 x income/s).
+		do
 			ufo.SetEncounter(-1);
-			Assert.InRange(ufo.AssignedEffectId, 10, 14);   // UFO effects, never a mail (video car) one
-		}
-		// 70 ticks of the timer's handler (game time would let the idle player fall asleep at 40 s, which dismisses it).
-		for (int i = 0; i < 70; i++)
+		while (Field<int>(ufo, "innerType") != 1);
+		Assert.InRange(ufo.AssignedEffectId, 29, 34);
+		for (int i = 0; i < 30 && ufo.EncounterStatus != EncunterStatus.Playing; i++)
 			EncounterController.Instance.OnTimerUpdate();
+
+		ufo.OnClick();
 		run.Run(1);
-		Assert.Equal(EncunterStatus.Waiting, fortune.EncounterStatus);
-		Assert.False(fortune.FortuneButton.activeSelf);
+		ConfirmPopup offer = Assert.IsType<ConfirmPopup>(PopupManager.Instance.activePopup);
+		Assert.Equal("Watch a video to get a gift of notes.", offer.popupparams.description);
+		offer.ClickConfirmButton();
+		run.Run(1);   // the video plays to the end
+
+		SimplePopup reward = PopupManager.Instance.activePopup;
+		Assert.Equal("txt_video_reward", reward.popupparams.description);
+		double cash = DataCenter.Instance.RealTimeCash;
+		reward.CloseThisPopup();
+		Assert.Equal(cash + 200, DataCenter.Instance.RealTimeCash, 6);
+		Assert.Equal(EncunterStatus.Idle, ufo.EncounterStatus);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void TheFortuneShowsOnItsTimerItsDrawnCardPaysAndDoubleForFreePlaysAVideo()
+	{
+		using var run = GameRun.Started();
+		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
+		// 50-60 ticks of the timer's handler (game time would let the idle player fall asleep at 40 s, which dismisses it).
+		for (int i = 0; i < 60 && !fortune.FortuneButton.activeSelf; i++)
+			EncounterController.Instance.OnTimerUpdate();
+		Assert.True(fortune.FortuneButton.activeSelf);
+
+		fortune.OnPressed();
+		run.Run(1);
+		FortunePopUp popup = fortune.FortunePopUp.GetComponent<FortunePopUp>();
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal(3, popup.DiskIconNumebr.Distinct().Count());   // three different event cards
+		// The cards are drawn at random: the middle disk gets card 7 (cash: 120 x income/s, at least 1/s).
+		popup.AssignDiskIcon(1, 7);
+		// Its fade-in's end, then the middle disk dragged to the top (Update measures the drag from the pointer) and let go.
+		popup.PlaySymbolAnimation();
+		popup.OnDownCD(1);
+		SetField(popup, "LocationYDif", 55f);
+		popup.OnClickCD(1);
+		Assert.Equal(7, fortune.AssignedEffectId);
+		popup.CheckVideoAvail();
+		Assert.True(popup.DoubleForFree.activeSelf);
+
+		popup.Free();
+		run.Run(1);   // the video plays to the end
+		SimplePopup reward = PopupManager.Instance.activePopup;
+		Assert.Equal("txt_video_reward", reward.popupparams.description);
+		double cash = DataCenter.Instance.RealTimeCash;
+		reward.CloseThisPopup();
+		Assert.Equal(cash + 240, DataCenter.Instance.RealTimeCash, 6);
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.Equal(EncunterStatus.Idle, fortune.EncounterStatus);
 		Assert.Empty(run.Exceptions);
 	}
 

@@ -54,7 +54,18 @@ public static class Scene
 		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
 		SetField(ufo, "buttonDetect", new[] { new GameObject("ufo").AddComponent<BoxCollider>(), new GameObject("car").AddComponent<BoxCollider>() });
 		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
-		fortune.FortunePopUp.AddComponent<FortunePopUp>();
+		FortunePopUp fortunePopUp = fortune.FortunePopUp.AddComponent<FortunePopUp>();
+		// The fortune popup's fortune, three disks (their icons, positions and draw clips), the nine event cards' icons, its
+		// texts.
+		fortunePopUp.fortune = fortune;
+		fortunePopUp.DiskIconImage = new[] { new GameObject("Disk0").AddComponent<Image>(), new GameObject("Disk1").AddComponent<Image>(), new GameObject("Disk2").AddComponent<Image>() };
+		fortunePopUp.DiskIconSprite = new Sprite[9];
+		fortunePopUp.CD_Trans = new[] { new GameObject("CD0").GetComponent<RectTransform>(), new GameObject("CD1").GetComponent<RectTransform>(), new GameObject("CD2").GetComponent<RectTransform>() };
+		fortunePopUp.SuccesClick = new[] { new AnimationClip(), new AnimationClip(), new AnimationClip() };
+		fortunePopUp.gameObject.AddComponent<Animation>();
+		foreach (RectTransform text in new[] { fortunePopUp.titleTransform, fortunePopUp.contentTransform, fortunePopUp.doubleOrSkipForFreeTransform, fortunePopUp.payForDoubleOrSkipTransform })
+			text.gameObject.AddComponent<Text>();
+		MainUIController.instance.gameObject.AddComponent<Canvas>();   // the main canvas a disk's drag is measured in
 		fortune.FortunePopUp.SetActive(false);
 		fortune.FortuneButton.SetActive(false);
 		BonusStatTextsController.Instance.Parent.AddComponent<Animation>();

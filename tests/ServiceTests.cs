@@ -110,23 +110,24 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J17: with no ad available the free-gems row can't be pressed, and a press shows nothing and pays nothing.
+	// J17: the free-gems row plays a rewarded video; watched to the end, it pays 1 gem as the coin lands, and the next
+	// video is there at once.
 	[Fact]
-	public void TheFreeGemsRowHasNoAdToShowAndPaysNothing()
+	public void TheFreeGemsRowPlaysAVideoAndPaysAGem()
 	{
 		using var run = GameRun.Started();
 		int gems = GameSave.Gem;
 		GemCell free = Cell<GemCell>(GemTableView.Instance, 3);
 		Assert.Contains("1 Free Gem", Texts(free));
 		Assert.Contains("Watch", Texts(free));
-		Assert.False(free.GetComponentsInChildren<Button>(true).Single().interactable);
+		Button watch = free.GetComponentsInChildren<Button>(true).Single();
+		Assert.True(watch.interactable);
 
 		free.OnButtonClicked();
-		run.Run(3);
+		run.Run(2);
 
-		Assert.Null(PluginWrapper.rewardVideoCallback);
-		Assert.Null(Shown());
-		Assert.Equal(gems, GameSave.Gem);
+		Assert.Equal(gems + 1, GameSave.Gem);
+		Assert.True(watch.interactable);
 		Assert.Empty(run.Exceptions);
 	}
 

@@ -1,6 +1,8 @@
 // Stand-in for the Heyzap ads SDK (namespace Heyzap): HeyzapAds, HZInterstitialAd and HZIncentivizedAd.
-// No ad is ever available here: fetches find nothing, a show does nothing, and the display listeners
-// are never called, so no reward is ever granted.
+// Each kind holds one blank ad once fetched. Showing it completes at once: on the next frame the display
+// listener hears it shown, (for a rewarded video) watched to the end, and hidden; then a new one is fetched.
+using UnityEngine;
+
 namespace Heyzap
 {
 	public static class HeyzapAds
@@ -12,34 +14,58 @@ namespace Heyzap
 		}
 	}
 
-	/// <summary>What both ad kinds offer; nothing is ever available.</summary>
-	public class HZAd
+	/// <summary>What both ad kinds offer, each kind (T) with its own ad and listener.</summary>
+	public class HZAd<T>
 	{
 		public delegate void AdDisplayListener(string adState, string adTag);
 
+		private static AdDisplayListener listener;
+		private static bool available;
+
 		public static void SetDisplayListener(AdDisplayListener displayListener)
 		{
+			listener = displayListener;
 		}
 
+		/// <summary>A blank ad is there at once; the listener hears "available".</summary>
 		public static void Fetch()
 		{
+			available = true;
+			Report("available");
 		}
 
 		public static bool IsAvailable()
 		{
-			return false;
+			return available;
 		}
 
+		/// <summary>Shows the fetched ad (none fetched: nothing happens).</summary>
 		public static void Show()
 		{
+			if (!available)
+				return;
+			available = false;
+			PlayerLoop.Post(() =>
+			{
+				Report("show");
+				if (typeof(T) == typeof(HZIncentivizedAd))
+					Report("incentivized_result_complete");
+				Report("hide");
+				Fetch();
+			});
+		}
+
+		private static void Report(string adState)
+		{
+			if (listener != null) listener(adState, "");
 		}
 	}
 
-	public class HZInterstitialAd : HZAd
+	public class HZInterstitialAd : HZAd<HZInterstitialAd>
 	{
 	}
 
-	public class HZIncentivizedAd : HZAd
+	public class HZIncentivizedAd : HZAd<HZIncentivizedAd>
 	{
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for the SuperAwesome kid-safe video ads SDK (namespace SuperAwesome): SAVideoAd and SAEvent.
-// No ad is ever available here: a load answers adFailedToLoad, play does nothing, and adEnded (the
-// reward) is never raised.
+// A load gives the placement a blank video at once (adLoaded). Playing it completes at once: on the next
+// frame the callback hears adShown, adEnded (played all the way through) and adClosed.
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 
 namespace SuperAwesome
 {
@@ -21,6 +23,7 @@ namespace SuperAwesome
 	public static class SAVideoAd
 	{
 		private static Action<int, SAEvent> callback;
+		private static readonly HashSet<int> loaded = new HashSet<int>();
 
 		public static void setCallback(Action<int, SAEvent> value)
 		{
@@ -45,16 +48,30 @@ namespace SuperAwesome
 
 		public static void load(int placementId)
 		{
-			if (callback != null) callback(placementId, SAEvent.adFailedToLoad);
+			Report(placementId, loaded.Add(placementId) ? SAEvent.adLoaded : SAEvent.adAlreadyLoaded);
 		}
 
 		public static bool hasAdAvailable(int placementId)
 		{
-			return false;
+			return loaded.Contains(placementId);
 		}
 
+		/// <summary>Plays the placement's loaded video (none loaded: nothing happens).</summary>
 		public static void play(int placementId)
 		{
+			if (!loaded.Remove(placementId))
+				return;
+			PlayerLoop.Post(() =>
+			{
+				Report(placementId, SAEvent.adShown);
+				Report(placementId, SAEvent.adEnded);
+				Report(placementId, SAEvent.adClosed);
+			});
+		}
+
+		private static void Report(int placementId, SAEvent evt)
+		{
+			if (callback != null) callback(placementId, evt);
 		}
 	}
 }

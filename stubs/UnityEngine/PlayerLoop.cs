@@ -1,5 +1,6 @@
 // Part of the engine stand-in (no Unity counterpart): the objects of the running game and the player loop that
-// drives them as the engine does (messages, coroutines, invokes, deferred destroys, scene loads, time).
+// drives them as the engine does (messages, coroutines, invokes, deferred destroys, scene loads, time, the plugins'
+// answers).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +31,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<DelayedDestroy> destroys = new List<DelayedDestroy>();
 		static readonly List<Type> creating = new List<Type>();
+		static readonly List<Action> posted = new List<Action>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static string pendingScene;
 		static readonly List<AsyncOperation> pendingSceneOps = new List<AsyncOperation>();
@@ -361,6 +363,29 @@ namespace UnityEngine
 			invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
 		}
 
+		/// <summary>Runs a call at the start of the next frame, as a plugin's answer from the native side arrives.</summary>
+		internal static void Post(Action call)
+		{
+			posted.Add(call);
+		}
+
+		static void RunPosted()
+		{
+			Action[] calls = posted.ToArray();
+			posted.Clear();
+			foreach (Action call in calls)
+			{
+				try
+				{
+					call();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			}
+		}
+
 		// ---- scenes ----
 
 		internal static void RegisterScene(string name, Action build)
@@ -408,6 +433,7 @@ namespace UnityEngine
 			inFrame = true;
 			try
 			{
+				RunPosted();
 				RunStarts();
 				ForEachBehaviour("FixedUpdate");
 				RunStarts();
@@ -539,6 +565,7 @@ namespace UnityEngine
 			invokes.Clear();
 			destroys.Clear();
 			creating.Clear();
+			posted.Clear();
 			scenes.Clear();
 			pendingScene = null;
 			pendingSceneOps.Clear();
