@@ -74,7 +74,12 @@ public class RewardTests
 		using var run = GameRun.Started();
 		UFO ufo = EncounterController.Instance.GetComponentInChildren<UFO>();
 		Assert.Equal(EncunterStatus.Counting, ufo.EncounterStatus);
-		ufo.SetEncounter(10);   // armed again with the UFO's bag of notes (30 x income/s): 15-30 ticks to go
+		// A draw that is the UFO, not the video car (which comes in about one draw in seven while a video is there); then
+		// armed again with the UFO's bag of notes (30 x income/s): 15-30 ticks to go.
+		do
+			ufo.SetEncounter(-1);
+		while (Field<int>(ufo, "innerType") != 0);
+		ufo.SetEncounter(10);
 		// Ticks of the timer's handler, driven here: in game time a tick takes five steps of over 0.2 s (1.17 s at 30 frames a
 		// second), so 30 ticks outlast 30 s.
 		for (int i = 0; i < 14; i++)
