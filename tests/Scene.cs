@@ -70,8 +70,9 @@ public static class Scene
 		fortune.FortuneButton.SetActive(false);
 		BonusStatTextsController.Instance.Parent.AddComponent<Animation>();
 
-		// The scene's parts that no code reaches: the main screen's task banner, the info bar's tips.
+		// The scene's parts that no code reaches: the main screen's task banner and event bundle buttons, the info bar's tips.
 		new GameObject("TaskMainGame").AddComponent<TaskMainGame>();
+		new GameObject("RightHandSideButtonGroup").AddComponent<RightHandSideButtonGroup>();
 		InformationBarController.Instance.gameObject.AddComponent<GameInfoController>();
 	}
 }

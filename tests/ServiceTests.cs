@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using CalviNor;
 using Muneris.Virtualgood;
@@ -107,6 +108,40 @@ public class ServiceTests
 		Assert.True(SettingMenu.restorePurchaseButtonClicked);
 		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
 		Assert.Contains("Your purchases have been restored.", Texts(Shown()));
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J16: with a cargo that turns on the special event bundle package_201705 (the README's), the bundle's button shows
+	// on the main screen and opens its offer; Buy Now goes to billing, which declines, and the game's failure popup
+	// shows. The store lists the bundle's cell first.
+	[Fact]
+	public void ACargoBundleShowsItsButtonAndOfferWhosePurchaseIsDeclinedAndItsStoreCell()
+	{
+		string folder = Directory.CreateTempSubdirectory("game-").FullName;
+		File.WriteAllText(Path.Combine(folder, "MunerisCargo.json"), @"{ ""SpecialEventBundle"": { ""enabled"": true, ""bundles"": {
+			""package_201705"": { ""id"": 1, ""bundleID"": ""package_201705"", ""name"": ""Spring bundle: {0} Gems"", ""desciption"": """",
+				""price"": 4.99, ""quantity"": 100, ""consumable"": false, ""endDate"": ""2060-12-31T00:00:00"" } } } }");
+		using var good = new StoreGood("package_201705");
+		using var run = new GameRun(folder, new DateTime(1990, 1, 1).ToString());
+		run.Run(8);
+
+		SpecialEventButton button = GameRun.Find<SpecialEventButton>();
+		Assert.NotNull(button);
+		button.SpecialEventButtonOnClick();
+		run.Run(1);
+		LimitedTimeOffersPopup offer = Assert.IsType<LimitedTimeOffersPopup>(Shown());
+		Assert.Contains("0.99", Texts(offer));
+
+		int gems = GameSave.Gem;
+		offer.BuyNowButtonOnClick();
+		run.Run(1);
+		Assert.False(offer.gameObject.activeSelf);
+		Assert.Contains("The purchase did not go through.", Texts(Shown()));
+		Assert.Equal(gems, GameSave.Gem);
+		Shown().CloseThisPopup();
+
+		Assert.Contains("Spring bundle: 100 Gems", Texts(Cell<SpecialEventBundleCell>(GemTableView.Instance, 0)));
+		Assert.Contains("100 Gems", Texts(Cell<GemCell>(GemTableView.Instance, 1)));
 		Assert.Empty(run.Exceptions);
 	}
 

@@ -1,9 +1,12 @@
 // Stand-in for the Muneris SDK's core (namespace Muneris): callbacks registry, exceptions, JsonObject,
 // client state, device ids and the cargo, connectivity and GeoIP callback adapters. The service isn't
-// here: the client is never ready, and no cargo, connectivity change or GeoIP location ever arrives.
+// here: the client is never ready, and no connectivity change or GeoIP location ever arrives. The cargo
+// is the JSON object in the file MunerisCargo.json of the persistent data folder, if there is one.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
+using UnityEngine;
 
 namespace Muneris
 {
@@ -35,9 +38,18 @@ namespace Muneris
 	{
 		private static readonly List<ICallback> registered = new List<ICallback>();
 
+		/// <summary>A cargo callback hears the cargo on the next frame, as the client hands it on connecting.</summary>
 		public static void add(ICallback callback)
 		{
 			registered.Add(callback);
+			if (callback is IDetectEnvarsCargoChangeCallback)
+			{
+				PlayerLoop.Post(() =>
+				{
+					JsonObject cargo = JsonObject.ReadCargo();
+					if (cargo != null) ((IDetectEnvarsCargoChangeCallback)callback).onDetectEnvarsCargoChange(cargo);
+				});
+			}
 		}
 
 		public static void set(ICallback callback)
@@ -78,6 +90,21 @@ namespace Muneris
 		public override string ToString()
 		{
 			return JsonSerializer.Serialize(values);
+		}
+
+		/// <summary>The cargo file's object, or null without the file.</summary>
+		internal static JsonObject ReadCargo()
+		{
+			string path = Path.Combine(Application.persistentDataPath, "MunerisCargo.json");
+			if (!File.Exists(path))
+				return null;
+			JsonObject cargo = new JsonObject();
+			using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
+			{
+				foreach (JsonProperty property in document.RootElement.EnumerateObject())
+					cargo[property.Name] = property.Value.Clone();
+			}
+			return cargo;
 		}
 	}
 
