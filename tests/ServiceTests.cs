@@ -166,6 +166,31 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// The free-spin reminder: on quitting (a pause, then the quit) NotifyUser cancels the pending one and schedules one
+	// through the Android bridge, which logs the call: at the free spin's countdown, 15 minutes at least; only between
+	// 10:00 and 21:59.
+	[Fact]
+	public void QuittingSchedulesTheFreeSpinReminderWithItsTime()
+	{
+		var lines = new System.Collections.Generic.List<string>();
+		Action<LogType, string> log = (type, text) => lines.Add(text);
+		int hour = DateTime.Now.Hour;
+		using (var run = GameRun.Started())
+		{
+			GameSave.GameTimeCountDown = 3600;
+			Driver.LogReceived += log;
+		}
+		Driver.LogReceived -= log;
+
+		const string notifications = "AndroidJavaClass com.example.sharetesing.AndroidLNoticfication.";
+		Assert.Contains(notifications + "cancelAllNotification()", lines);
+		string reminder = notifications + "notifyUser(Idle Planet, Your free spin is ready!, 3600, False, False, False)";
+		if (hour >= 10 && hour < 22)
+			Assert.Contains(reminder, lines);
+		else
+			Assert.DoesNotContain(reminder, lines);
+	}
+
 	// J29/J30: the game-service buttons of the settings (leaderboard, achievements, sign-in) close them and sign in, which
 	// fails (nobody is signed in) and shows nothing; the cloud buttons of the settings and the game-center popup sign in
 	// too, and there the failure is told in a notice.

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy,
 // AndroidJavaRunnable, AndroidJNI): there is no Java here, so every call does nothing and answers the default
-// (null, 0, false, IntPtr.Zero); nothing throws.
+// (null, 0, false, IntPtr.Zero); nothing throws. AndroidJavaObject, AndroidJavaClass and AndroidJavaProxy log each
+// call they take (class, method, arguments).
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,21 +11,35 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		private readonly string className;
 
-		public void Call(string methodName, params object[] args) { }
+		public AndroidJavaObject(string className, params object[] args)
+		{
+			this.className = className;
+			if (!(this is AndroidJavaClass))
+				Log("new", args);
+		}
 
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public void Call(string methodName, params object[] args) { Log(methodName, args); }
 
-		public void CallStatic(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
 
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
 
-		public T GetStatic<T>(string fieldName) { return default(T); }
+		public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return default(T); }
+
+		public T GetStatic<T>(string fieldName) { Log(fieldName, null); return default(T); }
 
 		public IntPtr GetRawObject() { return IntPtr.Zero; }
 
 		public void Dispose() { }
+
+		/// <summary>Logs "AndroidJavaClass com.example.Class.method(arg, arg)" (the field's name alone for a field).</summary>
+		private void Log(string member, object[] args)
+		{
+			string call = args == null ? "" : "(" + string.Join(", ", args.Select(a => a == null ? "null" : a.ToString())) + ")";
+			Debug.Log(GetType().Name + " " + className + "." + member + call);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -33,7 +49,11 @@ namespace UnityEngine
 
 	public class AndroidJavaProxy
 	{
-		public AndroidJavaProxy(string javaInterface) { }
+		/// <summary>Logs the Java interface the proxy stands for; no call from Java ever comes.</summary>
+		public AndroidJavaProxy(string javaInterface)
+		{
+			Debug.Log("AndroidJavaProxy " + javaInterface);
+		}
 	}
 
 	public static class AndroidJNI
