@@ -38,9 +38,9 @@ public sealed class GameRun : IDisposable
 
 	/// <summary>A launch with a birthday of age saved, run until the game has started and the first tutorial is over
 	/// (the planet named).</summary>
-	public static GameRun Started()
+	public static GameRun Started(string saveFolder = null)
 	{
-		var run = new GameRun(null, new DateTime(1990, 1, 1).ToString());
+		var run = new GameRun(saveFolder, new DateTime(1990, 1, 1).ToString());
 		run.Play("wait 6", "type nameInputField Nova", "tap InputFieldOKButton", "wait 2");
 		Assert.True(GameController.IsGameStart);
 		Assert.False(GameSave.IsTutorial);
