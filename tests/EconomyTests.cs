@@ -199,10 +199,9 @@ public class EconomyTests
 	[Fact]
 	public void ASuperchargeForRealMoneyGoesToBillingWhichDeclinesIt()
 	{
-		using var good = new StoreGood("supercharge05");
 		using var run = GameRun.Started();
 		var cell = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 3);
-		Assert.Equal("0.99", Field<Text>(cell, "price").text);
+		Assert.Equal("4.99", Field<Text>(cell, "price").text);
 
 		cell.OnButtonClicked();
 		run.Run(1);

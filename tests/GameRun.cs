@@ -28,6 +28,7 @@ public sealed class GameRun : IDisposable
 		// What a new process starts with.
 		GameController.IsLoadedScene = false;
 		GameController.IsGameStart = false;
+		Muneris.Virtualgood.VirtualGoods.TestPurchasePays = false;
 		typeof(CustomizationController).GetField("characterAvaliability", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		if (birthday != null)
 			GameSave.Birthday = birthday;

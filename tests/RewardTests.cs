@@ -209,7 +209,6 @@ public class RewardTests
 	[Fact]
 	public void AStandardSpinCostsTenGemsOrTakesTheNotEnoughGemsPathAndAPremiumSpinGoesToBillingWhichDeclinesIt()
 	{
-		using var good = new StoreGood("premiumspin");
 		using var run = GameRun.Started();
 		JukeBox box = OpenJukeBox(run, c => c.StandardSpin());
 		box.OnClickSpin();

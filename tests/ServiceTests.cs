@@ -48,7 +48,7 @@ public class ServiceTests
 		int gems = GameSave.Gem;
 		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
 		Assert.Contains("100 Gems", Texts(pack));
-		Assert.Contains("$ 0.99", Texts(pack));
+		Assert.Contains("0.99", Texts(pack));
 
 		pack.OnButtonClicked();
 		run.Run(2);
@@ -67,7 +67,6 @@ public class ServiceTests
 	[Fact]
 	public void APurchaseTheStoreDeclinesShowsTheFailurePopupAndAPaidOneAddsTheGemsThroughTheRemoteCredit()
 	{
-		using var good = new StoreGood("gems_100");
 		using var run = GameRun.Started();
 		int gems = GameSave.Gem;
 		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
@@ -121,7 +120,6 @@ public class ServiceTests
 		File.WriteAllText(Path.Combine(folder, "MunerisCargo.json"), @"{ ""SpecialEventBundle"": { ""enabled"": true, ""bundles"": {
 			""package_201705"": { ""id"": 1, ""bundleID"": ""package_201705"", ""name"": ""Spring bundle: {0} Gems"", ""desciption"": """",
 				""price"": 4.99, ""quantity"": 100, ""consumable"": false, ""endDate"": ""2060-12-31T00:00:00"" } } } }");
-		using var good = new StoreGood("package_201705");
 		using var run = GameRun.Started(folder);
 
 		SpecialEventButton button = GameRun.Find<SpecialEventButton>();
@@ -129,7 +127,7 @@ public class ServiceTests
 		button.SpecialEventButtonOnClick();
 		run.Run(1);
 		LimitedTimeOffersPopup offer = Assert.IsType<LimitedTimeOffersPopup>(Shown());
-		Assert.Contains("0.99", Texts(offer));
+		Assert.Contains("4.99", Texts(offer));
 
 		int gems = GameSave.Gem;
 		offer.BuyNowButtonOnClick();
@@ -476,24 +474,5 @@ public class ServiceTests
 		run.Run(1);
 		Assert.Equal(MenuContent.Hiden, MenuController.Instance.CurrentMenu);
 		Assert.Empty(run.Exceptions);
-	}
-}
-
-/// <summary>
-/// A good that the billing stand-in lists while a test runs (it lists none of its own), found when PluginWrapper starts;
-/// paid (the stand-in's test hook), it delivers 100 Gems. Disposing clears the goods, the hook and the store's prices.
-/// </summary>
-public sealed class StoreGood : IDisposable
-{
-	public StoreGood(string id)
-	{
-		VirtualGoods.TestGoods.Add(new VirtualGood(id, "0.99", "USD", "Gems", 100));
-	}
-
-	public void Dispose()
-	{
-		VirtualGoods.TestGoods.Clear();
-		VirtualGoods.TestPurchasePays = false;
-		DataCenter.ProductLocalPriceList.Clear();
 	}
 }

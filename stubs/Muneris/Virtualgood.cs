@@ -1,7 +1,7 @@
 // Stand-in for the Muneris SDK's billing (namespace Muneris.Virtualgood): virtual goods, find, purchase
-// and restore commands, the callback interfaces and adapters. The store isn't here: find answers an
-// empty list, a purchase answers a failure (never paid) and a restore answers nothing restored.
-// Two static test hooks, which the game never sets, let a test list goods and make their purchase pay.
+// and restore commands, the callback interfaces and adapters. The store isn't here: find answers the app's
+// listing as the service would hold it, a purchase answers a failure (never paid) and a restore answers nothing
+// restored. A static test hook, which the game never sets, lets a test make a purchase pay.
 using System;
 using System.Collections.Generic;
 using Muneris.Virtualitem;
@@ -10,8 +10,17 @@ namespace Muneris.Virtualgood
 {
 	public static class VirtualGoods
 	{
-		/// <summary>Test hook: the goods that find() answers. Empty unless a test adds some.</summary>
-		public static List<VirtualGood> TestGoods = new List<VirtualGood>();
+		/// <summary>The app's store listing on the service: the gem packs, the supercharges for money, the premium spin
+		/// and the event bundle, each delivering the virtual item its purchase credits.</summary>
+		internal static readonly VirtualGood[] Listing = {
+			new VirtualGood("gems_100", "0.99", "USD", "Gems", 100),
+			new VirtualGood("gems_600", "4.99", "USD", "Gems", 600),
+			new VirtualGood("gems_1500", "9.99", "USD", "Gems", 1500),
+			new VirtualGood("supercharge04", "2.99", "USD", "DoubleGemsForever", 1),
+			new VirtualGood("supercharge05", "4.99", "USD", "DoubleNotesForever", 1),
+			new VirtualGood("premiumspin", "0.99", "USD", "Spin", 1),
+			new VirtualGood("package_201705", "4.99", "USD", "package_201705", 1)
+		};
 
 		/// <summary>
 		/// Test hook: when true, a purchase pays and delivers the good's virtual item; false by default,
@@ -248,7 +257,7 @@ namespace Muneris.Virtualgood
 
 		public void execute()
 		{
-			List<VirtualGood> goods = new List<VirtualGood>(VirtualGoods.TestGoods);
+			List<VirtualGood> goods = new List<VirtualGood>(VirtualGoods.Listing);
 			if (callback != null)
 			{
 				callback.onFindVirtualGoods(goods, new CallbackContext(), null);
