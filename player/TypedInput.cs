@@ -12,11 +12,19 @@ using UnityEngine.UI;
 public class TypedInput
 {
 	float waitUntil;
+	readonly Queue<Action> gesture = new Queue<Action>();
 
-	/// <summary>False while a `wait` runs.</summary>
+	/// <summary>False while a `wait` or a gesture runs.</summary>
 	public bool Ready
 	{
-		get { return Time.time >= waitUntil; }
+		get { return Time.time >= waitUntil && gesture.Count == 0; }
+	}
+
+	/// <summary>Runs the next frame's part of a gesture, if one is under way.</summary>
+	public void Step()
+	{
+		if (gesture.Count > 0)
+			gesture.Dequeue()();
 	}
 
 	/// <summary>Runs one line; a line that can't run says why in one line, and the game goes on.</summary>
@@ -175,19 +183,28 @@ public class TypedInput
 		Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 	}
 
-	/// <summary>Down, begin-drag, one drag by the delta, end-drag, up; the click follows when the object pressed is the
-	/// one dragged, as the event system sends it.</summary>
-	static void Drag(GameObject target, Vector2 delta)
+	/// <summary>Over three frames: down and begin-drag; the pointer moves by the delta and one drag; end-drag, up, and the
+	/// click when the object pressed is the one dragged, as the event system sends it.</summary>
+	void Drag(GameObject target, Vector2 delta)
 	{
-		PointerEventData data = Press(new Vector2(Screen.width / 2f, Screen.height / 2f));
+		Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		PointerEventData data = Press(start);
 		GameObject pressed = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
 		Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
-		data.delta = delta;
-		GameObject dragged = Send<IDragHandler>(target, h => h.OnDrag(data));
-		Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
-		Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
-		if (pressed != null && pressed == dragged)
-			Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+		GameObject dragged = null;
+		gesture.Enqueue(() =>
+		{
+			Driver.PointerPosition = start + delta;
+			data.delta = delta;
+			dragged = Send<IDragHandler>(target, h => h.OnDrag(data));
+		});
+		gesture.Enqueue(() =>
+		{
+			Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+			Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+			if (pressed != null && pressed == dragged)
+				Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+		});
 	}
 
 	/// <summary>What the screen shows: the path and text of each active Text and TextMesh that has a text, the path of

@@ -146,11 +146,9 @@ public class RewardTests
 		Assert.Equal(3, popup.DiskIconNumebr.Distinct().Count());   // three different event cards
 		// The cards are drawn at random: the middle disk gets card 7 (cash: 120 x income/s, at least 1/s).
 		popup.AssignDiskIcon(1, 7);
-		// Its fade-in's end, then the middle disk dragged to the top (Update measures the drag from the pointer) and let go.
+		// Its fade-in clip's end event, then the middle disk dragged up to the top and let go.
 		popup.PlaySymbolAnimation();
-		popup.OnDownCD(1);
-		SetField(popup, "LocationYDif", 55f);
-		popup.OnClickCD(1);
+		run.Play("drag CD1 0 60");
 		Assert.Equal(7, fortune.AssignedEffectId);
 		popup.CheckVideoAvail();
 		Assert.True(popup.DoubleForFree.activeSelf);
