@@ -59,6 +59,9 @@ public class ProgressTests
 		Assert.False(GameSave.IsResetGame);
 		Assert.Equal(2 * bonus, DataCenter.Instance.TapBonus, 6);
 		Assert.Equal(40, GameSave.Gem);
+		// The services that outlive their scene are not started again.
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<PluginWrapper>());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<NotifyUser>());
 		Assert.Empty(run.Exceptions);
 	}
 
