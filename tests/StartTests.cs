@@ -72,4 +72,30 @@ public class StartTests
 			Assert.Empty(run.Exceptions);
 		}
 	}
+
+	// J39 and the input's own rules: Escape (Android's back) hides an open menu, then asks to quit; a line that names no
+	// live object, no class or method, or has a bad argument says so in one line and the game goes on.
+	[Fact]
+	public void TheBackKeyHidesTheMenuThenAsksToQuitAndABadLineSaysWhyAndTheGameGoesOn()
+	{
+		using var run = GameRun.Started();
+		var screen = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(screen);
+		try
+		{
+			run.Play("tap MenuButton0", "key Escape", "tap NoSuchButton", "NoSuchClass.Open", "SettingMenu.onClickLanguageButton 1",
+				"MenuController.SwitchMenu Nowhere", "wait 1");
+			Assert.Equal(MenuContent.Hiden, MenuController.Instance.CurrentMenu);
+			Assert.Null(GameRun.Find<ConfirmPopup>());
+			run.Play("key Escape", "wait 1");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Equal("txt_quit_game", GameRun.Find<ConfirmPopup>().popupparams.title);
+		Assert.Equal(4, screen.ToString().Split('\n').Count(l => l.StartsWith("Can't run")));
+		Assert.Empty(run.Exceptions);
+	}
 }
