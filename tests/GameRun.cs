@@ -76,26 +76,15 @@ public sealed class GameRun : IDisposable
 		return (T)view.GetComponentInChildren<TableView>().GetCellAtRow(row);
 	}
 
-	/// <summary>An instance field, public or not, of the object's class or a base class.</summary>
-	static FieldInfo FieldOf(object target, string name)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (field != null)
-				return field;
-		}
-		throw new MissingFieldException(target.GetType().Name, name);
-	}
-
+	/// <summary>An instance field, public or not, of the object's class or a base class (the player's scene helpers).</summary>
 	public static T Field<T>(object target, string name)
 	{
-		return (T)FieldOf(target, name).GetValue(target);
+		return Player.Get<T>(target, name);
 	}
 
 	public static void SetField(object target, string name, object value)
 	{
-		FieldOf(target, name).SetValue(target, value);
+		Player.Set(target, name, value);
 	}
 
 	public void Dispose()
