@@ -113,9 +113,9 @@ namespace DalriTra
     public string displayDuration
     {
       get { 
-        // e.g. 185.7 s gives "3:05". Both parts are truncated, not rounded.
-        byte minute = (byte)Mathf.Floor(_duration / 60);
-        byte second = (byte)(_duration % 60);
+        // The duration is in milliseconds: e.g. 185700 gives "3:05". Both parts are truncated, not rounded.
+        byte minute = (byte)Mathf.Floor(_duration / 60000);
+        byte second = (byte)(_duration / 1000 % 60);
         return string.Format("{0:0}:{1:00}", minute, second);
       }
     }
