@@ -17,7 +17,9 @@ public class PGCloudSavedGameManager : CalviNor.Singleton<PGCloudSavedGameManage
 
 	protected PGCloudSavedGameManager () {}
 
-	void Start () {
+	// Registered in Awake: made on first use (inside a sign-in's answer), it must hear that answer before any Start.
+	protected override void Awake () {
+		base.Awake ();
 		registerCallbackActions ();
 	}
 

@@ -21,7 +21,7 @@ namespace UnityEngine.SocialPlatforms
 		void ShowLeaderboardUI();
 	}
 
-	/// <summary>A user who is not signed in; signing in fails.</summary>
+	/// <summary>A user who is not signed in; signing in fails, answered on the next frame as the service answers.</summary>
 	public class SignedOutUser : ILocalUser
 	{
 		public bool authenticated
@@ -31,7 +31,7 @@ namespace UnityEngine.SocialPlatforms
 
 		public void Authenticate(Action<bool> callback)
 		{
-			if (callback != null) callback(false);
+			if (callback != null) PlayerLoop.Post(() => callback(false));
 		}
 	}
 
