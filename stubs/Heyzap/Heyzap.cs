@@ -1,5 +1,5 @@
 // Stand-in for the Heyzap ads SDK (namespace Heyzap): HeyzapAds, HZInterstitialAd and HZIncentivizedAd.
-// Each kind holds one blank ad once fetched. Showing it completes at once: on the next frame the display
+// Each kind holds one blank ad once fetched. Showing it logs a line and completes at once: on the next frame the display
 // listener hears it shown, (for a rewarded video) watched to the end, and hidden; then a new one is fetched.
 using UnityEngine;
 
@@ -45,6 +45,7 @@ namespace Heyzap
 			if (!available)
 				return;
 			available = false;
+			Debug.Log("Heyzap: a blank " + (typeof(T) == typeof(HZIncentivizedAd) ? "rewarded video" : "interstitial") + " is shown");
 			PlayerLoop.Post(() =>
 			{
 				Report("show");

@@ -1,5 +1,5 @@
 // Stand-in for the SuperAwesome kid-safe video ads SDK (namespace SuperAwesome): SAVideoAd and SAEvent.
-// A load gives the placement a blank video at once (adLoaded). Playing it completes at once: on the next
+// A load gives the placement a blank video at once (adLoaded). Playing it logs a line and completes at once: on the next
 // frame the callback hears adShown, adEnded (played all the way through) and adClosed.
 using System;
 using System.Collections.Generic;
@@ -61,6 +61,7 @@ namespace SuperAwesome
 		{
 			if (!loaded.Remove(placementId))
 				return;
+			Debug.Log("SuperAwesome: a blank video is shown");
 			PlayerLoop.Post(() =>
 			{
 				Report(placementId, SAEvent.adShown);
