@@ -208,7 +208,7 @@ public class TypedInput
 	}
 
 	/// <summary>What the screen shows: the path and text of each active Text and TextMesh that has a text, the path of
-	/// each active Button and InputField.</summary>
+	/// each active Button, Toggle (on or off) and InputField.</summary>
 	static void ShowScreen()
 	{
 		foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
@@ -221,6 +221,8 @@ public class TypedInput
 				Console.WriteLine(Path(c) + " [InputField]: " + input.text);
 			else if (c is Button button && button.isActiveAndEnabled)
 				Console.WriteLine(Path(c) + " [Button]");
+			else if (c is Toggle toggle && toggle.isActiveAndEnabled)
+				Console.WriteLine(Path(c) + " [Toggle]: " + (toggle.isOn ? "on" : "off"));
 		}
 	}
 

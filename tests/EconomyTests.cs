@@ -55,6 +55,7 @@ public class EconomyTests
 	public void BuyingABuildingPaysItsPriceAndTheCellShowsTheNextPrice()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		DataCenter.Instance.RealTimeCash = 1000;
 		var cell = Cell<BuildingCell>(BuildingsTableView.Instance, 0);
 		Assert.Equal("60", Field<Text>(cell, "price").text);
@@ -72,6 +73,7 @@ public class EconomyTests
 	public void ABuildingsPriceGrowsByItsModifierPerOwnedAClickWithinTheLockAndOneWithTooLittleCashBuyNothing()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		DataCenter.Instance.RealTimeCash = 300;
 		var cell = Cell<BuildingCell>(BuildingsTableView.Instance, 0);
 
@@ -99,6 +101,7 @@ public class EconomyTests
 	public void BuyingAMinerRaisesTheTapValueAndTheCellShowsTheNextLevel()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton1");
 		List<UpgradeCell> cells = Field<List<UpgradeCell>>(BaseUpgradeView.Instance, "cellList");
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal("200", Field<Text>(cells[0], "price").text);
@@ -125,6 +128,7 @@ public class EconomyTests
 	public void UpgradingTheOfflineStorageRaisesItsVolumeAndTheCellShowsTheNextLevel()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton1");
 		List<UpgradeCell> cells = Field<List<UpgradeCell>>(BaseUpgradeView.Instance, "cellList");
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal("1000", Field<Text>(cells[1], "description").text);
@@ -174,6 +178,7 @@ public class EconomyTests
 	public void SuperchargingWithGemsStartsTheBoostAndWithTooFewGemsOffersTheStore()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton4", "tap StoreTab1");
 		GameSave.Gem = 25;
 		var tapBoost = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 0);
 		Assert.Equal("   20", Field<Text>(tapBoost, "price").text);
@@ -200,6 +205,7 @@ public class EconomyTests
 	public void ASuperchargeForRealMoneyGoesToBillingWhichDeclinesIt()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton4", "tap StoreTab1");
 		var cell = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 3);
 		Assert.Equal("4.99", Field<Text>(cell, "price").text);
 
@@ -216,6 +222,7 @@ public class EconomyTests
 	public void ExchangingGemsPaysCashForTheIncomeAndWithTooFewGemsOffersTheStore()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton4", "tap StoreTab2");
 		GameSave.Gem = 15;
 		DataCenter.Instance.RealTimeCash = 0;
 		var cell = Cell<ExchangeCell>(ExchangeTableView.Instance, 0);

@@ -44,6 +44,24 @@ public class MusicTests
 		}
 	}
 
+	// J24: the music player's rows show each song's length (milliseconds in the data); each tab keeps the popup open with
+	// its own list.
+	[Fact]
+	public void TheMusicPlayerShowsEachSongsLengthAndEachTabItsOwnList()
+	{
+		using var run = SecondStart();
+		MusicPlayerViewCell cell = OpenPlayerAt(run, 0);
+		Assert.Equal("2:20", cell.txtTime.text);
+		Assert.Equal("2:00", ((MusicPlayerViewCell)MusicPlayerPopUp.instance.GetLibraryCell(1)).txtTime.text);
+
+		run.Play("MusicPlayerPopUp.SetCategory hotTracks", "wait 1");
+		Assert.True(MusicPlayerPopUp.instance.gameObject.activeInHierarchy);
+		Assert.True(GameObject.Find("OurLikesList") != null && GameObject.Find("LibraryList") == null);
+		run.Play("MusicPlayerPopUp.SetCategory library", "wait 1");
+		Assert.True(GameObject.Find("LibraryList") != null && GameObject.Find("OurLikesList") == null);
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J24, J5: a song picked in the music player plays; taps with the beat build the combo, a tap off the beat misses,
 	// and the song's best combo is kept for the next start.
 	[Fact]

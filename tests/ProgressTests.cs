@@ -24,6 +24,7 @@ public class ProgressTests
 	public void ResetButtonPrestigesKeepingGemsAndTheNextRunPlaysTheResetTutorialWithDoubleBonus()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		GameSave.Gem = 40;
 		double bonus = DataCenter.Instance.TapBonus;
 		ResetButton cell = Cell<ResetButton>(BuildingsTableView.Instance, GameSetting.EffectiveResetGameLevel);
@@ -148,6 +149,7 @@ public class ProgressTests
 	public void StyleRowsShowLockedUntilTheMinerLevelTheyNeed()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton1");
 		Assert.Equal(1, GameSave.MinerLevel);
 		for (int row = 0; row < 4; row++)
 		{

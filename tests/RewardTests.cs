@@ -11,6 +11,7 @@ public class RewardTests
 	public void BuyingTheTargetBuildingCompletesTheFirstTaskAndCollectingPaysItsRewardAndGivesTheNext()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		TaskMainGame banner = GameRun.Find<TaskMainGame>();
 		run.Run(2);
 		// The first preset task: buy 1-3 of the next building.
@@ -51,6 +52,7 @@ public class RewardTests
 	public void OwningTwentyFiveOfABuildingUnlocksItsAchievementAndCollectingPaysTheGemsOnce()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		GameSave.AddInvestmentByKey(1, 24);
 		DataCenter.Instance.RealTimeCash = 1e6;
 		Cell<BuildingCell>(BuildingsTableView.Instance, 0).OnButtonClicked();
@@ -129,6 +131,21 @@ public class RewardTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// The fortune's button, pressed, opens its popup and hides, so it can't start a second fortune.
+	[Fact]
+	public void TheFortunesButtonHidesOnItsPress()
+	{
+		using var run = GameRun.Started();
+		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
+		for (int i = 0; i < 60 && !fortune.FortuneButton.activeSelf; i++)
+			EncounterController.Instance.OnTimerUpdate();
+
+		run.Play("tap FortuneButton", "wait 1");
+		Assert.False(fortune.FortuneButton.activeSelf);
+		Assert.True(fortune.FortunePopUp.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void TheFortuneShowsOnItsTimerItsDrawnCardPaysAndDoubleForFreePlaysAVideo()
 	{
@@ -204,6 +221,24 @@ public class RewardTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// After a free spin the casino, opened again, counts down to the next one and locks the free button.
+	[Fact]
+	public void AfterAFreeSpinTheCasinoOpenedAgainShowsTheCountdownAndLocksTheFreeButton()
+	{
+		using var run = GameRun.Started();
+		JukeBox box = OpenJukeBox(run, c => c.FreeSpin());
+		box.OnClickSpin();
+		run.Run(3);
+		GameRun.Find<LuckyDrawResultPopup>().CloseThisPopup();
+		box.CloseThisPopup();
+		run.Play("wait 1", "tap MenuButton2", "wait 1");
+
+		CasinoView casino = GameRun.Find<CasinoView>();
+		Assert.Matches(@"^0[01]:[0-5]\d:[0-5]\d$", Field<UnityEngine.UI.Text>(casino, "countDownLabel").text);
+		Assert.False(Field<UnityEngine.UI.Button>(casino, "freeSpinButton").interactable);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void AStandardSpinCostsTenGemsOrTakesTheNotEnoughGemsPathAndAPremiumSpinGoesToBillingWhichDeclinesIt()
 	{
@@ -240,6 +275,7 @@ public class RewardTests
 	public void EffectsPayCashByIncomeAtLeastOnePerSecondGemsAndAShareOfCashLost()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		DataCenter.Instance.RealTimeCash = 100;
 		BonusEffectController.ExecuteBonusEffect(10);   // cash 30 x max(1, income/s): no income yet
 		Assert.Equal(130, DataCenter.Instance.RealTimeCash, 6);

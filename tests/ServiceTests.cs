@@ -44,6 +44,7 @@ public class ServiceTests
 	public void BuyingAGemPackOfflineShowsTheNoConnectionWarningAndAddsNoGems()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton4");
 		Driver.Offline = true;
 		int gems = GameSave.Gem;
 		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
@@ -68,6 +69,7 @@ public class ServiceTests
 	public void APurchaseTheStoreDeclinesShowsTheFailurePopupAndAPaidOneAddsTheGemsThroughTheRemoteCredit()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton4");
 		int gems = GameSave.Gem;
 		GemCell pack = Cell<GemCell>(GemTableView.Instance, 0);
 		// The store's price replaces the table's "$ " price.
@@ -137,6 +139,7 @@ public class ServiceTests
 		Assert.Equal(gems, GameSave.Gem);
 		Shown().CloseThisPopup();
 
+		run.Play("tap MenuButton4");
 		Assert.Contains("Spring bundle: 100 Gems", Texts(Cell<SpecialEventBundleCell>(GemTableView.Instance, 0)));
 		Assert.Contains("100 Gems", Texts(Cell<GemCell>(GemTableView.Instance, 1)));
 		Assert.Empty(run.Exceptions);
@@ -148,6 +151,7 @@ public class ServiceTests
 	public void TheFreeGemsRowPlaysAVideoAndPaysAGem()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton4");
 		int gems = GameSave.Gem;
 		GemCell free = Cell<GemCell>(GemTableView.Instance, 3);
 		Assert.Contains("1 Free Gem", Texts(free));
@@ -250,11 +254,13 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J32: the ranking popup opens; not logged in to PlayFab, the ranking holds the player and the fixed entry only.
+	// J32: the ranking popup opens; not logged in to PlayFab, the ranking holds the player and the fixed entry only, a
+	// row each.
 	[Fact]
 	public void TheRankingPopupOpensWithNoFriendsWhenPlayFabIsNotThere()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		BuildingsTableView.Instance.ShowSocialRankingPopup();
 		run.Run(2);
 
@@ -268,15 +274,17 @@ public class ServiceTests
 		Assert.Equal(1, PlayFabHelper.FriendCount);
 		Assert.Equal("1", Field<Text>(page, "friendCount").text);
 		Assert.Equal((GameSave.TotalPeopleCount + 10).ToString(), Field<Text>(page, "peopleCount").text);
+		Assert.Equal(new[] { "Hello Kitty", "Me" }, Shown().GetComponentsInChildren<PlayerRankingCell>().Select(c => Field<Text>(c, "nameTextField").text));
 		Assert.Empty(run.Exceptions);
 	}
 
 	// J33: a friend code entered before the PlayFab log-in waits, upper-cased, in the saved waiting list; an empty one
-	// is ignored. Collecting the friend rewards pays 10 gems for the fixed entry once, then the button turns off.
+	// is ignored. Collecting the friend rewards (a row for the fixed entry) pays 10 gems once, then the button turns off.
 	[Fact]
 	public void AFriendCodeWaitsForTheLogInAndTheFriendRewardIsPaidOnce()
 	{
 		using var run = GameRun.Started();
+		run.Play("tap MenuButton0");
 		// The ranking popup's referral page.
 		BuildingsTableView.Instance.ShowSocialRankingPopup();
 		run.Run(2);
@@ -292,6 +300,7 @@ public class ServiceTests
 
 		Button collect = Field<Button>(page, "collectButton");
 		Assert.True(collect.interactable);
+		Assert.Single(Shown().GetComponentsInChildren<FriendCodeRewardCell>());
 		int gems = GameSave.Gem;
 		page.CollectAllReward();
 		run.Run(2);
@@ -449,30 +458,52 @@ public class ServiceTests
 		return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"\{\d+\}").Select(m => m.Value).OrderBy(v => v));
 	}
 
-	// J40: a bottom-menu button opens its panel; another switches to its panel and closes the first; the same one
-	// again hides the menu.
+	// J40: a bottom-menu button opens its panel with its page; another switches to its panel, and the first one goes
+	// inactive once it has slid out; the same one again hides the menu.
 	[Fact]
 	public void TheBottomMenuSwitchesPanelsAndTheSameButtonHidesThem()
 	{
 		using var run = GameRun.Started();
 		var panels = Field<UITweenPosition[]>(MenuController.Instance, "menuAnimations");
 
-		MenuController.Instance.SwitchMenu((int)MenuContent.Purchase);
-		run.Run(1);
+		run.Play("tap MenuButton4", "wait 1");
 		Assert.Equal(MenuContent.Purchase, MenuController.Instance.CurrentMenu);
 		Assert.True(panels[(int)MenuContent.Purchase].gameObject.activeSelf);
+		Assert.NotNull(GameRun.Find<GemTableView>());
 
-		MenuController.Instance.SwitchMenu((int)MenuContent.Building);
-		run.Run(1);
+		run.Play("tap MenuButton0", "wait 1");
 		Assert.Equal(MenuContent.Building, MenuController.Instance.CurrentMenu);
 		Assert.True(panels[(int)MenuContent.Building].gameObject.activeSelf);
+		Assert.NotNull(GameRun.Find<BuildingsTableView>());
+		Assert.False(panels[(int)MenuContent.Purchase].gameObject.activeSelf);
+		Assert.Null(GameRun.Find<GemTableView>());
 		// The old button goes back to white, the new one takes its colour.
 		Assert.Equal(Color.white, GameObject.Find("MenuButton4").GetComponent<Image>().color);
 		Assert.NotEqual(Color.white, GameObject.Find("MenuButton0").GetComponent<Image>().color);
 
-		MenuController.Instance.SwitchMenu((int)MenuContent.Building);
-		run.Run(1);
+		run.Play("tap MenuButton0", "wait 1");
 		Assert.Equal(MenuContent.Hiden, MenuController.Instance.CurrentMenu);
+		Assert.False(panels[(int)MenuContent.Building].gameObject.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J13-J15: the gem counter, and Yes on "Not enough Gems. Visit the store?" from another tab, open the store on its gem
+	// packs.
+	[Fact]
+	public void TheGemCounterAndYesOnNotEnoughGemsOpenTheStoresGemTab()
+	{
+		using var run = GameRun.Started();
+		run.Play("TopPanelController.ClickGem", "wait 1");
+		Assert.Equal(MenuContent.Purchase, MenuController.Instance.CurrentMenu);
+		Assert.NotNull(GameRun.Find<GemTableView>());
+
+		run.Play("tap StoreTab2", "wait 1");
+		Assert.Null(GameRun.Find<GemTableView>());
+		Cell<ExchangeCell>(GameRun.Find<ExchangeTableView>(), 0).OnButtonClicked();
+		run.Play("wait 1", "ConfirmPopup.ClickConfirmButton", "wait 1");
+		Assert.Equal(MenuContent.Purchase, MenuController.Instance.CurrentMenu);
+		Assert.NotNull(GameRun.Find<GemTableView>());
+		Assert.True(GameObject.Find("StoreTab0").GetComponent<Toggle>().isOn);
 		Assert.Empty(run.Exceptions);
 	}
 }

@@ -11,6 +11,8 @@ namespace UnityEngine
 		internal readonly RectTransform rectTransform;
 		internal bool activeFlag = true;
 		internal bool isAsset;
+		/// <summary>Made by a view's path line: a serialized field of its name, on a component above it, refers to it.</summary>
+		internal bool byView;
 		internal bool dontDestroyOnLoad;
 
 		public GameObject() : this("New Game Object")

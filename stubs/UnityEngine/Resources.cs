@@ -126,27 +126,40 @@ namespace UnityEngine
 				string line = raw.Trim();
 				if (line.Length == 0 || line.StartsWith("#"))
 					continue;
+				// "inactive Child": a child that a path line made starts inactive (a tab's list that the code switches on).
+				if (line.StartsWith("inactive "))
+				{
+					SerializedFields.ByView(root.transform, line.Substring(9).Trim()).gameObject.SetActive(false);
+					continue;
+				}
 				int eq = line.IndexOf('=');
 				if (eq > 0)
 				{
-					// Class.field, or Class.field.field... down serialized references (or to another Class on the same object)
-					// to the component that holds the last field.
+					// Class.field (the Class on the root, else on a child), or Class.field.field... down serialized references (or
+					// to another Class on the same object) to the component that holds the last field.
 					string[] target = line.Substring(0, eq).Trim().Split('.');
-					Component host = root.GetComponent(FindComponentType(target[0]));
+					Type hostType = FindComponentType(target[0]);
+					Component host = Array.Find(root.GetComponentsInChildren<Component>(true), c => hostType.IsInstanceOfType(c));
 					for (int i = 1; i < target.Length - 1; i++)
 						host = SerializedFields.Get(host, target[i]) as Component ?? host.gameObject.GetComponent(FindComponentType(target[i]));
 					SerializedFields.Set(host, target[target.Length - 1], line.Substring(eq + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), FindComponentType);
 					continue;
 				}
-				// "Child/Class": a child of that name carries the class (an object the code finds by name).
+				// "Child/Class" (or "Child/Child/Class"): the child at that path carries the class (an object the code finds by name,
+				// or that a field of its name refers to, in a container of its own).
 				GameObject owner = root;
-				int slash = line.IndexOf('/');
-				if (slash > 0)
+				string[] steps = line.Split('/');
+				for (int i = 0; i < steps.Length - 1; i++)
 				{
-					owner = new GameObject(line.Substring(0, slash));
-					owner.transform.SetParent(root.transform, false);
-					line = line.Substring(slash + 1);
+					Transform child = SerializedFields.ByView(owner.transform, steps[i]);
+					if (child == null)
+					{
+						child = new GameObject(steps[i]) { byView = true }.transform;
+						child.SetParent(owner.transform, false);
+					}
+					owner = child.gameObject;
 				}
+				line = steps[steps.Length - 1];
 				Type type = FindComponentType(line);
 				if (type == null)
 					Debug.LogError("Prefab '" + path + "': no component class named '" + line + "'.");

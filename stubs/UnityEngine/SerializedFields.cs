@@ -103,15 +103,16 @@ namespace UnityEngine
 				if (depth > 0)
 					return null;
 				if (type == typeof(GameObject))
-					return host == null ? null : NewChild(host, name);
+					return host == null ? null : NewObject(host, name, type);
 				if (typeof(Transform).IsAssignableFrom(type))
-					return host == null ? null : NewChild(host, name).transform;
+					return host == null ? null : NewObject(host, name, type).transform;
 				if (typeof(Component).IsAssignableFrom(type))
 				{
 					if (host == null || type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour)
 						|| type == typeof(MonoBehaviour) || creating.Contains(type))
 						return null;
-					return PlayerLoop.AddComponent(NewChild(host, name), type);
+					GameObject owner = NewObject(host, name, type);
+					return owner.GetComponent(type) ?? PlayerLoop.AddComponent(owner, type);
 				}
 				return BlankAsset(type, name, creating);
 			}
@@ -151,11 +152,12 @@ namespace UnityEngine
 				unityEvent.AddPersistentListener(host.transform.root.gameObject.GetComponent(componentType(values[0].Substring(0, dot))), values[0].Substring(dot + 1));
 				return;
 			}
-			if (single is Component || single is GameObject)
+			if (single is Component || single is GameObject || typeof(Component).IsAssignableFrom(f.FieldType))
 			{
+				GameObject owner = single as GameObject ?? (single as Component)?.gameObject ?? NewObject(host, field, f.FieldType);
 				foreach (string value in values)
 				{
-					Component added = (single as GameObject ?? ((Component)single).gameObject).AddComponent(componentType(value));
+					Component added = owner.AddComponent(componentType(value));
 					if (f.FieldType.IsInstanceOfType(added))
 						f.SetValue(host, added);
 				}
@@ -173,11 +175,32 @@ namespace UnityEngine
 			f.SetValue(host, type.IsArray ? array : Activator.CreateInstance(type, array));
 		}
 
-		static GameObject NewChild(Component host, string name)
+		/// <summary>The object a reference field of that type refers to: the object of that name under the host that the view
+		/// made, else a new child of that name; for a list's cell, a blank prefab (an asset), not an object on screen.</summary>
+		static GameObject NewObject(Component host, string name, Type type)
 		{
+			if (typeof(Tacticsoft.TableViewCell).IsAssignableFrom(type))
+			{
+				PlayerLoop.nextIsAsset = true;
+				return new GameObject(name);
+			}
+			Transform made = ByView(host.transform, name);
+			if (made != null)
+				return made.gameObject;
 			var go = new GameObject(name);
 			go.transform.SetParent(host.transform, false);
 			return go;
+		}
+
+		internal static Transform ByView(Transform parent, string name)
+		{
+			foreach (Transform child in parent.children)
+			{
+				Transform found = child.name == name && child.owner.byView ? child : ByView(child, name);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		/// <summary>A blank asset of an asset type (Sprite, AudioClip, a ScriptableObject ...), or null if it can't be made.</summary>
