@@ -1,9 +1,12 @@
 // Stand-in for the Unity engine's Animator: no animation plays here, but it keeps its state: Play/CrossFade move a
 // layer to the named state at once (its nameHash is that of "Base.<state>" on layer 0, "Layer<n>.<state>" on
 // others), integer parameters and speed are stored; StringToHash is a CRC-32 of the name. A state's clip has no
-// length here, so the animation events that a view gives its clips ("State>Method") fire on the frame after the
-// state is entered, on the first component of the object that has that method.
+// length here, so the animation events that a view gives its clips ("State>Method", in the order given) fire on the
+// frame after the state is entered ("State>Method@S": S seconds after), on the first component that has that method
+// of the object, or else of its nearest parent (a blank Animator field is a child of the object that holds it, where a
+// scene has that object's own); entering another state drops the events of the one before that are still to come.
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -14,6 +17,7 @@ namespace UnityEngine
 
 		[SerializeField]
 		string[] m_Events = new string[0];
+		readonly List<KeyValuePair<MonoBehaviour, string>> queued = new List<KeyValuePair<MonoBehaviour, string>>();
 
 		public float speed { get; set; } = 1f;
 
@@ -25,16 +29,20 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			currentStates[layer < 0 ? 0 : layer] = stateName;
+			foreach (KeyValuePair<MonoBehaviour, string> e in queued)
+				PlayerLoop.CancelInvoke(e.Key, e.Value);
+			queued.Clear();
 			foreach (string e in m_Events)
 				if (e.StartsWith(stateName + ">"))
 				{
-					string method = e.Substring(stateName.Length + 1);
-					foreach (MonoBehaviour owner in gameObject.GetComponents<MonoBehaviour>())
-						if (Messages.Find(owner.GetType(), method, 0) != null)
-						{
-							PlayerLoop.AddInvoke(owner, method, 0f, 0f);
-							break;
-						}
+					string[] call = e.Substring(stateName.Length + 1).Split('@');
+					MonoBehaviour owner = null;
+					for (Transform t = transform; t != null && owner == null; t = t.parent)
+						owner = System.Array.Find(t.gameObject.GetComponents<MonoBehaviour>(), b => Messages.Find(b.GetType(), call[0], 0) != null);
+					if (owner == null)
+						continue;
+					PlayerLoop.AddInvoke(owner, call[0], call.Length > 1 ? float.Parse(call[1], CultureInfo.InvariantCulture) : 0f, 0f);
+					queued.Add(new KeyValuePair<MonoBehaviour, string>(owner, call[0]));
 				}
 		}
 

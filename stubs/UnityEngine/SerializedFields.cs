@@ -137,10 +137,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>Applies a view's .prefab line to a serialized field: an event gets a persistent call of "Class.Method" on the
-		/// view's root; a single reference gets the named components put on the object it refers to, and then refers to one
-		/// of those that is of its type (a list's cell class); an array or List field gets the values as text, blank assets
-		/// named by the values (a sprite set), or for components and GameObjects as many blank children as the one value
-		/// says.</summary>
+		/// nearest Class from the field's object up (the view's root, or a list's cell); a single reference gets the named
+		/// components put on the object it refers to, and then refers to one of those that is of its type (a list's cell
+		/// class), or, named another field of its class, refers to that field's object (its component of the field's type,
+		/// put on it if it has none) in place of its blank one; an array or List field gets the values as text, blank assets
+		/// named by the values (a sprite set), or for components and GameObjects as many blank children as the first value
+		/// says, each also carrying the classes the other values name.</summary>
 		internal static void Set(Component host, string field, string[] values, Func<string, Type> componentType)
 		{
 			FieldInfo f = Array.Find(Of(host.GetType()), x => x.Name == field);
@@ -148,7 +150,19 @@ namespace UnityEngine
 			if (single is Events.UnityEventBase unityEvent)
 			{
 				int dot = values[0].LastIndexOf('.');
-				unityEvent.AddPersistentListener(host.transform.root.gameObject.GetComponent(componentType(values[0].Substring(0, dot))), values[0].Substring(dot + 1));
+				Component target = null;
+				for (Transform t = host.transform; t != null && target == null; t = t.parent)
+					target = t.gameObject.GetComponent(componentType(values[0].Substring(0, dot)));
+				unityEvent.AddPersistentListener(target, values[0].Substring(dot + 1));
+				return;
+			}
+			FieldInfo other = Array.Find(Of(host.GetType()), x => x.Name == values[0]);
+			if (other != null && (single is Component || single is GameObject))
+			{
+				object to = other.GetValue(host);
+				GameObject go = to as GameObject ?? ((Component)to).gameObject;
+				Object.DestroyImmediate(single as GameObject ?? ((Component)single).gameObject);
+				f.SetValue(host, f.FieldType == typeof(GameObject) ? go : (object)(go.GetComponent(f.FieldType) ?? go.AddComponent(f.FieldType)));
 				return;
 			}
 			if (single is Component || single is GameObject)
@@ -165,8 +179,12 @@ namespace UnityEngine
 			bool children = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
 			var items = new List<object>();
 			for (int i = 0; i < (children ? int.Parse(values[0]) : values.Length); i++)
+			{
 				items.Add(children ? Blank(element, field + i, host, new List<Type>(), 0)
 					: element == typeof(string) ? values[i] : BlankAsset(element, values[i], new List<Type>()));
+				for (int k = 1; children && k < values.Length; k++)
+					(items[i] as GameObject ?? ((Component)items[i]).gameObject).AddComponent(componentType(values[k]));
+			}
 			Array array = Array.CreateInstance(element, items.Count);
 			for (int i = 0; i < items.Count; i++)
 				array.SetValue(items[i], i);
