@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Tacticsoft;
 using UnityEngine;
@@ -37,12 +38,28 @@ public sealed class GameRun : IDisposable
 		Driver.LoadScene("InitScene");
 	}
 
+	/// <summary>The typed lines of the first tutorial up to its drill's tap count: the planet named, a tap on the highlight
+	/// over the music button, then on the one over the first song's play button.</summary>
+	public static readonly string[] ToTheDrillsCount = { "wait 6", "type nameInputField Nova", "tap InputFieldOKButton",
+		"wait 1", "tap highlightTransform", "wait 2", "tap highlightTransform", "wait 0.3" };
+
+	/// <summary>Taps on the planet with the drill's beat.</summary>
+	public static string[] BeatTaps(int count)
+	{
+		return Enumerable.Repeat(new[] { "wait 0.45", "tap ScrollInput 360 640" }, count).SelectMany(l => l).ToArray();
+	}
+
+	/// <summary>The whole first tutorial: up to the count, six beat taps (five markers), the last at once followed by one
+	/// off the beat, a miss that ends the combo before the game starts, and the tutorial's end.</summary>
+	public static readonly string[] FirstTutorial = ToTheDrillsCount.Concat(BeatTaps(6))
+		.Concat(new[] { "tap ScrollInput 360 640", "wait 3" }).ToArray();
+
 	/// <summary>A launch with a birthday of age saved, run until the game has started and the first tutorial is over
-	/// (the planet named).</summary>
+	/// (the planet named, the drill done).</summary>
 	public static GameRun Started(string saveFolder = null)
 	{
 		var run = new GameRun(saveFolder, new DateTime(1990, 1, 1).ToString());
-		run.Play("wait 6", "type nameInputField Nova", "tap InputFieldOKButton", "wait 2");
+		run.Play(FirstTutorial);
 		Assert.True(GameController.IsGameStart);
 		Assert.False(GameSave.IsTutorial);
 		return run;

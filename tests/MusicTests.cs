@@ -82,7 +82,8 @@ public class MusicTests
 			Assert.Equal(1, DataCenter.Instance.GetIncreaseByTap());
 			Image[] ranks = Field<Transform>(beat, "uiCanvas").GetComponentsInChildren<Image>();
 			Assert.Same(Field<Sprite[]>(beat, "imageRanks")[2], ranks[ranks.Length - 1].sprite);
-			Assert.Equal(4, GameSave.MaxCombo);
+			// The best of all songs stays the first tutorial's drill's, 5.
+			Assert.Equal(5, GameSave.MaxCombo);
 			string best;
 			Assert.True(FileManager.ReadTextFile("default_song_Deep Core March_TWBF", out best));
 			Assert.Equal("4,0.5", best);
@@ -105,7 +106,7 @@ public class MusicTests
 			// 4 beats on: a miss.
 			TapAfter(run, 2);
 			Assert.Equal(0, TapWithBeat.instance.Combo);
-			Assert.Equal(4, GameSave.MaxCombo);
+			Assert.Equal(5, GameSave.MaxCombo);
 			string best;
 			Assert.True(FileManager.ReadTextFile("default_song_Deep Core March_TWBF", out best));
 			Assert.Equal("4,0.5", best);

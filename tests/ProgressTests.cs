@@ -66,7 +66,7 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void MusicButtonOpensThePlayerWithNoSongsAndOurLikesFindsNoneInParse()
+	public void MusicButtonOpensThePlayerWithTheDefaultSongsAndOurLikesFindsNoneInParse()
 	{
 		using var run = GameRun.Started();
 		TopPanelController.Instance.ClickEventForPopUp(4);
@@ -75,10 +75,10 @@ public class ProgressTests
 		MusicPlayerPopUp popup = MusicPlayerPopUp.instance;
 		Assert.NotNull(popup);
 		Assert.True(popup.gameObject.activeInHierarchy);
-		// The library tab: songs are imported on a start past the tutorial (MusicTests); there is no native library.
+		// The library tab: the first tutorial's drill filled it with the two default songs; there is no native library.
 		popup.showLibrary();
-		Assert.Equal(0, MusicPlayerNew.Instance.Songs.Count);
-		Assert.Null(popup.GetLibraryCell(0));
+		Assert.Equal(2, MusicPlayerNew.Instance.Songs.Count);
+		Assert.Equal("Orbit Lullaby", ((MusicPlayerViewCell)popup.GetLibraryCell(0)).txtTitle.text);
 
 		// The "our likes" tab loads the Parse list behind a loading popup: the query answers no tracks for the region,
 		// nor for "DEFAULT", and the popup closes.

@@ -3,7 +3,9 @@ using CalviNor;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using DalriTra;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StartTests
@@ -42,13 +44,21 @@ public class StartTests
 				Console.SetOut(console);
 			}
 
-			// The age gate took the picked date, the tutorial the planet's name.
+			// The age gate took the picked date, the tutorial the planet's name; its drill ran, the game started, it ended.
 			Assert.Equal(new DateTime(DateTime.Today.Year - 36, 3, 5).ToString(), GameSave.Birthday);
 			Assert.True(GameController.IsGameStart);
-			Assert.False(GameSave.IsTutorial);
+			Assert.Equal(0, PlayerPrefs.GetInt("GAME_TUTORIAL", 1));
 			Assert.Equal("Nova", GameSave.PlanetName);
 			Assert.Equal(1, GameSave.GetInvestmentAmountByKey(1));
 			string[] shown = screen.ToString().Split('\n');
+			const string drill = "Canvas/PopUp_Panel/TapWithBeatTutorial(Clone)/";
+			Assert.Equal(new[] { "highlightTransform [Button]", "localizeText: Open the music player.", "localizeText: Choose a song.",
+				"localizeText: The sky changes colour with the music.", "tapCountHits: Tap along with the beat!",
+				"tapCountHits: Keep tapping to build a combo!", "localizeText: Tap to collect notes, then spend them on buildings.",
+				"tapCountHits: Well done!" },
+				shown.Where(l => l.StartsWith(drill)).Select(l => l.Substring(drill.Length).TrimEnd()).Distinct());
+			Assert.True(GameRun.Find<MusicPlayerNew>().audioIsPlaying());
+			Assert.NotNull(GameObject.Find("MusicPlayer"));   // the music button that the drill hid, shown again
 			Assert.Contains("TopPanelReference/TotalCapacity: 1", shown.Select(l => l.TrimEnd()));
 			Assert.Contains(shown, l => l.EndsWith("cellScript(Clone)/price: 69"));
 			Assert.DoesNotContain(shown, l => l.StartsWith("Can't run"));
@@ -71,6 +81,28 @@ public class StartTests
 			Assert.Equal(1, GameSave.GetInvestmentAmountByKey(1));
 			Assert.Empty(run.Exceptions);
 		}
+	}
+
+	// The first tutorial's drill: taps with the beat light the tap count's markers one by one, and a miss puts them all out.
+	[Fact]
+	public void AMissDuringTheDrillsTapCountPutsItsMarkersOut()
+	{
+		using var run = new GameRun(null, new DateTime(1990, 1, 1).ToString());
+		// The first tap marks the time, the next two are on the beat.
+		run.Play(GameRun.ToTheDrillsCount.Concat(GameRun.BeatTaps(3)).ToArray());
+		TapCountAnimation[] markers = GameRun.Field<TapCountAnimation[]>(TapWithBeatTutorial.Instance, "tapCountImages");
+		Func<bool[]> lit = () => markers.Select(m => GameRun.Field<bool>(m, "isTurnedOn") || GameRun.Field<bool>(m, "isPlaying")).ToArray();
+		Assert.Equal(new[] { true, true, false, false, false }, lit());
+
+		// A tap right after: a miss. The count goes on from none.
+		run.Play("tap ScrollInput 360 640");
+		Assert.Equal(new bool[5], lit());
+		run.Play(GameRun.BeatTaps(1));
+		Assert.Equal(new[] { true, false, false, false, false }, lit());
+		Text hits = GameRun.Field<Localize>(TapWithBeatTutorial.Instance, "tapCountHits").GetComponent<Text>();
+		Assert.Equal("Keep tapping to build a combo!", hits.text);
+		Assert.True(GameSave.IsTutorial);
+		Assert.Empty(run.Exceptions);
 	}
 
 	// J39 and the input's own rules: Escape (Android's back) hides an open menu, then asks to quit; a line that names no
