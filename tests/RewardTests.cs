@@ -131,23 +131,9 @@ public class RewardTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// The fortune's button, pressed, opens its popup and hides, so it can't start a second fortune.
+	// The fortune's button, pressed, hides (so it can't start a second fortune) and opens the popup.
 	[Fact]
-	public void TheFortunesButtonHidesOnItsPress()
-	{
-		using var run = GameRun.Started();
-		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
-		for (int i = 0; i < 60 && !fortune.FortuneButton.activeSelf; i++)
-			EncounterController.Instance.OnTimerUpdate();
-
-		run.Play("tap FortuneButton", "wait 1");
-		Assert.False(fortune.FortuneButton.activeSelf);
-		Assert.True(fortune.FortunePopUp.activeSelf);
-		Assert.Empty(run.Exceptions);
-	}
-
-	[Fact]
-	public void TheFortuneShowsOnItsTimerItsDrawnCardPaysAndDoubleForFreePlaysAVideo()
+	public void TheFortuneShowsOnItsTimerItsButtonHidesOnItsPressItsDrawnCardPaysAndDoubleForFreePlaysAVideo()
 	{
 		using var run = GameRun.Started();
 		Fortune fortune = EncounterController.Instance.GetComponentInChildren<Fortune>();
@@ -156,8 +142,8 @@ public class RewardTests
 			EncounterController.Instance.OnTimerUpdate();
 		Assert.True(fortune.FortuneButton.activeSelf);
 
-		fortune.OnPressed();
-		run.Run(1);
+		run.Play("tap FortuneButton", "wait 1");
+		Assert.False(fortune.FortuneButton.activeSelf);
 		FortunePopUp popup = fortune.FortunePopUp.GetComponent<FortunePopUp>();
 		Assert.True(popup.gameObject.activeSelf);
 		Assert.Equal(3, popup.DiskIconNumebr.Distinct().Count());   // three different event cards
