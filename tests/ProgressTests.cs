@@ -140,6 +140,9 @@ public class ProgressTests
 		CharacterPurchasePopup.Instance.Purchase();
 		Assert.IsType<BankPopup>(PopupManager.Instance.activePopup);
 		Assert.True(PopupManager.Instance.activePopup.gameObject.activeInHierarchy);
+		GemCell justEnough = Array.Find(PopupManager.Instance.activePopup.GetComponentsInChildren<GemCell>(), c => c.name == "justEnoughCell");
+		Assert.True(justEnough.gameObject.activeInHierarchy);
+		Assert.Contains(justEnough.GetComponentsInChildren<Text>(), t => t.text == "100 Gems");
 		Assert.False(CustomizationController.GetAvaliabilityOfCharacter(8));
 		Assert.Equal(5, GameSave.Gem);
 		Assert.Empty(run.Exceptions);

@@ -194,17 +194,18 @@ namespace UnityEngine
 		}
 
 		/// <summary>The object a reference field of that type refers to: the object of that name under the host that the view
-		/// made, else a new child of that name; for a list's cell, a blank prefab (an asset), not an object on screen.</summary>
+		/// made, cell or not; else for a list's cell, a blank prefab (an asset), not an object on screen; else a new child of
+		/// that name.</summary>
 		static GameObject NewObject(Component host, string name, Type type)
 		{
+			Transform made = ByView(host.transform, name);
+			if (made != null)
+				return made.gameObject;
 			if (typeof(Tacticsoft.TableViewCell).IsAssignableFrom(type))
 			{
 				PlayerLoop.nextIsAsset = true;
 				return new GameObject(name);
 			}
-			Transform made = ByView(host.transform, name);
-			if (made != null)
-				return made.gameObject;
 			var go = new GameObject(name);
 			go.transform.SetParent(host.transform, false);
 			return go;
