@@ -145,9 +145,22 @@ public class GemCell : GameTableViewCell
 
     public void GetReward(bool success)
     {
+        // A failed or skipped video gives nothing.
+        if (!success)
+        {
+            return;
+        }
         TapEffectController.Instance.PlayEffect("1", purchaseButton.transform.position, delegate()
         {
-            ActionController.Instance.GainPremiumCurrency(1, ActionSource.Gift);
+            // The notes row pays the notes it shows, scaled as in RefreshInformations.
+            if (bundleID == "free_notes")
+            {
+                ActionController.Instance.GainMainCurrencyWithModifier(DataCenter.Instance.ExchangeList[0].Quantity, ActionSource.Gift);
+            }
+            else
+            {
+                ActionController.Instance.GainPremiumCurrency(1, ActionSource.Gift);
+            }
         }, true);
     }
 }

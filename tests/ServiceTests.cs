@@ -146,9 +146,10 @@ public class ServiceTests
 	}
 
 	// J17: the free-gems row plays a rewarded video; watched to the end, it pays 1 gem as the coin lands, and the next
-	// video is there at once.
+	// video is there at once. A video that fails or is skipped (the ad network answers false) pays nothing. The free-notes
+	// row's video pays the notes it shows, not a gem.
 	[Fact]
-	public void TheFreeGemsRowPlaysAVideoAndPaysAGem()
+	public void TheFreeRowsPlayAVideoAndPayAGemOrTheNotesShown()
 	{
 		using var run = GameRun.Started();
 		run.Play("tap MenuButton4");
@@ -159,11 +160,23 @@ public class ServiceTests
 		Button watch = free.GetComponentsInChildren<Button>(true).Single();
 		Assert.True(watch.interactable);
 
+		free.GetReward(false);
+		run.Run(2);
+		Assert.Equal(gems, GameSave.Gem);
+
 		free.OnButtonClicked();
 		run.Run(2);
 
 		Assert.Equal(gems + 1, GameSave.Gem);
 		Assert.True(watch.interactable);
+
+		GemCell notes = Cell<GemCell>(GemTableView.Instance, 4);
+		Assert.Contains("600 Free Notes", Texts(notes));
+		DataCenter.Instance.RealTimeCash = 0;
+		notes.OnButtonClicked();
+		run.Run(2);
+		Assert.Equal(gems + 1, GameSave.Gem);
+		Assert.InRange(DataCenter.Instance.RealTimeCash, 600, 610);
 		Assert.Empty(run.Exceptions);
 	}
 
