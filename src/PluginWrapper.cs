@@ -1121,7 +1121,7 @@ public class PluginWrapper : MonoBehaviour
         {
             if (Muneris.MunerisClient.isReady())
             {
-                Muneris.AgeRating a = isValidAge ? Muneris.AgeRating.UnderAge : Muneris.AgeRating.Adult;
+                Muneris.AgeRating a = isValidAge ? Muneris.AgeRating.Adult : Muneris.AgeRating.UnderAge;
                 Muneris.MunerisClient.setAgeRating(a);
                 break;
             }
