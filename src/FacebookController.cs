@@ -67,8 +67,8 @@ public class FacebookController : MonoBehaviour {
 
 	protected void LoginWithReadPermissionCallback(ILoginResult result) {
 		if (result.Error != null) {
-			// The request flag is reset only on error, because InviteFriends relies on it being
-			// cleared again.
+			// The request flag is reset on error, on a cancel and on a declined permission, because
+			// InviteFriends relies on it being cleared again.
 			fbRequesting = false;
 			Debug.Log("Error Response:\n" + result.Error);
 		}
@@ -82,6 +82,8 @@ public class FacebookController : MonoBehaviour {
 				LoginWithReadPermissionCallbackAction();
 			}
 		}
+		else
+			fbRequesting = false;
 	}
 
 	protected void LoginWithPublishPermissionCallback(ILoginResult result) {
