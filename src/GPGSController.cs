@@ -432,6 +432,11 @@ public class GPGSController : CalviNor.Singleton<GPGSController>
     /// </summary>
     public void CaptureScreenshot()
     {
+        // The previous capture is released before the new one replaces it.
+        if (savedImage != null)
+        {
+            Destroy(savedImage);
+        }
         savedImage = new Texture2D(Screen.width, Screen.height);
         savedImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         savedImage.Apply();

@@ -89,7 +89,7 @@ public class PlayerRankingCell : GameTableViewCell
     {
         // The download event reaches every cell, so each ignores profiles that are not its own
         // player's.
-        if (!string.IsNullOrEmpty(data.FacebookId) && data.FacebookId == player.Id)
+        if (data != null && !string.IsNullOrEmpty(data.FacebookId) && data.FacebookId == player.Id)
         {
             nameTextField.text = player.Name;
             if (player.ProfilePic != null)
