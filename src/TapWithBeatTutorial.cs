@@ -262,8 +262,8 @@ public class TapWithBeatTutorial : SimpleTutorialEntry
 
 
     /// <summary>
-    /// Waits 1.8 s before each lookup. The cell named MusicPlayerViewCell_0 must exist when a
-    /// lookup runs.
+    /// Waits 1.8 s before each lookup, and looks again until the cell named MusicPlayerViewCell_0
+    /// exists.
     /// </summary>
     IEnumerator DelayToGetCell()
     {
@@ -271,7 +271,7 @@ public class TapWithBeatTutorial : SimpleTutorialEntry
         while (playButton == null)
         {
             yield return new WaitForSeconds(1.8f);
-            playButton = GameObject.Find("MusicPlayerViewCell_0").GetComponentInChildren<Button>();
+            playButton = GameObject.Find("MusicPlayerViewCell_0")?.GetComponentInChildren<Button>();
         }
         if (playButton)
         {

@@ -105,6 +105,21 @@ public class StartTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// The drill's highlight over the first song's play button waits for that song's cell: with the music player closed
+	// as it opens and opened again after the first look, the highlight goes over the button then, and its tap plays the song.
+	[Fact]
+	public void TheDrillsPlayButtonHighlightWaitsForTheFirstSongsCell()
+	{
+		using var run = new GameRun(null, new DateTime(1990, 1, 1).ToString());
+		run.Play("wait 6", "type nameInputField Nova", "tap InputFieldOKButton", "wait 1", "tap highlightTransform");
+		MusicPlayerPopUp.instance.CloseThisPopup();
+		run.Play("wait 2");
+		TopPanelController.Instance.ClickEventForPopUp(4);
+		run.Play("wait 2", "tap highlightTransform", "wait 0.3");
+		Assert.Equal(0, MusicPlayerNew.Instance.SongIndex);
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J39 and the input's own rules: Escape (Android's back) hides an open menu, then asks to quit; a line that names no
 	// live object, no class or method, or has a bad argument says so in one line and the game goes on.
 	[Fact]
