@@ -36,9 +36,9 @@ public class BaseBuilding : MonoBehaviour {
 
     void OnEnable()
     {
-        if (IsPlayingChord)
+        if (IsShowChord)
         {
-            SetMusicOn();
+            SetUI(true);
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CalviNor;
 using DalriTra;
 using UnityEngine;
@@ -130,6 +131,25 @@ public class MusicTests
 			Assert.Equal("4,0.5", best);
 			Assert.Empty(run.Exceptions);
 		}
+	}
+
+	// A song whose chords were saved shows them on the base building, and the next level's base building, raised while it
+	// plays (as the 12th miner does), shows them too.
+	[Fact]
+	public void ASongsChordsShowOnTheBaseBuildingAndOnTheOneRaisedWhileItPlays()
+	{
+		using var run = SecondStart();
+		ChordFileManager.WriteChordFile("default_song_Deep Core March_chord",
+			new List<Chord> { new Chord(1, "C:maj", 0, 2), new Chord(1, "G:min", 2, 60), new Chord(1, "C:maj", 60, 120) });
+		OpenPlayerAt(run, 1).SelectSong();
+		run.Run(3);
+		Assert.True(BaseBuilding.Instance.baseChord.activeSelf);
+		Assert.Equal("GN", BaseBuilding.Instance.chordText.text);
+
+		PlanetController.Instance.UpgradeBaseBuilding(1);
+		run.Run(1);
+		Assert.True(BaseBuilding.Instance.baseChord.activeSelf);
+		Assert.Empty(run.Exceptions);
 	}
 
 	// A song ends after its length and the next one follows; the info bar of the idle screen names it.
