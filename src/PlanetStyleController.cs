@@ -2,6 +2,7 @@ using SimpleJSON;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -194,7 +195,7 @@ public class PlanetStyleController : MonoBehaviour
             string[] pitch = chordGroup[i].Split(';');
             if (pitch.Length >= 4)
             {
-                chordsList.Add(new Chord(Byte.Parse(pitch[0]), pitch[1], float.Parse(pitch[2]), float.Parse(pitch[3])));
+                chordsList.Add(new Chord(Byte.Parse(pitch[0]), pitch[1], float.Parse(pitch[2], CultureInfo.InvariantCulture), float.Parse(pitch[3], CultureInfo.InvariantCulture)));
             }
         }
 
@@ -275,6 +276,7 @@ public class PlanetStyleController : MonoBehaviour
             isPlayChordEffecy = true;
             // Chord times are measured from here, minus time spent paused (delay).
             startTime = Time.realtimeSinceStartup;
+            delay = 0;
             currentChord = string.Empty;
             chordEffectThread = ChordEffect();
             StartCoroutine(chordEffectThread);
@@ -436,8 +438,9 @@ public class PlanetStyleController : MonoBehaviour
     {
         if (!pauseStatus)
         {
-            // On resume, adds the time spent paused, so chord timing does not jump ahead.
-            delay += Time.realtimeSinceStartup - startTime - currentTime;
+            // On resume, adds the time spent paused (since the last chord step) to the delay, so
+            // chord timing does not jump ahead.
+            delay = Time.realtimeSinceStartup - startTime - currentTime;
         }
     }
 

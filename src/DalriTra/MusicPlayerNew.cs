@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using Prime31;
 using CalviNor;
@@ -411,7 +412,7 @@ namespace DalriTra
                     if (chordInfo[1] == "N")   // no chord
                         continue;
 
-					song.chords.Add(new Chord(byte.Parse(chordInfo[0]), chordInfo[1], float.Parse(chordInfo[2]), float.Parse(chordInfo[3].Substring(0, Math.Max(0, chordInfo[3].Length - 3)))));
+					song.chords.Add(new Chord(byte.Parse(chordInfo[0]), chordInfo[1], float.Parse(chordInfo[2], CultureInfo.InvariantCulture), float.Parse(chordInfo[3].Substring(0, Math.Max(0, chordInfo[3].Length - 3)), CultureInfo.InvariantCulture)));
                     chordInfo = null;
                 }
                 chordList = null;
