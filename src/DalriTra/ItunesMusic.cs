@@ -114,6 +114,8 @@ namespace DalriTra
 			// list.
 			if (query.Length > 0) {
 				PopupManager.Instance.ShowLoadingPopup (false, null, true, 10);
+				if (itunesApiThread != null)
+					StopCoroutine (itunesApiThread);
 				itunesApiThread = SendSearchQuery (query);
 				StartCoroutine (itunesApiThread);
 			} else {
@@ -139,10 +141,10 @@ namespace DalriTra
 				PopupManager.Instance.showPopup (failedToAccessItunesPopupParam);
 			} else {
 				// Keeps the parsed result in the shared node field, which LoadSearchResult reads.
-				// A top-songs request that finishes at the same time would overwrite it.
+				// A new search or top-songs request stops this load before it overwrites it.
 				node = JSON.Parse (apiResponse.text);
-				IEnumerator loadSearchResultThread = LoadSearchResult ();
-				StartCoroutine (loadSearchResultThread);
+				itunesApiThread = LoadSearchResult ();
+				StartCoroutine (itunesApiThread);
 			}
 		}
 
@@ -206,6 +208,8 @@ namespace DalriTra
 			// With no network this returns silently, unlike a search, which shows a warning.
 			if (!AppDataManager.IsNetworkReachable)
 				return;
+			if (itunesApiThread != null)
+				StopCoroutine(itunesApiThread);
 			itunesApiThread = SendGetTopSongsQuery();
 			StartCoroutine(itunesApiThread);
 		}
@@ -223,8 +227,8 @@ namespace DalriTra
 			else
 			{
 				node = JSON.Parse(apiResponse.text); //get request		
-				IEnumerator loadTopSongsThread = LoadTopSongsList();
-				StartCoroutine(loadTopSongsThread);
+				itunesApiThread = LoadTopSongsList();
+				StartCoroutine(itunesApiThread);
 			}
 		}
 
@@ -237,7 +241,8 @@ namespace DalriTra
 			_topSongs.Clear();
 			_searchResult.Clear ();
 			_songs = _topSongs;
-			MusicPlayerPopUp.instance.RefreshTable ();
+			if (MusicPlayerPopUp.instance != null)
+				MusicPlayerPopUp.instance.RefreshTable ();
 			if (node ["feed"] ["entry"] != null) {
 				if (MusicPlayerPopUp.instance != null)
 					MusicPlayerPopUp.instance.ShowTopButtons (true);
@@ -272,7 +277,8 @@ namespace DalriTra
 					if (_topSongs.Count >= 4) {
 						
 							PopupManager.CloseLoadingPopup (true);
-						MusicPlayerPopUp.instance.RefreshTable ();
+						if (MusicPlayerPopUp.instance != null)
+							MusicPlayerPopUp.instance.RefreshTable ();
 					}
 
 				}
