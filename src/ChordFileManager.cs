@@ -20,10 +20,10 @@ public class ChordFileManager : FileManager {
             }
 
             var bf = new BinaryFormatter();
-            var file = File.Create(APP_DIRECTORY + filename);
-
-            bf.Serialize(file, content);
-            file.Close();
+            using (var file = File.Create(APP_DIRECTORY + filename)) {
+                bf.Serialize(file, content);
+                file.Close();
+            }
         } catch (System.Exception exception) {
             error = exception.GetType().ToString();
             if (exception is System.UnauthorizedAccessException) {
@@ -53,10 +53,10 @@ public class ChordFileManager : FileManager {
 
         try {
             var bf = new BinaryFormatter();
-            var file = File.Open(APP_DIRECTORY + filename, FileMode.Open);
-
-            content = (List<Chord>)bf.Deserialize(file);
-            file.Close();
+            using (var file = File.Open(APP_DIRECTORY + filename, FileMode.Open)) {
+                content = (List<Chord>)bf.Deserialize(file);
+                file.Close();
+            }
         } catch (System.Exception exception) {
             content = new List<Chord>();
             error = exception.GetType().ToString();
