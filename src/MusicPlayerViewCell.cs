@@ -198,6 +198,7 @@ public class MusicPlayerViewCell : TableViewCell
         catch(System.Exception exception)
         {
             Debug.LogError(exception.GetType().ToString() + "\n" + exception.Message);
+            isLoadingAlbumArt = false;
         }
     }
     #endregion
