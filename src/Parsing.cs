@@ -94,6 +94,7 @@ public class Parsing : MonoBehaviour
                             albumArt = new Texture2D(128, 128, CalviNor.Tools.GetSupportedTextureFormat(), false);
                             apiResponse.LoadImageIntoTexture(albumArt);
                         }
+                        apiResponse.Dispose();
 
                         _topList.Add(new Song(result.Get<string>("Streaming_URL"), result.Get<string>("Track_Name"),
                             result.Get<string>("Artist_Name"), string.Empty, "30000", result.Get<string>("ITunes_Item_ID"), albumArt,
