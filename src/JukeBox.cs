@@ -61,8 +61,9 @@ public class JukeBox : SimplePopup
 		casinoAnimator.OnSpinAnimationEnd += OnSpinAnimationEnd;
 	}
 	
-	void OnDisable()
+	protected override void OnDisable()
 	{
+		base.OnDisable();
 		casinoAnimator.OnSpinAnimationEnd -= OnSpinAnimationEnd;
 	}
 
