@@ -219,6 +219,20 @@ public class EconomyTests
 	}
 
 	[Fact]
+	public void ATimedLoaderClosedByTheBackKeyDoesNotLaterCloseTheNextLoader()
+	{
+		using var run = GameRun.Started();
+		PopupManager.Instance.ShowLoadingPopup(true, null, true, 10);
+		run.Play("wait 2", "key Escape", "wait 1");
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+
+		PopupManager.Instance.ShowLoadingPopup();
+		run.Run(10);
+		Assert.True(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
 	public void ExchangingGemsPaysCashForTheIncomeAndWithTooFewGemsOffersTheStore()
 	{
 		using var run = GameRun.Started();

@@ -297,6 +297,8 @@ namespace CalviNor
 				loadingPopupParam.simpleDismissAction = simpleDismissAction;
 			else loadingPopupParam.simpleDismissAction = null;
 
+			// A loader closed by its own button leaves its timeout pending; it must not close this one.
+			ClearLoadingPopupTimeout();
 			_loadingPopup = showPopup(loadingPopupParam);
 
 			if(timeout)
