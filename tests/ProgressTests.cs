@@ -262,6 +262,15 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void RunningAnEmptyQueueLeavesItFreeToStartTheNextStep()
+	{
+		RunQueue(0);
+		Step step = new GameObject("Step").AddComponent<Step>();
+		QueueSystem.AddQueueWithExecution(step);
+		Assert.Equal(1, step.Starts);
+	}
+
+	[Fact]
 	public void ATimedOutStepWithItsObjectInactiveDropsTheRestAndCompulsoryEndQueueEndsAnActiveOne()
 	{
 		Step[] steps = RunQueue(3);

@@ -49,7 +49,8 @@ namespace CalviNor
         }
         private void StartExecuteQueues()
         {
-            if (queueSystemStatus == QueueStatus.Executing)
+            // With nothing queued the system stays Waiting, so later adds are still taken and started.
+            if (queueSystemStatus == QueueStatus.Executing || queues.Count == 0)
             {
                 return;
             }
@@ -102,7 +103,8 @@ namespace CalviNor
                 // The step is removed before it starts, so a failed or skipped step is never
                 // retried.
                 queues.RemoveAt(0);
-                if (currentQueue != null)
+                // A SimpleQueue is made with new, so Unity reads it as null; it still runs.
+                if (currentQueue != null || currentQueue is SimpleQueue)
                 {
                     try
                     {
