@@ -271,6 +271,21 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void APoolByNameReusesItsInactiveObjectAndOnceClearedLoadsThePrefabAgain()
+	{
+		Driver.Reset();
+		// A pool under the name the prefab loads by.
+		GameObject first = ReuseableObjectManager.Instantiate(new GameObject("Prefab/tap_effect"), Vector3.zero, Quaternion.identity);
+		first.SetActive(false);
+		Assert.Same(first, ReuseableObjectManager.Instantiate("Prefab/tap_effect", Vector3.zero, Quaternion.identity));
+		Assert.True(first.activeSelf);
+
+		ReuseableObjectManager.Clear("Prefab/tap_effect");
+		Assert.Equal("tap_effect(Clone)", ReuseableObjectManager.Instantiate("Prefab/tap_effect", Vector3.zero, Quaternion.identity).name);
+		ReuseableObjectManager.Delete("Prefab/tap_effect");
+	}
+
+	[Fact]
 	public void ATimedOutStepWithItsObjectInactiveDropsTheRestAndCompulsoryEndQueueEndsAnActiveOne()
 	{
 		Step[] steps = RunQueue(3);

@@ -56,11 +56,24 @@ namespace CalviNor
             {
                 try
                 {
-                    // Clones the first pooled object as the template, so any changed state on it
-                    // is copied too.
-                    return Instantiate(_objectPool[prefabName][0], position, rotation);
+                    // Reuses an inactive pooled object, else clones the first pooled object as the
+                    // template, so any changed state on it is copied too; the clone joins this pool, active.
+                    var objs = _objectPool[prefabName];
+                    var obj = objs.Find(o => o != null && o.activeSelf == false);
+                    if (obj == null)
+                    {
+                        obj = Object.Instantiate(objs[0], position, rotation) as GameObject;
+                        objs.Add(obj);
+                    }
+                    else
+                    {
+                        obj.transform.localPosition = position;
+                        obj.transform.localRotation = rotation;
+                    }
+                    obj.SetActive(true);
+                    return obj;
                 }
-                catch (UnityException ex)
+                catch (System.Exception ex)
                 {
                     Debug.LogError(ex.Message);
                     var prefab = Resources.Load(prefabName) as GameObject;
@@ -84,8 +97,8 @@ namespace CalviNor
             for (var i = objs.Count - 1; i >= 0; --i)
             {
                 // With 0 every object is destroyed, active ones included; any other value removes
-                // only inactive objects and does not cap the count kept.
-                if (remainingObjectsNumber == 0 || objs[i].activeSelf == false)
+                // only inactive objects and ones destroyed elsewhere, and does not cap the count kept.
+                if (remainingObjectsNumber == 0 || objs[i] == null || objs[i].activeSelf == false)
                 {
 
                     Object.Destroy(objs[i]);
