@@ -190,7 +190,8 @@ public class EconomyTests
 		Assert.Equal("5", TopPanelReference.instance.TotalGem.text);
 		Assert.Equal(5, DataCenter.Instance.GetIncreaseByTap());
 
-		Cell<SuperchargeCell>(SuperchargeTableView.Instance, 1).OnButtonClicked();
+		var investmentBoost = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 1);
+		investmentBoost.OnButtonClicked();
 		run.Run(1);
 
 		Assert.Equal(5, GameSave.Gem);
@@ -198,6 +199,12 @@ public class EconomyTests
 		ConfirmPopup popup = GameRun.Find<ConfirmPopup>();
 		Assert.NotNull(popup);
 		Assert.Equal("Not enough Gems. Visit the store?", Field<Text>(popup, "descriptionText").text);
+		// Shown again, the reused popup's description keeps its height.
+		float height = Field<RectTransform>(popup, "DescriptionTransform").GetHeight();
+		PopupManager.Instance.CloseNotEnoughGemsPopup();
+		investmentBoost.OnButtonClicked();
+		Assert.Same(popup, GameRun.Find<ConfirmPopup>());
+		Assert.Equal(height, Field<RectTransform>(popup, "DescriptionTransform").GetHeight());
 		Assert.Empty(run.Exceptions);
 	}
 

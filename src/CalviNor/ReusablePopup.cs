@@ -23,6 +23,7 @@ namespace CalviNor
         [SerializeField] protected Text descriptionUnderImageText;
 
         private Vector3 defaultDismissButtonPosition;
+        private float defaultDescriptionHeight;
         protected float imgHeight;
 
         protected UnityAction dismissAction;
@@ -34,6 +35,9 @@ namespace CalviNor
             // Default dismiss handler. Subclasses can replace dismissAction before
             // SetDismissButton binds it.
             dismissAction = CloseThisPopup;
+
+            // The prefab's height, so each Init of the reused popup sizes from it.
+            defaultDescriptionHeight = DescriptionTransform.GetHeight();
         }
 
         public override void Init(PopupParams parameters)
@@ -63,14 +67,13 @@ namespace CalviNor
                 DescriptionTransform.gameObject.SetActive(true);
             }
 
-            // heightExtension starts at -1, so height 40 gives 39 extra.
-            if (parameters.height != -1)
-                heightExtension += parameters.height;
+            // Set anew on each Init: height 40 gives 40 extra, an unset height none.
+            heightExtension = parameters.height != -1 ? parameters.height : 0;
 
-            // With no descriptionHeight, the current height grows by heightExtension: 200 becomes
-            // 199 when height is unset.
+            // With no descriptionHeight, the prefab's height grows by heightExtension: 200 stays
+            // 200 when height is unset.
             if (parameters.descriptionHeight == -1)
-                DescriptionTransform.SetHeight(DescriptionTransform.GetHeight() + heightExtension);
+                DescriptionTransform.SetHeight(defaultDescriptionHeight + heightExtension);
             else
                 DescriptionTransform.SetHeight(parameters.descriptionHeight);
 
