@@ -286,6 +286,23 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void ARepeatPlayedAgainRestartsItsInnerAnimationEachCycle()
+	{
+		Driver.Reset();
+		var shrink = new GameObject("Shrink").AddComponent<CalviNor.UIAnimation.UITweenScale>();
+		SetField(shrink, "isPingPong", false);
+		var repeat = shrink.gameObject.AddComponent<CalviNor.UIAnimation.UIAnimationRepeat>();
+		SetField(repeat, "innerAnimation", shrink);
+		SetField(repeat, "repeat", 2);
+		repeat.Play();
+		Driver.RunSeconds(1.5f);
+		// Halfway into the second play's second 0.5 s cycle, the scale is halfway from 1 to 0.
+		repeat.Play();
+		Driver.RunSeconds(0.75f);
+		Assert.InRange(shrink.transform.localScale.x, 0.2f, 0.8f);
+	}
+
+	[Fact]
 	public void ATimedOutStepWithItsObjectInactiveDropsTheRestAndCompulsoryEndQueueEndsAnActiveOne()
 	{
 		Step[] steps = RunQueue(3);

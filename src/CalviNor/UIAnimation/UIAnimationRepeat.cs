@@ -23,6 +23,8 @@ namespace CalviNor.UIAnimation {
 
 		public override void Play() {
 			base.Play();
+			// A second play counts its cycles from the first again.
+			repeatCount = 0;
 			// not update the inner animation.
 			innerAnimation.animationUpdating = false;
 			innerAnimation.PlayOnStart();

@@ -53,8 +53,9 @@ namespace CalviNor.UIAnimation {
 
 		public override void AnimationUpdate(float deltaTime) {
 			base.AnimationUpdate(deltaTime);
-			// Frame from elapsed time. Example: 0.45 / 0.2 gives frame 2.
-			int spriteIndex = (int)(this.progress / updatePeroid);
+			// Frame from elapsed time. Example: 0.45 / 0.2 gives frame 2. A period of 0 (no delay,
+			// so no duration) stays on the first.
+			int spriteIndex = updatePeroid > 0 ? (int)(this.progress / updatePeroid) : 0;
 			if(spriteIndex != this.spriteIndex) {
 				// Wrapping keeps the index inside the array when progress reaches the full
 				// duration.
