@@ -62,13 +62,14 @@ namespace CalviNor
                     Directory.CreateDirectory(APP_DIRECTORY);
                 }
                 BinaryFormatter bf = new BinaryFormatter();
-                // The stream is closed only on the success path; if Serialize throws, the handle
-                // is left to the finalizer.
-                FileStream file = File.Create(APP_DIRECTORY + filename);
-                // The text is stored as a serialized string object, not as plain text, so only
-                // ReadTextFile can read these files back.
-                bf.Serialize(file, content);
-                file.Close();
+                // The stream is closed on every path, so a failed write leaves no handle open.
+                using (FileStream file = File.Create(APP_DIRECTORY + filename))
+                {
+                    // The text is stored as a serialized string object, not as plain text, so only
+                    // ReadTextFile can read these files back.
+                    bf.Serialize(file, content);
+                    file.Close();
+                }
             }
             catch (System.Exception ex)
             {
@@ -105,9 +106,11 @@ namespace CalviNor
                 // The binder rejects every type it is asked to resolve, so a file that holds
                 // anything other than a built-in string fails to load.
                 bf.Binder = new StringOnlyBinder();
-                FileStream file = File.Open(APP_DIRECTORY + filename, FileMode.Open);
-                content = (string)bf.Deserialize(file);
-                file.Close();
+                using (FileStream file = File.Open(APP_DIRECTORY + filename, FileMode.Open))
+                {
+                    content = (string)bf.Deserialize(file);
+                    file.Close();
+                }
             }
             catch (System.Exception ex)
             {
