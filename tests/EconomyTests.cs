@@ -190,7 +190,8 @@ public class EconomyTests
 		Assert.Equal("5", TopPanelReference.instance.TotalGem.text);
 		Assert.Equal(5, DataCenter.Instance.GetIncreaseByTap());
 
-		Cell<SuperchargeCell>(SuperchargeTableView.Instance, 1).OnButtonClicked();
+		var investmentBoost = Cell<SuperchargeCell>(SuperchargeTableView.Instance, 1);
+		investmentBoost.OnButtonClicked();
 		run.Run(1);
 
 		Assert.Equal(5, GameSave.Gem);
@@ -198,6 +199,12 @@ public class EconomyTests
 		ConfirmPopup popup = GameRun.Find<ConfirmPopup>();
 		Assert.NotNull(popup);
 		Assert.Equal("Not enough Gems. Visit the store?", Field<Text>(popup, "descriptionText").text);
+		// Shown again, the reused popup's description keeps its height.
+		float height = Field<RectTransform>(popup, "DescriptionTransform").GetHeight();
+		PopupManager.Instance.CloseNotEnoughGemsPopup();
+		investmentBoost.OnButtonClicked();
+		Assert.Same(popup, GameRun.Find<ConfirmPopup>());
+		Assert.Equal(height, Field<RectTransform>(popup, "DescriptionTransform").GetHeight());
 		Assert.Empty(run.Exceptions);
 	}
 
@@ -215,6 +222,20 @@ public class EconomyTests
 		Assert.False(GameSave.IsDoubleCurrency);
 		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
 		Assert.Equal("txt_IAP_fail", PopupManager.Instance.activePopup.popupparams.description);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void ATimedLoaderClosedByTheBackKeyDoesNotLaterCloseTheNextLoader()
+	{
+		using var run = GameRun.Started();
+		PopupManager.Instance.ShowLoadingPopup(true, null, true, 10);
+		run.Play("wait 2", "key Escape", "wait 1");
+		Assert.False(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
+
+		PopupManager.Instance.ShowLoadingPopup();
+		run.Run(10);
+		Assert.True(PopupManager.Instance.LoadingPopup.gameObject.activeSelf);
 		Assert.Empty(run.Exceptions);
 	}
 

@@ -262,6 +262,47 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void RunningAnEmptyQueueLeavesItFreeToStartTheNextStep()
+	{
+		RunQueue(0);
+		Step step = new GameObject("Step").AddComponent<Step>();
+		QueueSystem.AddQueueWithExecution(step);
+		Assert.Equal(1, step.Starts);
+	}
+
+	[Fact]
+	public void APoolByNameReusesItsInactiveObjectAndOnceClearedLoadsThePrefabAgain()
+	{
+		Driver.Reset();
+		// A pool under the name the prefab loads by.
+		GameObject first = ReuseableObjectManager.Instantiate(new GameObject("Prefab/tap_effect"), Vector3.zero, Quaternion.identity);
+		first.SetActive(false);
+		Assert.Same(first, ReuseableObjectManager.Instantiate("Prefab/tap_effect", Vector3.zero, Quaternion.identity));
+		Assert.True(first.activeSelf);
+
+		ReuseableObjectManager.Clear("Prefab/tap_effect");
+		Assert.Equal("tap_effect(Clone)", ReuseableObjectManager.Instantiate("Prefab/tap_effect", Vector3.zero, Quaternion.identity).name);
+		ReuseableObjectManager.Delete("Prefab/tap_effect");
+	}
+
+	[Fact]
+	public void ARepeatPlayedAgainRestartsItsInnerAnimationEachCycle()
+	{
+		Driver.Reset();
+		var shrink = new GameObject("Shrink").AddComponent<CalviNor.UIAnimation.UITweenScale>();
+		SetField(shrink, "isPingPong", false);
+		var repeat = shrink.gameObject.AddComponent<CalviNor.UIAnimation.UIAnimationRepeat>();
+		SetField(repeat, "innerAnimation", shrink);
+		SetField(repeat, "repeat", 2);
+		repeat.Play();
+		Driver.RunSeconds(1.5f);
+		// Halfway into the second play's second 0.5 s cycle, the scale is halfway from 1 to 0.
+		repeat.Play();
+		Driver.RunSeconds(0.75f);
+		Assert.InRange(shrink.transform.localScale.x, 0.2f, 0.8f);
+	}
+
+	[Fact]
 	public void ATimedOutStepWithItsObjectInactiveDropsTheRestAndCompulsoryEndQueueEndsAnActiveOne()
 	{
 		Step[] steps = RunQueue(3);
