@@ -152,7 +152,7 @@ public class Calculation
 		string result = Math.Round (number / Math.Pow (10, numerator - remainder), digit - remainder).ToString ();
 
 		// compensation for decimal drop
-		if(result.Length == remainder && remainder < 3)
+		if(result.Length == remainder && remainder < digit)
 		{
 			result += ".";
 		}
@@ -196,7 +196,7 @@ public class Calculation
 
 		string result = Math.Round (number / Math.Pow (10, numerator - remainder), digit - remainder).ToString ();
 		// compensation for decimal drop
-		if(result.Length == remainder && remainder < 3)
+		if(result.Length == remainder && remainder < digit)
 		{
 			result += ".";
 		}

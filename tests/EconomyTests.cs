@@ -300,6 +300,7 @@ public class EconomyTests
 		Assert.Equal("999.99 k", Calculation.GetSignificantDisplay(999990));
 		Assert.Equal("1.0000 M", Calculation.GetSignificantDisplay(1e6));
 		Assert.Equal("12.346 M", Calculation.GetSignificantDisplay(12345678));
+		Assert.Equal("123.00 M", Calculation.GetSignificantDisplay(123e6));   // three whole digits keep two decimals
 		Assert.Equal("1.0000 aa", Calculation.GetSignificantDisplay(1e9));
 		Assert.Equal("1.0000 zz", Calculation.GetSignificantDisplay(1e84));
 		Assert.Equal("1.0000 E87", Calculation.GetSignificantDisplay(1e87));
@@ -311,6 +312,8 @@ public class EconomyTests
 		Assert.Equal("M", unit);
 		Assert.Equal("123", Calculation.GetSignificantDisplay(123456, out unit, 3));
 		Assert.Equal("k", unit);
+		Assert.Equal("123.00", Calculation.GetSignificantDisplay(123e6, out unit));
+		Assert.Equal("M", unit);
 	}
 
 	[Fact]
