@@ -147,8 +147,8 @@ public class Loading : MonoBehaviour
 	
 	void Preload()
 	{
-		// String concatenation runs left to right, so level 3 loads "Tier_0_31", not "Tier_0_4".
-		PreloadedObjects.Add(Resources.Load("Buildings/Tier_0_" + GameSave.BaseBuildingLevel + 1));
+		// The base building's prefab of the saved level: level 3 loads "Tier_0_4".
+		PreloadedObjects.Add(Resources.Load("Buildings/Tier_0_" + (GameSave.BaseBuildingLevel + 1)));
 		PreloadedObjects.Add(Resources.Load("Buildings/Tier_1"));
 
 		// Tiers 0 and 1 are always loaded above; higher tiers are loaded only if the player has

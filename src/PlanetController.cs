@@ -812,7 +812,7 @@ public class PlanetController : MonoBehaviour
 
     GameObject LoadBaseBuilding(int i)
     {
-        GameObject building = Instantiate(Resources.Load(buildingFileKey + 0)) as GameObject;
+        GameObject building = Instantiate(Resources.Load(baseBuildingFileKey + i)) as GameObject;
         building.transform.SetParent(buildingGroup);
         return building;
     }

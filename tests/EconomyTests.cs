@@ -125,6 +125,20 @@ public class EconomyTests
 	}
 
 	[Fact]
+	public void UpgradingTheBaseBuildingLoadsThePrefabOfItsLevel()
+	{
+		using var run = GameRun.Started();
+		Transform[] buildings = Field<Transform[]>(PlanetController.Instance, "buildings");
+		Assert.Equal("Tier_0_1(Clone)", buildings[0].name);
+
+		PlanetController.Instance.UpgradeBaseBuilding(2);
+
+		Assert.Equal(2, GameSave.BaseBuildingLevel);
+		Assert.Equal("Tier_0_3(Clone)", buildings[0].name);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
 	public void UpgradingTheOfflineStorageRaisesItsVolumeAndTheCellShowsTheNextLevel()
 	{
 		using var run = GameRun.Started();
