@@ -228,12 +228,14 @@ public class BonusEffectController : MonoBehaviour
 
 	/// <summary>
 	/// UI teardown waits 2 s for the end animation, so the tap multiplier stays active during that
-	/// time.
+	/// time; a tap bonus granted meanwhile keeps its multiplier and UI.
 	/// </summary>
 	IEnumerator SetTapEffectEnd()
 	{
 		BonusStatTextsController.Instance.Parent.GetComponent<Animation>().Play("Animation_TapBonusEffect_End");
 		yield return new WaitForSeconds(2f);
+		if (this.isTapEffectCounting)
+			yield break;
 		BonusStatTextsController.Instance.ToggleTextComponents(false);
 		GeneralEffectWithParticle.Instance.Play();
 		GameStartController.Instance.ShowMainUI();

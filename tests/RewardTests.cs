@@ -293,9 +293,15 @@ public class RewardTests
 		run.Run(15);
 		Assert.Equal(2, DataCenter.Instance.TemporaryTapBonus);
 		Assert.True(GameSave.TapEffectPeriod > 0);
-		run.Run(9);   // the period, then the 2 s end animation
+		run.Run(6);   // the period ends; its 2 s end animation plays
 		Assert.False(BonusEffectController.IsTapEffectCounting);
 		Assert.Equal(0, GameSave.TapEffectPeriod);
+		// A boost granted during that animation keeps its multiplier.
+		BonusEffectController.ExecuteBonusEffect(12);
+		run.Run(3);
+		Assert.Equal(2, DataCenter.Instance.TemporaryTapBonus);
+		run.Run(21);   // its period, then the end animation
+		Assert.False(BonusEffectController.IsTapEffectCounting);
 		Assert.Equal(1, DataCenter.Instance.TemporaryTapBonus);
 		Assert.Empty(run.Exceptions);
 	}
