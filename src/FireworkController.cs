@@ -60,15 +60,15 @@ public class FireworkController : MonoBehaviour {
 	private IEnumerator Shoting(int shot, List<Color> colors)
 	{
 
-		// shotPeriod is overwritten and shrinks with each burst, never going below 0.1; example:
+		// Each burst spreads shotPeriod over its shots, never going below 0.1; example:
 		// 0.5 over 6 shots gives 0.1.
-		shotPeriod = Mathf.Max (shotPeriod / (shot - 1), 0.1f);
+		float period = Mathf.Max (shotPeriod / (shot - 1), 0.1f);
 
 		for (int i = 0; i < shot; i++) {
 			
 			Shot (colors, 1);
 
-			yield return new WaitForSeconds (shotPeriod);
+			yield return new WaitForSeconds (period);
 		}
 	}
 
@@ -94,6 +94,10 @@ public class FireworkController : MonoBehaviour {
 					fireworkSystem.Add (obj.GetComponent<Firework>());
 				}
 			} 
+
+			for (int i = 0; i < colors.Count; i++) {
+				fireworkSystem [i].SetColor (colors [i]);
+			}
 
 			currentColorSet = colors;
 		}

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using CalviNor;
 using DalriTra;
 using UnityEngine;
@@ -130,6 +132,20 @@ public class MusicTests
 			Assert.Equal("4,0.5", best);
 			Assert.Empty(run.Exceptions);
 		}
+	}
+
+	// At a combo of 60 the fireworks take the next palette's colour.
+	[Fact]
+	public void AComboOfSixtyShootsFireworksOfTheSecondPalette()
+	{
+		using var run = SecondStart();
+		TapAfter(run, Enumerable.Repeat(0.5f, 62).ToArray());
+		Assert.Equal(60, TapWithBeat.instance.Combo);
+		Firework firework = Field<List<Firework>>(FireworkController.Instance, "fireworkSystem")[0];
+		Assert.Equal((Color)new Color32(30, 255, 248, 255), Field<ParticleSystem>(firework, "firework").startColor);
+		// A miss ends the combo (TapWithBeat stays on the song-stop event after its scene, so a later run would save it).
+		TapAfter(run, 2);
+		Assert.Empty(run.Exceptions);
 	}
 
 	// A song ends after its length and the next one follows; the info bar of the idle screen names it.
