@@ -90,8 +90,7 @@ public class FortunePopUp : SimplePopup
             CD_Trans[MainIndex].anchoredPosition3D = new Vector3(CD_Trans[MainIndex].anchoredPosition3D.x, LocationYDif + startingPoint, CD_Trans[MainIndex].anchoredPosition3D.z);
             if (CD_Trans[MainIndex].anchoredPosition3D.y >= maxYLocation)
                 CD_Trans[MainIndex].anchoredPosition3D = new Vector3(CD_Trans[MainIndex].anchoredPosition3D.x, maxYLocation, CD_Trans[MainIndex].anchoredPosition3D.z);
-            // startPosition is read from anchoredPosition.x in OnDownCD, so this lower clamp
-            // compares y against the disk's x.
+            // The disk never goes below where it rested when pressed (startPosition, from OnDownCD).
             if (CD_Trans[MainIndex].anchoredPosition3D.y <= startPosition)
                 CD_Trans[MainIndex].anchoredPosition3D = new Vector3(CD_Trans[MainIndex].anchoredPosition3D.x, startPosition, CD_Trans[MainIndex].anchoredPosition3D.z);
 
@@ -203,7 +202,7 @@ public class FortunePopUp : SimplePopup
         }
         MainIndex = index;
         onDrag = true;
-        startPosition = CD_Trans[MainIndex].anchoredPosition.x;
+        startPosition = CD_Trans[MainIndex].anchoredPosition.y;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(myCanvas.transform as RectTransform, Input.mousePosition, myCanvas.worldCamera, out pos);
         clickStartPosition = pos.y;
 

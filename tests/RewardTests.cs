@@ -149,8 +149,12 @@ public class RewardTests
 		Assert.Equal(3, popup.DiskIconNumebr.Distinct().Count());   // three different event cards
 		// The cards are drawn at random: the middle disk gets card 7 (cash: 120 x income/s, at least 1/s).
 		popup.AssignDiskIcon(1, 7);
-		// Its fade-in clip's end event, then the middle disk dragged up to the top and let go.
+		// Its fade-in clip's end event; the left disk dragged short of the top goes back to rest; then the middle disk
+		// dragged up to the top and let go.
 		popup.PlaySymbolAnimation();
+		popup.CD_Trans[0].anchoredPosition = new Vector2(-200, 0);
+		run.Play("drag CD0 0 20");
+		Assert.Equal(new Vector2(-200, 0), popup.CD_Trans[0].anchoredPosition);
 		run.Play("drag CD1 0 60");
 		Assert.Equal(7, fortune.AssignedEffectId);
 		popup.CheckVideoAvail();
