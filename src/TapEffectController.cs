@@ -137,7 +137,7 @@ public class TapEffectController : MonoBehaviour {
 			TopPanelReference.instance.TapIncreaseText.localScale = Vector3.one * currentSize;
 			TopPanelReference.instance.MainCurrencyIcon.localScale = Vector3.one * currentSize;
 		}
-		// currentSize stays at its peak after a shake, so the next shake starts from that peak.
+		currentSize = 1f;
 		TopPanelReference.instance.TapIncreaseText.localScale = Vector3.one;
 		TopPanelReference.instance.MainCurrencyIcon.localScale = Vector3.one;
 		EndShake();

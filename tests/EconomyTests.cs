@@ -17,13 +17,25 @@ public class EconomyTests
 		using var run = GameRun.Started();
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal(1, DataCenter.Instance.GetIncreaseByTap());
+		SetField(TapEffectController.Instance, "shakeCurve", new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0)));
+		Transform counter = TopPanelReference.instance.TapIncreaseText;
+		float FirstShakeStep()
+		{
+			for (int i = 0; i < 60 && counter.localScale.x == 1; i++)
+				Driver.Step();
+			return counter.localScale.x;
+		}
 
 		GameRun.Find<ScrollInput>().OnPointerUp(new PointerEventData { pressPosition = new Vector2(500, 300) });
+		float first = FirstShakeStep();
 		run.Run(1);
 
-		// The coin flies to the counter, then the tap is paid.
+		// The coin flies to the counter, then the tap is paid; the counter's shake grows from its rest size each time.
 		Assert.Equal(1001, DataCenter.Instance.RealTimeCash);
 		Assert.Equal("1.001k", TopPanelReference.instance.TotalCapacity.text);
+		Assert.InRange(first, 1.01f, 1.19f);
+		GameRun.Find<ScrollInput>().OnPointerUp(new PointerEventData { pressPosition = new Vector2(500, 300) });
+		Assert.Equal(first, FirstShakeStep());
 		Assert.Empty(run.Exceptions);
 	}
 
