@@ -132,6 +132,8 @@ public class Calculation
 			return Math.Round(number).ToString();
 		}
 
+		// Rounded to digit figures first, so a value that rounds up to the next power of ten takes its unit.
+		number = GetSignificantNumber (number, digit);
 		// numerator is the digit count; remainder is the digits before the unit (1 to 3);
 		// denominator indexes unitTerms. 1234567 gives 7 digits, remainder 1, unit "M", shown as
 		// "1.2346 M" with digit 5.
@@ -181,6 +183,7 @@ public class Calculation
 			return Math.Round (number).ToString ();
 		}
 
+		number = GetSignificantNumber (number, digit);
 		int numerator = (int)Math.Log10 (number) + 1;
 		int denominator = (numerator - 1) / 3 - 1;
 		int remainder = (numerator - 1) % 3 + 1;

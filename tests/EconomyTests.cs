@@ -327,6 +327,7 @@ public class EconomyTests
 		Assert.Equal("1.0000 M", Calculation.GetSignificantDisplay(1e6));
 		Assert.Equal("12.346 M", Calculation.GetSignificantDisplay(12345678));
 		Assert.Equal("123.00 M", Calculation.GetSignificantDisplay(123e6));   // three whole digits keep two decimals
+		Assert.Equal("1.0000 M", Calculation.GetSignificantDisplay(999999));   // rounding up to the next unit
 		Assert.Equal("1.0000 aa", Calculation.GetSignificantDisplay(1e9));
 		Assert.Equal("1.0000 zz", Calculation.GetSignificantDisplay(1e84));
 		Assert.Equal("1.0000 E87", Calculation.GetSignificantDisplay(1e87));
@@ -339,6 +340,8 @@ public class EconomyTests
 		Assert.Equal("123", Calculation.GetSignificantDisplay(123456, out unit, 3));
 		Assert.Equal("k", unit);
 		Assert.Equal("123.00", Calculation.GetSignificantDisplay(123e6, out unit));
+		Assert.Equal("M", unit);
+		Assert.Equal("10.0", Calculation.GetSignificantDisplay(9996000, out unit, 3));
 		Assert.Equal("M", unit);
 	}
 
