@@ -9,6 +9,7 @@ using System;
 public class LuckyDrawResultPopup : SimplePopup {
 
 	protected string Description;
+	[SerializeField]
 	protected string DismissText;
 	string DefaultDismissText;
 	public RectTransform DescriptionTransform;
