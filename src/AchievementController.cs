@@ -214,7 +214,10 @@ public class AchievementController : QueueObject
 
 	public void OnLowFrequencyUpdate()
 	{
-		GameSave.TapCountForGame = gameTapCount;
+		if (!PGCloudSavedGameManager.IsGameSaveRestored)
+		{
+			GameSave.TapCountForGame = gameTapCount;
+		}
 	}
 
 	public void OnGameReset()

@@ -28,7 +28,7 @@ public class AlterCenter : SceneInstance<AlterCenter>
        
     }
 
-    void OnDisable(){
+    void OnDestroy(){
 
         //Logic events
         PlayFabManager.OnFriendListUpdated -= OnFriendListUpdated;

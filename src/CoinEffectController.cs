@@ -91,7 +91,7 @@ public class CoinEffectController : MonoBehaviour
         }
 
         // Last state
-        Vector3 endPosition = target * speedCurve.Evaluate(1) + heightOffset;
+        Vector3 endPosition = target * displacementCurve.Evaluate(speedCurve.Evaluate(1)) + heightOffset;
 
         Color endColor = new Color32(mainColor.r, mainColor.g, mainColor.b, (byte)(aplahCurve.Evaluate(1) * 255));
 

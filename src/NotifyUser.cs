@@ -17,8 +17,8 @@ public class NotifyUser : MonoBehaviour {
 	}
 	void OnApplicationPause(bool pauseStatus)
 	{
-		// Hours 0–9 and 22–23 schedule nothing. On pause this return also skips the cancel below.
-		if (System.DateTime.Now.Hour <= 9 || System.DateTime.Now.Hour >= 22)
+		// Hours 0–9 and 22–23 schedule nothing on pause; a resume always cancels.
+		if (pauseStatus && (System.DateTime.Now.Hour <= 9 || System.DateTime.Now.Hour >= 22))
 		{
 			return;
 		}
