@@ -40,6 +40,10 @@ public class GameController : MonoBehaviour
 
 	private void Start()
 	{
+		if (!IsLoadedScene)
+		{
+			return;
+		}
 		// The queues are added in order and run before StartGame, so data, tasks, achievements,
 		// animations and encounters are loaded before play begins.
 		QueueSystem.AddWaitingQueue(DataCenter.Instance);

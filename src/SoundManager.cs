@@ -38,8 +38,8 @@ public class SoundManager : MonoBehaviour {
 	{
 		if (GameSave.Sfx == 1)
 		{
-			// A sound missing from the pool is loaded on first use; if adding to the pool throws,
-			// the call does nothing.
+			// A sound missing from the pool is loaded on first use; if it has no clip or adding to
+			// the pool throws, the call does nothing.
 			if (!soundPool.ContainsKey (name) && !addSoundToBank (name))
 			{
 				return;
@@ -90,7 +90,12 @@ public class SoundManager : MonoBehaviour {
 		{
 			// Dictionary.Add throws on a duplicate name, which lands in the catch and returns
 			// false.
-			soundPool.Add (name, Resources.Load<AudioClip> (soundFolderPath + "/" + name));
+			AudioClip clip = Resources.Load<AudioClip> (soundFolderPath + "/" + name);
+			if (clip == null)
+			{
+				return false;
+			}
+			soundPool.Add (name, clip);
 			return true;
 		} catch (Exception e)
 		{

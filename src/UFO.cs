@@ -479,7 +479,7 @@ public class UFO : BasicEncounter
 	{
 		Dictionary<string, string> logEventParameter = new Dictionary<string, string>();
 		// Logs the order of magnitude of cash. For example, 12,345 logs as 4.
-		logEventParameter.Add("Current cash digit", Mathf.RoundToInt((float)Math.Log10(DataCenter.Instance.RealTimeCash)).ToString());
+		logEventParameter.Add("Current cash digit", Math.Floor(Math.Log10(DataCenter.Instance.RealTimeCash)).ToString());
 		logEventParameter.Add("Current gems", GameSave.Gem.ToString());
 		PluginWrapper.Instance.LogFlurryEvent("ufo_skip", logEventParameter);
 		// An encounter that is already idle or being caught does not start a second fly-off.
