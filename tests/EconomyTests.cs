@@ -17,13 +17,25 @@ public class EconomyTests
 		using var run = GameRun.Started();
 		DataCenter.Instance.RealTimeCash = 1000;
 		Assert.Equal(1, DataCenter.Instance.GetIncreaseByTap());
+		SetField(TapEffectController.Instance, "shakeCurve", new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0)));
+		Transform counter = TopPanelReference.instance.TapIncreaseText;
+		float FirstShakeStep()
+		{
+			for (int i = 0; i < 60 && counter.localScale.x == 1; i++)
+				Driver.Step();
+			return counter.localScale.x;
+		}
 
 		GameRun.Find<ScrollInput>().OnPointerUp(new PointerEventData { pressPosition = new Vector2(500, 300) });
+		float first = FirstShakeStep();
 		run.Run(1);
 
-		// The coin flies to the counter, then the tap is paid.
+		// The coin flies to the counter, then the tap is paid; the counter's shake grows from its rest size each time.
 		Assert.Equal(1001, DataCenter.Instance.RealTimeCash);
 		Assert.Equal("1.001k", TopPanelReference.instance.TotalCapacity.text);
+		Assert.InRange(first, 1.01f, 1.19f);
+		GameRun.Find<ScrollInput>().OnPointerUp(new PointerEventData { pressPosition = new Vector2(500, 300) });
+		Assert.Equal(first, FirstShakeStep());
 		Assert.Empty(run.Exceptions);
 	}
 
@@ -121,6 +133,20 @@ public class EconomyTests
 		cells[0].OnButtonClicked();
 		Assert.Equal(2, GameSave.MinerLevel);
 		Assert.Equal(100, DataCenter.Instance.RealTimeCash);
+		Assert.Empty(run.Exceptions);
+	}
+
+	[Fact]
+	public void UpgradingTheBaseBuildingLoadsThePrefabOfItsLevel()
+	{
+		using var run = GameRun.Started();
+		Transform[] buildings = Field<Transform[]>(PlanetController.Instance, "buildings");
+		Assert.Equal("Tier_0_1(Clone)", buildings[0].name);
+
+		PlanetController.Instance.UpgradeBaseBuilding(2);
+
+		Assert.Equal(2, GameSave.BaseBuildingLevel);
+		Assert.Equal("Tier_0_3(Clone)", buildings[0].name);
 		Assert.Empty(run.Exceptions);
 	}
 
@@ -321,6 +347,8 @@ public class EconomyTests
 		Assert.Equal("999.99 k", Calculation.GetSignificantDisplay(999990));
 		Assert.Equal("1.0000 M", Calculation.GetSignificantDisplay(1e6));
 		Assert.Equal("12.346 M", Calculation.GetSignificantDisplay(12345678));
+		Assert.Equal("123.00 M", Calculation.GetSignificantDisplay(123e6));   // three whole digits keep two decimals
+		Assert.Equal("1.0000 M", Calculation.GetSignificantDisplay(999999));   // rounding up to the next unit
 		Assert.Equal("1.0000 aa", Calculation.GetSignificantDisplay(1e9));
 		Assert.Equal("1.0000 zz", Calculation.GetSignificantDisplay(1e84));
 		Assert.Equal("1.0000 E87", Calculation.GetSignificantDisplay(1e87));
@@ -332,6 +360,10 @@ public class EconomyTests
 		Assert.Equal("M", unit);
 		Assert.Equal("123", Calculation.GetSignificantDisplay(123456, out unit, 3));
 		Assert.Equal("k", unit);
+		Assert.Equal("123.00", Calculation.GetSignificantDisplay(123e6, out unit));
+		Assert.Equal("M", unit);
+		Assert.Equal("10.0", Calculation.GetSignificantDisplay(9996000, out unit, 3));
+		Assert.Equal("M", unit);
 	}
 
 	[Fact]
