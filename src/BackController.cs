@@ -66,12 +66,12 @@ public class BackController : MonoBehaviour {
 
         Debug.Log("Add: " + hashNumber);
         hashList.Add(hashNumber);
-        functionHash.Add(hashNumber, function);
 
         MethodVoid functionToReturn = () => {
             function();
             RemoveCallback(hashNumber);
         };
+        functionHash.Add(hashNumber, functionToReturn);
         return functionToReturn;
     }
 

@@ -55,8 +55,10 @@ public class SettingMenu : SimplePopup {
 
     public override void Init(PopupParams parameter) {
         base.Init(parameter);
-        // Reopening always returns to page 0 and clears any back entry left from a subpage.
+        // Reopening always returns to page 0 and clears any back entry left from a subpage or a guide.
         BackToMainMenu();
+        BackController.Remove(helpInfoMenuBackIndex);
+        helpInfoMenuBackIndex = -1;
         Music.sprite = MusicSprite[GameSave.Music];
         Music.SetNativeSize();
         MenuController.Instance.HideMenu();

@@ -374,6 +374,19 @@ public class ServiceTests
 		}
 	}
 
+	// J35: the settings closed on a help guide open again on their main page, and the back button keeps them there.
+	[Fact]
+	public void SettingsClosedOnAGuideOpenAgainOnTheirMainPageAndBackKeepsThemThere()
+	{
+		using var run = GameRun.Started();
+		OpenSettings(run);
+		run.Play("SettingMenu.onClickBottomButton 10", "SettingMenu.OnClickHelpInfoButton 0", "SettingMenu.Close", "wait 1");
+		SettingMenu settings = OpenSettings(run);
+		run.Play("SettingMenu.Back");
+		Assert.Equal(new[] { true, false, false, false, false, false }, settings.Page.Select(p => p.activeSelf));
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J36: a language button sets and saves the language and the labels refresh in it; English brings the text back.
 	[Fact]
 	public void TheLanguageButtonSwitchesTheLanguageAndTheLabelsRefresh()

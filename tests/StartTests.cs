@@ -130,4 +130,17 @@ public class StartTests
 		Assert.Equal(4, screen.ToString().Split('\n').Count(l => l.StartsWith("Can't run")));
 		Assert.Empty(run.Exceptions);
 	}
+
+	// A back callback added with BackController.Add runs once on Escape and leaves the stack: the next Escape asks to quit.
+	[Fact]
+	public void ABackCallbackRunsOnceAndTheNextBackKeyAsksToQuit()
+	{
+		using var run = GameRun.Started();
+		int backs = 0;
+		BackController.Add(() => backs++);
+		run.Play("key Escape", "key Escape", "wait 1");
+		Assert.Equal(1, backs);
+		Assert.Equal("txt_quit_game", GameRun.Find<ConfirmPopup>().popupparams.title);
+		Assert.Empty(run.Exceptions);
+	}
 }
