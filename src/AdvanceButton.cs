@@ -86,6 +86,8 @@ public class AdvanceButton : Button
         // The base call runs first, so the normal onClick listeners fire before this event and the
         // sound.
         base.OnPointerClick(eventData);
+        if (eventData.button != UnityEngine.EventSystems.PointerEventData.InputButton.Left || !IsActive() || !interactable)
+            return;
         OnPointerClickEvent.Invoke(this);
         SoundManager.Instance.Play(OnClickSound,false);
     }

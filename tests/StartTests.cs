@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using DalriTra;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -141,6 +142,23 @@ public class StartTests
 		run.Play("key Escape", "key Escape", "wait 1");
 		Assert.Equal(1, backs);
 		Assert.Equal("txt_quit_game", GameRun.Find<ConfirmPopup>().popupparams.title);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// An AdvanceButton's own click event fires on a tap, not on one while it isn't interactable nor on a right click.
+	[Fact]
+	public void AnAdvanceButtonIgnoresAClickThatItsButtonIgnores()
+	{
+		using var run = GameRun.Started();
+		var button = new GameObject("advanceButton").AddComponent<AdvanceButton>();
+		int clicks = 0;
+		button.OnPointerClickEvent.AddListener(b => clicks++);
+		run.Play("tap advanceButton");
+		button.interactable = false;
+		run.Play("tap advanceButton");
+		button.interactable = true;
+		button.OnPointerClick(new PointerEventData { button = PointerEventData.InputButton.Right });
+		Assert.Equal(1, clicks);
 		Assert.Empty(run.Exceptions);
 	}
 }
