@@ -28,6 +28,12 @@ public class ImageDissolve : MonoBehaviour {
 	}
 
 
+	void OnDisable() {
+		// Turning the object off stops the coroutine, so the next Play starts again.
+		isPlaying = false;
+	}
+
+
 	public void Play() {
 		Play(0);
 	}
@@ -64,6 +70,7 @@ public class ImageDissolve : MonoBehaviour {
 	
 
 	IEnumerator Playing(int step, float delay) {
+		isPlaying = true;
 		float increase = 1f / step;
 		float progress = 0f;
 
@@ -94,6 +101,6 @@ public class ImageDissolve : MonoBehaviour {
 
     public void SetAlpha(float a)
     {
-        imageRenderer.color = new Color(1, 1, 1, 0);
+        imageRenderer.color = new Color(imageRenderer.color.r, imageRenderer.color.g, imageRenderer.color.b, a);
     }
 }

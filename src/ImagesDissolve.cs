@@ -44,6 +44,12 @@ public class ImagesDissolve : MonoBehaviour {
 	}
 
 
+	void OnDisable() {
+		// Turning the object off stops the coroutine, so the next Play starts again.
+		isPlaying = false;
+	}
+
+
 	public void Play(float delay = 0) {
 		if(isPlaying)
 			return;
@@ -64,6 +70,7 @@ public class ImagesDissolve : MonoBehaviour {
 	
 
 	IEnumerator Playing(int step, float delay) {
+		isPlaying = true;
 		float increase = 1f / step;
 		float progress = 0f;
 

@@ -27,6 +27,12 @@ public class ScaleAnimation : MonoBehaviour {
 	}
 
 
+	void OnDisable() {
+		// Turning the object off stops the coroutine, so the next Play starts again.
+		isPlaying = false;
+	}
+
+
 	public void Play() {
 		Play(0);
 	}
@@ -50,6 +56,7 @@ public class ScaleAnimation : MonoBehaviour {
 	
 
 	IEnumerator Playing(int step, float delay) {
+		isPlaying = true;
 		float increase = 1f / step;
 		float progress = 0f;
 

@@ -26,6 +26,12 @@ public class SpriteDissolve : MonoBehaviour {
 	}
 
 
+	void OnDisable() {
+		// Turning the object off stops the coroutine, so the next Play starts again.
+		isPlaying = false;
+	}
+
+
 	public void Play() {
 		Play(0);
 	}
@@ -51,6 +57,7 @@ public class SpriteDissolve : MonoBehaviour {
 	
 
 	IEnumerator Playing(int step, float delay) {
+		isPlaying = true;
 		float increase = 1f / step;
 		float progress = 0f;
 

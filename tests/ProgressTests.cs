@@ -66,6 +66,30 @@ public class ProgressTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// The reset's congratulations scale-in (ScaleAnimation) and newspaper fade (ImagesDissolve) ignore a Play while one
+	// runs: the scale is at its target once the first play ends, and the fade's callback runs once.
+	[Fact]
+	public void TheResetsScaleInAndNewspaperFadeIgnoreAPlayWhileOneRuns()
+	{
+		using var run = GameRun.Started();
+		var scale = new GameObject("congret").AddComponent<ScaleAnimation>();
+		scale.Set(Vector3.zero, Vector3.one, 0.4f);
+		scale.Play();
+		run.Run(0.3f);
+		scale.Play();
+		run.Run(0.55f);
+		Assert.Equal(Vector3.one, scale.transform.localScale);
+
+		var news = new GameObject("newspaper").AddComponent<ImagesDissolve>();
+		int ends = 0;
+		news.callback = () => ends++;
+		news.Play();
+		news.Play();
+		run.Run(1);
+		Assert.Equal(1, ends);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void MusicButtonOpensThePlayerWithTheDefaultSongsAndOurLikesFindsNoneInParse()
 	{

@@ -161,4 +161,28 @@ public class StartTests
 		Assert.Equal(1, clicks);
 		Assert.Empty(run.Exceptions);
 	}
+
+	// The music button's fade (ImageDissolve): a Play while one runs is ignored, so a swapped fade ends once, on its swapped
+	// colour; SetAlpha sets the alpha it is given.
+	[Fact]
+	public void TheMusicButtonsFadeIgnoresAPlayWhileItRunsAndSetAlphaKeepsItsAlpha()
+	{
+		using var run = GameRun.Started();
+		ImageDissolve fade = GameObject.Find("MusicPlayer").GetComponent<ImageDissolve>();
+		Image image = GameRun.Field<Image>(fade, "imageRenderer");
+		int ends = 0;
+		var black = new Color(0, 0, 0, 1);
+		fade.Set(black, Color.white);
+		fade.SwapColor();
+		fade.callback = () => ends++;
+		fade.Play();
+		fade.Play();
+		run.Run(1);
+		Assert.Equal(black, image.color);
+		Assert.Equal(1, ends);
+
+		fade.SetAlpha(0.5f);
+		Assert.Equal(new Color(0, 0, 0, 0.5f), image.color);
+		Assert.Empty(run.Exceptions);
+	}
 }
