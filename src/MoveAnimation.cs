@@ -76,6 +76,9 @@ public class MoveAnimation : MonoBehaviour {
 				transform.localPosition = Vector3.Lerp(target,original,up.Evaluate(progress));
 			}
 			transform.localPosition = original;
+			// With no step either way the cycle has nothing to wait for, so it waits a frame.
+			if(downStep == 0 && upStep == 0)
+				yield return null;
 		} 
 	}
 

@@ -185,4 +185,18 @@ public class StartTests
 		Assert.Equal(new Color(0, 0, 0, 0.5f), image.color);
 		Assert.Empty(run.Exceptions);
 	}
+
+	// The drill's arrow (MoveAnimation) with both of its times under its update period plays without holding up the frame.
+	[Fact]
+	public void AMoveAnimationWithTimesUnderItsPeriodPlaysWithoutHangingTheFrame()
+	{
+		using var run = GameRun.Started();
+		var arrow = new GameObject("arrow").AddComponent<MoveAnimation>();
+		GameRun.SetField(arrow, "downTime", 0.01f);
+		GameRun.SetField(arrow, "upTime", 0.01f);
+		// On a thread of its own, so that a Play that never returns fails the test and doesn't stop the run.
+		Assert.True(System.Threading.Tasks.Task.Run(arrow.Play).Wait(TimeSpan.FromSeconds(10)));
+		run.Run(1);
+		Assert.Empty(run.Exceptions);
+	}
 }
