@@ -113,9 +113,9 @@ public class UITweenPosition : MonoBehaviour
 	public virtual void StartAnimation()
 	{
 		lastRealTime = Time.realtimeSinceStartup;
-		// Reversing mid-slide starts at time minus elapsed, so a reversal after 0.05 of 0.2
-		// seconds starts at 0.15.
-		progress = isPlaying? time - progress : 0f;
+		// Starts from the beginning of the curve, as from is where the object is now, even when a
+		// slide is reversed midway.
+		progress = 0f;
 		isPlaying = true;
 	}
 
@@ -160,13 +160,17 @@ public class UITweenPosition : MonoBehaviour
 	public virtual void Stop()
 	{
 		isPlaying = false;
+		// Kept before the callback, which may start the next slide.
+		bool shown = isShow;
 		if(callback != null)
 		{
-			// The callback is cleared after it runs, so it fires once per Play or PlayBackward.
-			callback();
+			// The callback is cleared before it runs, so it fires once per Play or PlayBackward and
+			// one that it sets itself stays.
+			MethodVoid done = callback;
 			callback = null;
+			done();
 		}
-		if(isShow)
+		if(shown)
 		{
 			if(shownEvent != (UnityEvent)null)
 			{

@@ -500,6 +500,29 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// J40: the same button pressed again while its panel slides in sends it back from where it is, with no jump; a slide's
+	// callback that starts the next slide with a callback of its own has it run, and the panel shown is not taken as hidden.
+	[Fact]
+	public void APanelSentBackMidSlideMovesOnFromWhereItIsAndAChainedSlideRunsItsCallback()
+	{
+		using var run = GameRun.Started();
+		UITweenPosition panel = Field<UITweenPosition[]>(MenuController.Instance, "menuAnimations")[0];
+		run.Play("tap MenuButton0", "wait 0.1");
+		float y = panel.transform.localPosition.y;
+		run.Play("tap MenuButton0");
+		Assert.InRange(panel.transform.localPosition.y, y - 200, y);
+		run.Run(1);
+		Assert.False(panel.gameObject.activeSelf);
+
+		bool back = false;
+		panel.gameObject.SetActive(true);
+		panel.Play(() => panel.PlayBackward(() => back = true));
+		run.Run(1);
+		Assert.True(back);
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J13-J15: the gem counter, and Yes on "Not enough Gems. Visit the store?" from another tab, open the store on its gem
 	// packs.
 	[Fact]
