@@ -25,12 +25,12 @@ public class SnapScrollView : ScrollRect
 	public override void OnBeginDrag (PointerEventData eventData)
 	{
 		base.OnBeginDrag (eventData);
-		// A drag that starts mid-snap cancels it so the content follows the finger instead of the
-		// tween.
+		// A drag that starts while coasting or mid-snap cancels it so the content follows the
+		// finger instead of the tween.
+		isCheckSnap = false;
 		if (isSnapping) {
 			StopCoroutine (snapThread);
 			isSnapping = false;
-			isCheckSnap = false;
 		}
 	}
 
@@ -94,7 +94,8 @@ public class SnapScrollView : ScrollRect
 		// Estimates where the current inertial velocity would stop, rounds that stop to a snap
 		// multiple, and derives a velocity aimed at it.
 		float a = Mathf.Log (decelerationRate);
-		float t = Mathf.Log(1/Mathf.Abs(v))/a;
+		// A velocity under 1 is already at rest (t = 0), which keeps a zero velocity from giving NaN.
+		float t = Mathf.Log(1/Mathf.Max(Mathf.Abs(v), 1))/a;
 		float d = v * (Mathf.Pow (decelerationRate, t) - 1) / a + offset;
 		float m = Mathf.Round(d / snap) * snap - offset;
 		return 1 - m * a;

@@ -51,6 +51,26 @@ public class EconomyTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// A snapping scroll view released after a drag with no fling comes to rest on a snap point; grabbed again while it
+	// coasts there, it holds still under the finger until the release.
+	[Fact]
+	public void ASnapScrollViewComesToRestOnASnapPointAndHoldsStillWhenGrabbedWhileItCoasts()
+	{
+		using var run = GameRun.Started();
+		var view = new GameObject("snapView").AddComponent<SnapScrollView>();
+		run.Play("drag snapView 230 0");
+		// Grabbed while it coasts: the engine's press stops the fling.
+		view.OnBeginDrag(new PointerEventData());
+		view.velocity = Vector2.zero;
+		Vector2 held = view.content.anchoredPosition;
+		run.Run(1);
+		Assert.Equal(held, view.content.anchoredPosition);
+		view.OnEndDrag(new PointerEventData());
+		run.Run(3);
+		Assert.Equal(new Vector2(200, 0), view.content.anchoredPosition);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void BuyingABuildingPaysItsPriceAndTheCellShowsTheNextPrice()
 	{
