@@ -35,6 +35,9 @@ public abstract class SpineFlowController : MonoBehaviour {
 			var nextState = currentFlow.NextState();
 			if(!string.IsNullOrEmpty(nextState)) {
 				SetState(nextState);
+			} else {
+				// The flow has ended, so the next finished state may start another.
+				currentFlow = null;
 			}
 		} else {
 			var flow = SearchFlow(state);

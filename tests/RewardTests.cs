@@ -70,6 +70,22 @@ public class RewardTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// A Spine flow (the UFO's SkeletonFlowController) that has run to its end lets the next finished state start its own.
+	[Fact]
+	public void ASpineFlowRunToItsEndLetsTheNextFlowStart()
+	{
+		using var run = GameRun.Started();
+		var flows = new GameObject("ufoFlow").AddComponent<SkeletonFlowController>();
+		flows.Flows = new[] { new Flow { States = new[] { "fly", "hover" } }, new Flow { States = new[] { "hit", "explode" } } };
+		flows.ChangeState("fly");
+		run.Run(1);
+		Assert.Equal("hover", flows.SkeletonInstance.state.GetCurrent(0).Animation.Name);
+		flows.SkeletonInstance.state.SetAnimation(0, "hit", false);
+		run.Run(1);
+		Assert.Equal("explode", flows.SkeletonInstance.state.GetCurrent(0).Animation.Name);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void TheUfoSpawnsAfterItsTicksAndTappingItExplodesItAndPaysItsEffect()
 	{
