@@ -30,11 +30,12 @@ public class TimerText : MonoBehaviour
 		this.remainingTime = remainingTime;
         this.timesupAction = timesupAction;
         this.additionalStringFormat = additionalStringFormat;
-		// The first decrement happens at once, so a start value of 10 shows 9 right away.
-		UpdateCountDown ();
 		// Calling StartTimer again while running subscribes twice and makes the count go down two
 		// steps per tick.
 		Timer.FixedUpdateFunction += UpdateCountDown;
+		// The first decrement happens at once, so a start value of 10 shows 9 right away; a time
+		// already up runs the action there and unsubscribes.
+		UpdateCountDown ();
 	}
 
 	void UpdateCountDown()

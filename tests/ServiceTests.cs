@@ -145,6 +145,18 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// J16: a bundle's countdown (TimerText) started with its time already up runs its time-up action once.
+	[Fact]
+	public void ACountdownStartedWithItsTimeUpRunsItsActionOnce()
+	{
+		using var run = GameRun.Started();
+		int ups = 0;
+		new GameObject("timerText").AddComponent<TimerText>().StartTimer(1, () => ups++);
+		run.Run(3);
+		Assert.Equal(1, ups);
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J17: the free-gems row plays a rewarded video; watched to the end, it pays 1 gem as the coin lands, and the next
 	// video is there at once.
 	[Fact]
