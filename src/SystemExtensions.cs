@@ -33,9 +33,8 @@ public static class SystemExtensions
     public static Vector2 ToVector2(this string value)
     {
         var coor = value.Split(',');
-        // Parsing uses the current culture, so "1.5,2" can fail where the decimal separator is a
-        // comma.
-        if (coor.Length == 2 && float.TryParse(coor[0], out float x) && float.TryParse(coor[1], out float y))
+        // Parsed with the invariant culture, so "1.5,2" reads the same whatever the device's culture.
+        if (coor.Length == 2 && float.TryParse(coor[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x) && float.TryParse(coor[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
         {
             return new Vector2(x, y);
         }

@@ -1,6 +1,7 @@
 using System;
 using CalviNor;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DalriTra;
@@ -198,5 +199,24 @@ public class StartTests
 		Assert.True(System.Threading.Tasks.Task.Run(arrow.Play).Wait(TimeSpan.FromSeconds(10)));
 		run.Run(1);
 		Assert.Empty(run.Exceptions);
+	}
+
+	// A tutorial step's highlight offset "x,y" reads its decimals on a device whose culture groups digits with a dot.
+	[Fact]
+	public void AHighlightOffsetReadsItsDecimalsWhateverTheDevicesCulture()
+	{
+		CultureInfo device = CultureInfo.CurrentCulture;
+		var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		try
+		{
+			CultureInfo.CurrentCulture = culture;
+			Assert.Equal(new Vector2(1.5f, -2.25f), "1.5,-2.25".ToVector2());
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = device;
+		}
 	}
 }
