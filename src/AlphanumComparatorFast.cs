@@ -81,9 +81,9 @@ public class AlphanumComparatorFast : IComparer
       
 			if (Char.IsDigit (space1 [0]) && Char.IsDigit (space2 [0]))
 			{
-				// int.Parse throws OverflowException on a digit run larger than int.MaxValue.
-				int thisNumericChunk = int.Parse (str1);
-				int thatNumericChunk = int.Parse (str2);
+				// BigInteger holds a digit run of any length, such as a long ID or a timestamp.
+				System.Numerics.BigInteger thisNumericChunk = System.Numerics.BigInteger.Parse (str1);
+				System.Numerics.BigInteger thatNumericChunk = System.Numerics.BigInteger.Parse (str2);
 				result = thisNumericChunk.CompareTo (thatNumericChunk);
 			} else
 			{

@@ -333,6 +333,15 @@ public class EconomyTests
 		Assert.Equal("k", unit);
 	}
 
+	// The natural order compares digit runs by their value, runs too long for an int (IDs, timestamps) too.
+	[Fact]
+	public void TheNaturalOrderComparesLongDigitRunsByTheirValue()
+	{
+		string[] names = { "id20240101123000", "id9", "id3000000000" };
+		Array.Sort(names, new AlphanumComparatorFast());
+		Assert.Equal(new[] { "id9", "id3000000000", "id20240101123000" }, names);
+	}
+
 	[Fact]
 	public void TheSaveIsReadBackByTheNextStart()
 	{
