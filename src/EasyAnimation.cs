@@ -88,8 +88,8 @@ public class EasyAnimation : MonoBehaviour {
         float time = 0.0f;
         do
         {
-			// Uses scaled Time.deltaTime, so IgnoreTimeScale has no effect here.
-			time += Time.deltaTime;
+			// With IgnoreTimeScale the real time since the play started, so a time scale of 0 stops nothing.
+			time = IgnoreTimeScale ? Time.realtimeSinceStartup - StartUpTime : time + Time.deltaTime;
             
 			if (Play)
             {
@@ -138,8 +138,7 @@ public class EasyAnimation : MonoBehaviour {
     public void StopReverse()
     {
         StopFlags();
-        // Sets world position, while the other methods use anchored position.
-        transform.position = To;
+        ownUITransform.anchoredPosition3D = To;
     }
 
     public void Pause()

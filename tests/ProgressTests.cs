@@ -90,6 +90,39 @@ public class ProgressTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// An EasyAnimation that ignores the time scale plays to its end while the game's time stands still, and StopReverse
+	// puts it at its end by its anchored position, under a parent that is off the origin too.
+	[Fact]
+	public void AnEasyAnimationIgnoringTheTimeScalePlaysWhileTimeStandsStillAndStopReverseEndsOnItsAnchoredTarget()
+	{
+		using var run = GameRun.Started();
+		var parent = new GameObject("panel");
+		parent.transform.position = new Vector3(100, 0, 0);
+		var move = new GameObject("easy").AddComponent<EasyAnimation>();
+		move.transform.SetParent(parent.transform);
+		move.ownUITransform = (RectTransform)move.transform;
+		move.To = new Vector3(50, 20, 0);
+		move.AnimationTime = 0.5f;
+		move.IgnoreTimeScale = true;
+		try
+		{
+			Time.timeScale = 0;
+			move.PlayFromForward();
+			Driver.Step(30);
+			Assert.False(move.Playing);
+			Assert.Equal(move.To, move.ownUITransform.anchoredPosition3D);
+		}
+		finally
+		{
+			Time.timeScale = 1;
+		}
+
+		move.PlayFromForward();
+		move.StopReverse();
+		Assert.Equal(move.To, move.ownUITransform.anchoredPosition3D);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void MusicButtonOpensThePlayerWithTheDefaultSongsAndOurLikesFindsNoneInParse()
 	{
