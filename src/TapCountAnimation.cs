@@ -43,10 +43,10 @@ public class TapCountAnimation : MonoBehaviour
     float updatePeriod = 0.02f;
 
     /// <summary>
-    /// Shared by the fade-in and the flash. Starting either one replaces the reference, so stopping
-    /// reaches only the most recently started coroutine.
+    /// The fade-in; the flash has its own, so each stop reaches its own coroutine.
     /// </summary>
     IEnumerator thread;
+    IEnumerator flashThread;
 
     bool isPlaying;
     bool isTurnedOn;
@@ -101,8 +101,7 @@ public class TapCountAnimation : MonoBehaviour
     {
         if (isPlaying || isTurnedOn)
         {
-            // Stops whatever coroutine thread currently holds, which may be the fade-in or the
-            // flash.
+            // Stops the fade-in; a flash runs until StopFlash.
             StopCoroutine(thread);
             isPlaying = false;
             isTurnedOn = false;
@@ -127,8 +126,8 @@ public class TapCountAnimation : MonoBehaviour
         image.color = flashFrom;
 
         int step = (int)(flashPeriod / updatePeriod);
-        thread = Flashing(step);
-        StartCoroutine(thread);
+        flashThread = Flashing(step);
+        StartCoroutine(flashThread);
     }
 
     IEnumerator Flashing(int step)
@@ -156,7 +155,7 @@ public class TapCountAnimation : MonoBehaviour
     public void StopFlash()
     {
         if (isFlashing)
-            StopCoroutine(thread);
+            StopCoroutine(flashThread);
 
         isFlashing = false;
     }
