@@ -18,6 +18,12 @@ public class AutoDeactivater : MonoBehaviour
 		this.waitTime = time;
 	}
 
+	void OnDisable()
+	{
+		// Turning the object off stops the count, so the next Play starts it again.
+		isCounting = false;
+	}
+
 	public void Play()
 	{
 		// Play while already counting does nothing, so the timer is not restarted.

@@ -26,6 +26,7 @@ public class BoneFollowerSkeletonGraphic : MonoBehaviour {
 			return skeletonGraphic;
 		}
 		set {
+			if (skeletonGraphic != null) skeletonGraphic.OnRebuild -= HandleResetRenderer;
 			skeletonGraphic = value;
 			Reset();
 		}
