@@ -93,9 +93,11 @@ public class ImageDissolve : MonoBehaviour {
 			SwapColor();
 
 		if(callback != null) {
-			callback();
-			// Cleared after the call, so each assigned callback runs only once.
+			// Cleared before the call, so each assigned callback runs only once and one that it
+			// sets for the next play stays.
+			MethodVoid done = callback;
 			callback = null;
+			done();
 		}
     }
 

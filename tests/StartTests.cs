@@ -164,9 +164,9 @@ public class StartTests
 	}
 
 	// The music button's fade (ImageDissolve): a Play while one runs is ignored, so a swapped fade ends once, on its swapped
-	// colour; SetAlpha sets the alpha it is given.
+	// colour; a fade's callback may play the next one with a callback of its own; SetAlpha sets the alpha it is given.
 	[Fact]
-	public void TheMusicButtonsFadeIgnoresAPlayWhileItRunsAndSetAlphaKeepsItsAlpha()
+	public void TheMusicButtonsFadeIgnoresAPlayWhileItRunsChainsCallbacksAndSetAlphaKeepsItsAlpha()
 	{
 		using var run = GameRun.Started();
 		ImageDissolve fade = GameObject.Find("MusicPlayer").GetComponent<ImageDissolve>();
@@ -182,8 +182,13 @@ public class StartTests
 		Assert.Equal(black, image.color);
 		Assert.Equal(1, ends);
 
+		fade.callback = () => { fade.callback = () => ends++; fade.Play(); };
+		fade.Play();
+		run.Run(1);
+		Assert.Equal(2, ends);
+
 		fade.SetAlpha(0.5f);
-		Assert.Equal(new Color(0, 0, 0, 0.5f), image.color);
+		Assert.Equal(new Color(1, 1, 1, 0.5f), image.color);
 		Assert.Empty(run.Exceptions);
 	}
 
