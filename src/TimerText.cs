@@ -30,8 +30,9 @@ public class TimerText : MonoBehaviour
 		this.remainingTime = remainingTime;
         this.timesupAction = timesupAction;
         this.additionalStringFormat = additionalStringFormat;
-		// Calling StartTimer again while running subscribes twice and makes the count go down two
-		// steps per tick.
+		// Unsubscribing first keeps a StartTimer again while running (a cell refreshed) at one step
+		// per tick.
+		Timer.FixedUpdateFunction -= UpdateCountDown;
 		Timer.FixedUpdateFunction += UpdateCountDown;
 		// The first decrement happens at once, so a start value of 10 shows 9 right away; a time
 		// already up runs the action there and unsubscribes.

@@ -145,15 +145,24 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
-	// J16: a bundle's countdown (TimerText) started with its time already up runs its time-up action once.
+	// J16: a bundle's countdown (TimerText) started with its time already up runs its time-up action once; one started
+	// again while it runs (its store cell refreshed) still counts a second a second.
 	[Fact]
-	public void ACountdownStartedWithItsTimeUpRunsItsActionOnce()
+	public void ACountdownStartedWithItsTimeUpRunsItsActionOnceAndOneStartedAgainCountsASecondASecond()
 	{
 		using var run = GameRun.Started();
 		int ups = 0;
 		new GameObject("timerText").AddComponent<TimerText>().StartTimer(1, () => ups++);
 		run.Run(3);
 		Assert.Equal(1, ups);
+
+		var label = new GameObject("timerText");
+		label.AddComponent<Text>();
+		TimerText timer = label.AddComponent<TimerText>();
+		timer.StartTimer(100, null);
+		timer.StartTimer(100, null);
+		run.Run(5);
+		Assert.InRange(timer.remainingTime, 95, 97);
 		Assert.Empty(run.Exceptions);
 	}
 
