@@ -257,6 +257,8 @@ public class SettingMenu : SimplePopup {
         helpInfoMenuBackIndex = -1;
     }
     public void OnClickHelpInfoButton(int index) {
+        // The back entry of a guide tapped before gives way to this one's.
+        BackController.Remove(helpInfoMenuBackIndex);
         switch (index) {
             case 0:
                 Page[4].SetActive(false);

@@ -395,9 +395,10 @@ public class ServiceTests
 		}
 	}
 
-	// J35: the settings closed on a help guide open again on their main page, and the back button keeps them there.
+	// J35: the settings closed on a help guide open again on their main page, and the back button keeps them there; a
+	// guide tapped twice leaves one back entry, so three back presses go to the help page, the main page and out.
 	[Fact]
-	public void SettingsClosedOnAGuideOpenAgainOnTheirMainPageAndBackKeepsThemThere()
+	public void SettingsClosedOnAGuideOpenAgainOnTheirMainPageAndBackKeyPressesLeaveTheGuidesInTurn()
 	{
 		using var run = GameRun.Started();
 		OpenSettings(run);
@@ -405,6 +406,10 @@ public class ServiceTests
 		SettingMenu settings = OpenSettings(run);
 		run.Play("SettingMenu.Back");
 		Assert.Equal(new[] { true, false, false, false, false, false }, settings.Page.Select(p => p.activeSelf));
+
+		run.Play("SettingMenu.onClickBottomButton 10", "SettingMenu.OnClickHelpInfoButton 1", "SettingMenu.OnClickHelpInfoButton 1",
+			"key Escape", "key Escape", "key Escape", "wait 1");
+		Assert.False(settings.gameObject.activeSelf);
 		Assert.Empty(run.Exceptions);
 	}
 
