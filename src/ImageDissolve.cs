@@ -28,6 +28,12 @@ public class ImageDissolve : MonoBehaviour {
 	}
 
 
+	void OnDisable() {
+		// Turning the object off stops the coroutine, so the next Play starts again.
+		isPlaying = false;
+	}
+
+
 	public void Play() {
 		Play(0);
 	}
@@ -64,6 +70,7 @@ public class ImageDissolve : MonoBehaviour {
 	
 
 	IEnumerator Playing(int step, float delay) {
+		isPlaying = true;
 		float increase = 1f / step;
 		float progress = 0f;
 
@@ -86,14 +93,16 @@ public class ImageDissolve : MonoBehaviour {
 			SwapColor();
 
 		if(callback != null) {
-			callback();
-			// Cleared after the call, so each assigned callback runs only once.
+			// Cleared before the call, so each assigned callback runs only once and one that it
+			// sets for the next play stays.
+			MethodVoid done = callback;
 			callback = null;
+			done();
 		}
     }
 
     public void SetAlpha(float a)
     {
-        imageRenderer.color = new Color(1, 1, 1, 0);
+        imageRenderer.color = new Color(imageRenderer.color.r, imageRenderer.color.g, imageRenderer.color.b, a);
     }
 }

@@ -63,6 +63,26 @@ public class EconomyTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// A snapping scroll view released after a drag with no fling comes to rest on a snap point; grabbed again while it
+	// coasts there, it holds still under the finger until the release.
+	[Fact]
+	public void ASnapScrollViewComesToRestOnASnapPointAndHoldsStillWhenGrabbedWhileItCoasts()
+	{
+		using var run = GameRun.Started();
+		var view = new GameObject("snapView").AddComponent<SnapScrollView>();
+		run.Play("drag snapView 230 0");
+		// Grabbed while it coasts: the engine's press stops the fling.
+		view.OnBeginDrag(new PointerEventData());
+		view.velocity = Vector2.zero;
+		Vector2 held = view.content.anchoredPosition;
+		run.Run(1);
+		Assert.Equal(held, view.content.anchoredPosition);
+		view.OnEndDrag(new PointerEventData());
+		run.Run(3);
+		Assert.Equal(new Vector2(200, 0), view.content.anchoredPosition);
+		Assert.Empty(run.Exceptions);
+	}
+
 	[Fact]
 	public void BuyingABuildingPaysItsPriceAndTheCellShowsTheNextPrice()
 	{
@@ -364,6 +384,15 @@ public class EconomyTests
 		Assert.Equal("M", unit);
 		Assert.Equal("10.0", Calculation.GetSignificantDisplay(9996000, out unit, 3));
 		Assert.Equal("M", unit);
+	}
+
+	// The natural order compares digit runs by their value, runs too long for an int (IDs, timestamps) too.
+	[Fact]
+	public void TheNaturalOrderComparesLongDigitRunsByTheirValue()
+	{
+		string[] names = { "id20240101123000", "id9", "id3000000000" };
+		Array.Sort(names, new AlphanumComparatorFast());
+		Assert.Equal(new[] { "id9", "id3000000000", "id20240101123000" }, names);
 	}
 
 	[Fact]

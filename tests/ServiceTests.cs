@@ -145,6 +145,27 @@ public class ServiceTests
 		Assert.Empty(run.Exceptions);
 	}
 
+	// J16: a bundle's countdown (TimerText) started with its time already up runs its time-up action once; one started
+	// again while it runs (its store cell refreshed) still counts a second a second.
+	[Fact]
+	public void ACountdownStartedWithItsTimeUpRunsItsActionOnceAndOneStartedAgainCountsASecondASecond()
+	{
+		using var run = GameRun.Started();
+		int ups = 0;
+		new GameObject("timerText").AddComponent<TimerText>().StartTimer(1, () => ups++);
+		run.Run(3);
+		Assert.Equal(1, ups);
+
+		var label = new GameObject("timerText");
+		label.AddComponent<Text>();
+		TimerText timer = label.AddComponent<TimerText>();
+		timer.StartTimer(100, null);
+		timer.StartTimer(100, null);
+		run.Run(5);
+		Assert.InRange(timer.remainingTime, 95, 97);
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J17: the free-gems row plays a rewarded video; watched to the end, it pays 1 gem as the coin lands, and the next
 	// video is there at once. A video that fails or is skipped (the ad network answers false) pays nothing. The free-notes
 	// row's video pays the notes it shows, not a gem.
@@ -387,6 +408,24 @@ public class ServiceTests
 		}
 	}
 
+	// J35: the settings closed on a help guide open again on their main page, and the back button keeps them there; a
+	// guide tapped twice leaves one back entry, so three back presses go to the help page, the main page and out.
+	[Fact]
+	public void SettingsClosedOnAGuideOpenAgainOnTheirMainPageAndBackKeyPressesLeaveTheGuidesInTurn()
+	{
+		using var run = GameRun.Started();
+		OpenSettings(run);
+		run.Play("SettingMenu.onClickBottomButton 10", "SettingMenu.OnClickHelpInfoButton 0", "SettingMenu.Close", "wait 1");
+		SettingMenu settings = OpenSettings(run);
+		run.Play("SettingMenu.Back");
+		Assert.Equal(new[] { true, false, false, false, false, false }, settings.Page.Select(p => p.activeSelf));
+
+		run.Play("SettingMenu.onClickBottomButton 10", "SettingMenu.OnClickHelpInfoButton 1", "SettingMenu.OnClickHelpInfoButton 1",
+			"key Escape", "key Escape", "key Escape", "wait 1");
+		Assert.False(settings.gameObject.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
 	// J36: a language button sets and saves the language and the labels refresh in it; English brings the text back.
 	[Fact]
 	public void TheLanguageButtonSwitchesTheLanguageAndTheLabelsRefresh()
@@ -497,6 +536,29 @@ public class ServiceTests
 		run.Play("tap MenuButton0", "wait 1");
 		Assert.Equal(MenuContent.Hiden, MenuController.Instance.CurrentMenu);
 		Assert.False(panels[(int)MenuContent.Building].gameObject.activeSelf);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// J40: the same button pressed again while its panel slides in sends it back from where it is, with no jump; a slide's
+	// callback that starts the next slide with a callback of its own has it run, and the panel shown is not taken as hidden.
+	[Fact]
+	public void APanelSentBackMidSlideMovesOnFromWhereItIsAndAChainedSlideRunsItsCallback()
+	{
+		using var run = GameRun.Started();
+		UITweenPosition panel = Field<UITweenPosition[]>(MenuController.Instance, "menuAnimations")[0];
+		run.Play("tap MenuButton0", "wait 0.1");
+		float y = panel.transform.localPosition.y;
+		run.Play("tap MenuButton0");
+		Assert.InRange(panel.transform.localPosition.y, y - 200, y);
+		run.Run(1);
+		Assert.False(panel.gameObject.activeSelf);
+
+		bool back = false;
+		panel.gameObject.SetActive(true);
+		panel.Play(() => panel.PlayBackward(() => back = true));
+		run.Run(1);
+		Assert.True(back);
+		Assert.False(panel.gameObject.activeSelf);
 		Assert.Empty(run.Exceptions);
 	}
 

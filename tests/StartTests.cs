@@ -1,10 +1,12 @@
 using System;
 using CalviNor;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DalriTra;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -144,5 +146,97 @@ public class StartTests
 		Assert.Equal("txt_quit_game", GameRun.Find<ConfirmPopup>().popupparams.title);
 		Assert.Equal(4, screen.ToString().Split('\n').Count(l => l.StartsWith("Can't run")));
 		Assert.Empty(run.Exceptions);
+	}
+
+	// A back callback added with BackController.Add runs once on Escape and leaves the stack: the next Escape asks to quit.
+	[Fact]
+	public void ABackCallbackRunsOnceAndTheNextBackKeyAsksToQuit()
+	{
+		using var run = GameRun.Started();
+		int backs = 0;
+		BackController.Add(() => backs++);
+		run.Play("key Escape", "key Escape", "wait 1");
+		Assert.Equal(1, backs);
+		Assert.Equal("txt_quit_game", GameRun.Find<ConfirmPopup>().popupparams.title);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// An AdvanceButton's own click event fires on a tap, not on one while it isn't interactable nor on a right click.
+	[Fact]
+	public void AnAdvanceButtonIgnoresAClickThatItsButtonIgnores()
+	{
+		using var run = GameRun.Started();
+		var button = new GameObject("advanceButton").AddComponent<AdvanceButton>();
+		int clicks = 0;
+		button.OnPointerClickEvent.AddListener(b => clicks++);
+		run.Play("tap advanceButton");
+		button.interactable = false;
+		run.Play("tap advanceButton");
+		button.interactable = true;
+		button.OnPointerClick(new PointerEventData { button = PointerEventData.InputButton.Right });
+		Assert.Equal(1, clicks);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// The music button's fade (ImageDissolve): a Play while one runs is ignored, so a swapped fade ends once, on its swapped
+	// colour; a fade's callback may play the next one with a callback of its own; SetAlpha sets the alpha it is given.
+	[Fact]
+	public void TheMusicButtonsFadeIgnoresAPlayWhileItRunsChainsCallbacksAndSetAlphaKeepsItsAlpha()
+	{
+		using var run = GameRun.Started();
+		ImageDissolve fade = GameObject.Find("MusicPlayer").GetComponent<ImageDissolve>();
+		Image image = GameRun.Field<Image>(fade, "imageRenderer");
+		int ends = 0;
+		var black = new Color(0, 0, 0, 1);
+		fade.Set(black, Color.white);
+		fade.SwapColor();
+		fade.callback = () => ends++;
+		fade.Play();
+		fade.Play();
+		run.Run(1);
+		Assert.Equal(black, image.color);
+		Assert.Equal(1, ends);
+
+		fade.callback = () => { fade.callback = () => ends++; fade.Play(); };
+		fade.Play();
+		run.Run(1);
+		Assert.Equal(2, ends);
+
+		fade.SetAlpha(0.5f);
+		Assert.Equal(new Color(1, 1, 1, 0.5f), image.color);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// The drill's arrow (MoveAnimation) with both of its times under its update period plays without holding up the frame.
+	[Fact]
+	public void AMoveAnimationWithTimesUnderItsPeriodPlaysWithoutHangingTheFrame()
+	{
+		using var run = GameRun.Started();
+		var arrow = new GameObject("arrow").AddComponent<MoveAnimation>();
+		GameRun.SetField(arrow, "downTime", 0.01f);
+		GameRun.SetField(arrow, "upTime", 0.01f);
+		// On a thread of its own, so that a Play that never returns fails the test and doesn't stop the run.
+		Assert.True(System.Threading.Tasks.Task.Run(arrow.Play).Wait(TimeSpan.FromSeconds(10)));
+		run.Run(1);
+		Assert.Empty(run.Exceptions);
+	}
+
+	// A tutorial step's highlight offset "x,y" reads its decimals on a device whose culture groups digits with a dot.
+	[Fact]
+	public void AHighlightOffsetReadsItsDecimalsWhateverTheDevicesCulture()
+	{
+		CultureInfo device = CultureInfo.CurrentCulture;
+		var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		try
+		{
+			CultureInfo.CurrentCulture = culture;
+			Assert.Equal(new Vector2(1.5f, -2.25f), "1.5,-2.25".ToVector2());
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = device;
+		}
 	}
 }
