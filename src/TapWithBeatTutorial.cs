@@ -330,8 +330,8 @@ public class TapWithBeatTutorial : SimpleTutorialEntry
         lockScreen.enabled = true;
         tutorialAnimator.CrossFade("TapCountMessageDissolve", 0);
 
-        // TurnOff comes before Flash because both share the marker's single coroutine slot and
-        // TurnOff stops whatever it holds.
+        // TurnOff comes before Flash because TurnOff stops the fade-in and puts back the marker's
+        // off colour and scale, which the flash then replaces.
         for (int i = 0; i < tapCountImages.Length; ++i)
         {
             tapCountImages[i].TurnOff();
