@@ -10,17 +10,17 @@ namespace CalviNor.UIAnimation {
 		protected Color to = Color.white;
 		[SerializeField]
 		protected bool alphaOnly;
-		private Graphic objectMaterial;
+		private Graphic graphic;
 		
 		private Color fromColor;
 		private Color toColor;
 		
 		protected override void Start() {
-			objectMaterial = GetComponent<Graphic>();
+			graphic = GetComponent<Graphic>();
 			
 			// Color setting
-			if(alphaOnly && objectMaterial) {
-				Color objectColor = objectMaterial.color;
+			if(alphaOnly && graphic) {
+				Color objectColor = graphic.color;
 				from = new Color(objectColor.r, objectColor.g, objectColor.b, from.a);
 				to = new Color(objectColor.r, objectColor.g, objectColor.b, to.a);
 			}
@@ -30,7 +30,7 @@ namespace CalviNor.UIAnimation {
 
 		public override void PlayForward() {
 			// With no Graphic on this object, neither direction starts.
-			if(objectMaterial) {
+			if(graphic) {
 				fromColor = from;
 				toColor = to;
 				Play();
@@ -38,7 +38,7 @@ namespace CalviNor.UIAnimation {
 		}
 
 		public override void PlayReverse() {
-			if(objectMaterial) {
+			if(graphic) {
 				fromColor = to;
 				toColor = from;
 				Play();
@@ -49,7 +49,7 @@ namespace CalviNor.UIAnimation {
 			base.AnimationUpdate(deltaTime);
 			// The curve maps the 0..1 fraction of elapsed duration to the blend between the two
 			// colours.
-			objectMaterial.color = Color.Lerp(fromColor, toColor, animationCurve.Evaluate(progress / duration));
+			graphic.color = Color.Lerp(fromColor, toColor, animationCurve.Evaluate(progress / duration));
 		}
 	}
 }
