@@ -29,12 +29,12 @@ namespace CalviNor
             resourcesDict[obj.name] = obj;
             if (!string.IsNullOrEmpty(tag))
             {
-                if (!tagDict.TryGetValue(tag, out List<Object> lls))
+                if (!tagDict.TryGetValue(tag, out List<Object> taggedObjects))
                 {
-                    lls = new List<Object>();
-                    tagDict[tag] = lls;
+                    taggedObjects = new List<Object>();
+                    tagDict[tag] = taggedObjects;
                 }
-                lls.Add(obj);
+                taggedObjects.Add(obj);
                 // Each object keeps only its last tag; adding it again under another tag leaves it
                 // also listed under the first.
                 objectToTagDict[obj] = tag;
@@ -80,10 +80,10 @@ namespace CalviNor
         }
         public bool RemoveResourcesByTag(string tag)
         {
-            if(tagDict.TryGetValue(tag,out List<Object> ll))
+            if(tagDict.TryGetValue(tag,out List<Object> taggedObjects))
             {
                 // Iterates over a copy because RemoveResource changes this same list.
-                foreach (var item in ll.ToArray())
+                foreach (var item in taggedObjects.ToArray())
                 {
                     RemoveResource(item);
                 }
