@@ -11,12 +11,12 @@ namespace CalviNor
 		/// Adds a throwaway component that runs the action after a delay in seconds, then removes
 		/// itself.
 		/// </summary>
-		public static void Invoke(GameObject go, UnityAction a, float delay)
+		public static void Invoke(GameObject go, UnityAction action, float delay)
 		{
-			InvokeDelay invo = go.AddComponent<InvokeDelay>();
-			invo.action = a;
+			InvokeDelay invokeDelay = go.AddComponent<InvokeDelay>();
+			invokeDelay.action = action;
 			// Invoke calls the method by name, so renaming TargetAction breaks the delayed call.
-			invo.Invoke("TargetAction", delay);
+			invokeDelay.Invoke("TargetAction", delay);
 		}
 
 		public void TargetAction()
