@@ -30,8 +30,8 @@ public class AppControllerBridge : Singleton<AppControllerBridge>
 			case LogType.Error:
 			case LogType.Assert:
 			case LogType.Exception:
-				AndroidJavaClass thorw_exception = new AndroidJavaClass("com.calvinor.util.ThrowException");
-				thorw_exception.CallStatic ("throwException");
+				AndroidJavaClass throw_exception = new AndroidJavaClass("com.calvinor.util.ThrowException");
+				throw_exception.CallStatic ("throwException");
 				break;
 			case LogType.Warning:
 			case LogType.Log:
