@@ -52,14 +52,14 @@ namespace CalviNor
         /// Loads from Resources under Prefab/PopUp/, so enum names must match prefab file names
         /// exactly.
         /// </summary>
-        public static GameObject GetPopupPrefab(PopupPrefab t)
+        public static GameObject GetPopupPrefab(PopupPrefab popupType)
         {
-           return Resources.Load("Prefab/PopUp/" + t.ToString()) as GameObject;
+           return Resources.Load("Prefab/PopUp/" + popupType.ToString()) as GameObject;
         }
 
-        public static GameObject GetPopupPrefab(string t)
+        public static GameObject GetPopupPrefab(string prefabName)
         {
-            return Resources.Load("Prefab/PopUp/" + t) as GameObject;
+            return Resources.Load("Prefab/PopUp/" + prefabName) as GameObject;
         }
 
 		SimplePopup _loadingPopup = null;
@@ -341,7 +341,7 @@ namespace CalviNor
 
         IEnumerator TimeOutLoadingPopup(int second)
         {
-            yield return new WaitForSeconds((float)second);
+            yield return new WaitForSeconds(second);
             // A timeout does not count as the user dismissing, so no dismiss action runs.
             CloseLoadingPopup(false);
         }
