@@ -62,8 +62,8 @@ namespace CalviNor
                 }
                 // Advances by exactly one second rather than snapping to timeCount, so no
                 // fractional time is lost between ticks.
-                lastUpdateTime += 1;
-                lowFrequencyTimeCount += 1;
+                lastUpdateTime += TimerUpdateFrequency;
+                lowFrequencyTimeCount += TimerUpdateFrequency;
                 if (lowFrequencyTimeCount >= LowFrequencyTimerUpdateFrequency)
                 {
                     lowFrequencyTimeCount = 0;
