@@ -35,7 +35,7 @@ namespace CalviNor
                         return objs[i];
                     }
                 }
-                var newObj = Object.Instantiate(prefab, position, rotation) as GameObject;
+                var newObj = Object.Instantiate(prefab, position, rotation);
                 objs.Add(newObj);
                 objs = null;
                 return newObj;
@@ -43,7 +43,7 @@ namespace CalviNor
             else
             {
                 var objs = new List<GameObject>();
-                var newObj = Object.Instantiate(prefab, position, rotation) as GameObject;
+                var newObj = Object.Instantiate(prefab, position, rotation);
                 objs.Add(newObj);
                 _objectPool.Add(prefab.name, objs);
                 objs = null;
@@ -62,7 +62,7 @@ namespace CalviNor
                     var obj = objs.Find(o => o != null && o.activeSelf == false);
                     if (obj == null)
                     {
-                        obj = Object.Instantiate(objs[0], position, rotation) as GameObject;
+                        obj = Object.Instantiate(objs[0], position, rotation);
                         objs.Add(obj);
                     }
                     else

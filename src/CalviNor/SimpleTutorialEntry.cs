@@ -196,7 +196,7 @@ namespace CalviNor {
 				if(sceneObj!=null){
 					// The scene button is cloned and parented under this entry so it draws above
 					// the block image; the clone's GUIAnim is disabled so it does not move away.
-					GameObject objectClone = Instantiate(sceneObj,sceneObj.transform.position,sceneObj.transform.rotation) as GameObject;
+					GameObject objectClone = Instantiate(sceneObj,sceneObj.transform.position,sceneObj.transform.rotation);
 					GUIAnim guiAnimation = objectClone.GetComponent<GUIAnim>();
 					if(guiAnimation!=null){
 						guiAnimation.enabled = false;
