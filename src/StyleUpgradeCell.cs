@@ -38,12 +38,12 @@ public class StyleUpgradeCell : GameTableViewCell
 
     public override void RefreshInformations()
     {
-        var openness = DataCenter.Instance.StyleUpgradeList[rowNumber];
-        styleName.text = Localization.Get(openness.Name);
-        styleIcon.sprite = UpgradesTableView.Instance.Images.GetSpriteByName(openness.IconName);
+        var styleUpgrade = DataCenter.Instance.StyleUpgradeList[rowNumber];
+        styleName.text = Localization.Get(styleUpgrade.Name);
+        styleIcon.sprite = UpgradesTableView.Instance.Images.GetSpriteByName(styleUpgrade.IconName);
 
         // 等级未解锁
-        bool isLocked = GameSave.MinerLevel < openness.Condition;
+        bool isLocked = GameSave.MinerLevel < styleUpgrade.Condition;
         unlockDescription.gameObject.SetActive(isLocked);
         lockIcon.SetActive(isLocked);
         if (isLocked)
@@ -55,7 +55,7 @@ public class StyleUpgradeCell : GameTableViewCell
             switchButton.gameObject.SetActive(false);
 
             // The unlock text takes the required level as its argument.
-            unlockDescription.text = string.Format(Localization.Get(openness.Description), openness.Condition);
+            unlockDescription.text = string.Format(Localization.Get(styleUpgrade.Description), styleUpgrade.Condition);
         }
         else
         {
@@ -63,7 +63,7 @@ public class StyleUpgradeCell : GameTableViewCell
             styleIcon.color = Color.white;
             // The style currently in use shows as full with no switch button; the others can be
             // switched to.
-            if (openness.Id == GameSave.UIBg || openness.Id == GameSave.UIDisk)
+            if (styleUpgrade.Id == GameSave.UIBg || styleUpgrade.Id == GameSave.UIDisk)
             {
                 UpdateBarStatus(BarStatus.Full);
                 switchButton.gameObject.SetActive(false);
