@@ -55,7 +55,7 @@ public class UpgradeCell : GameTableViewCell
             description.text = Calculation.GetSignificantDisplay(DataCenter.Instance.BasicTapIncrease, out suffix) + suffix + "/" + Localization.Get("txt_tap");
             // Below the cap, the row shows the next level, its effect and price; at the cap, the
             // upgrade controls are hidden.
-            if (GameSave.MinerLevel < 55)
+            if (GameSave.MinerLevel < GameSetting.MaxBaseBuildingLevel)
             {
                 nextLevel.text = (GameSave.MinerLevel + 1).ToString();
                 nextDescription.text = Calculation.GetSignificantDisplay(DataCenter.Instance.NextBasicTapIncrease, out suffix) + suffix + "/" + Localization.Get("txt_tap");
@@ -76,7 +76,7 @@ public class UpgradeCell : GameTableViewCell
             currentLevel.text = GameSave.OfflineContainerLevel.ToString();
             string suffix;
             description.text = Calculation.GetSignificantDisplay(DataCenter.Instance.OfflineContainerVolume, out suffix) + suffix;
-            if (GameSave.OfflineContainerLevel < 20)
+            if (GameSave.OfflineContainerLevel < GameSetting.MaxOfflineContainerLevel)
             {
                 nextLevel.text = (GameSave.OfflineContainerLevel + 1).ToString();
                 nextDescription.text = Calculation.GetSignificantDisplay(DataCenter.Instance.NextOfflineContainerVolume, out suffix) + suffix;
