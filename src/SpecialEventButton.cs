@@ -31,7 +31,6 @@ public class SpecialEventButton : MonoBehaviour {
     {
         PopupParams popupParams = new PopupParams(PopupManager.GetPopupPrefab(PopupManager.PopupPrefab.LimitedTimeOffersPopup));
 
-        string id = item.bundleID;
         // Remaining time is recomputed at click, so the popup shows the current value rather than
         // the start value.
         int remainingTime = (int)(Convert.ToDateTime(item.endDate) - DateTime.UtcNow).TotalSeconds;
