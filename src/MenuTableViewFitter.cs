@@ -14,17 +14,17 @@ public class MenuTableViewFitter : MonoBehaviour
 
 	void Start () 
 	{
-		// xDistance is used as a vertical offset in both the tween and the anchored position.
-		float xDistance = Calculation.LerpByScreenRatio(500, 600);
+		// yDistance is used as a vertical offset in both the tween and the anchored position.
+		float yDistance = Calculation.LerpByScreenRatio(500, 600);
 		float firstCellYPos = Calculation.LerpByScreenRatio(90, 0);
 		for(int i = 0 ; i< tweenGroup.Length; i ++)
 		{
-			tweenGroup[i].Distance = new Vector3(0,xDistance,0);
+			tweenGroup[i].Distance = new Vector3(0,yDistance,0);
 		}
 
 		for(int i = 0 ; i< tableViewRectGroup.Length; i ++)
 		{
-			tableViewRectGroup[i].anchoredPosition = new Vector2(0, xDistance);
+			tableViewRectGroup[i].anchoredPosition = new Vector2(0, yDistance);
 		}
 		for(int i = 0 ; i< tableViewRectContentGroup.Length; i ++)
 		{
