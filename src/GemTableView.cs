@@ -86,27 +86,27 @@ public class GemTableView : MonoBehaviour, ITableViewDataSource
 
     public TableViewCell GetCellForRowInTableView(TableView tableView, int row)
     {
-        var cell = GetCellScriptForRowInTableView(tableView, row);
-        GameTableViewCell testCell = tableView.GetReusableCell(cell.reuseIdentifier) as GameTableViewCell;
-        if (testCell == null)
+        var prefab = GetCellScriptForRowInTableView(tableView, row);
+        GameTableViewCell cell = tableView.GetReusableCell(prefab.reuseIdentifier) as GameTableViewCell;
+        if (cell == null)
         {
-            testCell = Instantiate(cell);
+            cell = Instantiate(prefab);
             // Only newly created cells are tracked, so refreshes reach every instance, reused or
             // not.
-            cellList.Add(testCell);
+            cellList.Add(cell);
         }
-        if (testCell as SpecialEventBundleCell)
+        if (cell as SpecialEventBundleCell)
         {
-            (testCell as SpecialEventBundleCell).TimesupAction = () =>
+            (cell as SpecialEventBundleCell).TimesupAction = () =>
             {
                 // An expired bundle drops out of the available set, so the whole table is rebuilt
                 // to shift rows.
                 tableViewScript.ReloadData();
             };
-            (testCell as SpecialEventBundleCell).item = GetSpecialEventBundleItemForRow(tableView, row);
+            (cell as SpecialEventBundleCell).item = GetSpecialEventBundleItemForRow(tableView, row);
         }
-        testCell.SetRowNumber(GetResultRowNumberForRowInTableView(tableView, row));
-        return testCell;
+        cell.SetRowNumber(GetResultRowNumberForRowInTableView(tableView, row));
+        return cell;
     }
 
     public GameTableViewCell GetCellScriptForRowInTableView(TableView tableView, int row)

@@ -82,14 +82,14 @@ public class SuperchargeTableView : MonoBehaviour, ITableViewDataSource
 
     public TableViewCell GetCellForRowInTableView(TableView tableView, int row)
     {
-        SuperchargeCell testCell = tableView.GetReusableCell(cellScript.reuseIdentifier) as SuperchargeCell;
-        if (testCell == null)
+        SuperchargeCell cell = tableView.GetReusableCell(cellScript.reuseIdentifier) as SuperchargeCell;
+        if (cell == null)
         {
-            testCell = Instantiate(cellScript);
+            cell = Instantiate(cellScript);
             // Only new instances are recorded; reused ones are already in the list.
-            cellList.Add(testCell);
+            cellList.Add(cell);
         }
-        testCell.SetRowNumber(row);
-        return testCell;
+        cell.SetRowNumber(row);
+        return cell;
     }
 }

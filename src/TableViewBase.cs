@@ -59,12 +59,12 @@ public abstract class TableViewBase : MonoBehaviour, ITableViewDataSource
     public virtual TableViewCell GetCellForRowInTableView(TableView tableView, int row)
     {
         // Reused cells are not tracked here, unlike the store and supercharge views.
-        GameTableViewCell testCell = tableView.GetReusableCell(tableViewCell.reuseIdentifier) as GameTableViewCell;
-        if (testCell == null)
+        GameTableViewCell cell = tableView.GetReusableCell(tableViewCell.reuseIdentifier) as GameTableViewCell;
+        if (cell == null)
         {
-            testCell = Instantiate(tableViewCell);
+            cell = Instantiate(tableViewCell);
         }
-        testCell.SetRowNumber(row);
-        return testCell;
+        cell.SetRowNumber(row);
+        return cell;
     }
 }
