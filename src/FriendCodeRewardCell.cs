@@ -35,7 +35,7 @@ public class FriendCodeRewardCell : GameTableViewCell {
 		base.SetRowNumber(rowNumber);
 		order.text = (rowNumber + 1).ToString();
         // The reward text is fixed, not read from data.
-        reward.text = "+" + 10;
+        reward.text = "+" + GameSetting.FriendReward;
 		// Row number is an index into PlayFabRewardList, so the list must be at least that long.
 		data = PlayFabHelper.PlayFabRewardList[rowNumber];
 		playFabId.text = data.PlayFabId;

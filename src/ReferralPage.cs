@@ -24,7 +24,7 @@ public class ReferralPage : MonoBehaviour
         if (PlayFabManager.Instance.FriendGameData != null)
         {
             // The count adds one, so no friends shows "1/100".
-            rewardLimitCount.text = string.Format("{0}/{1}", PlayFabManager.Instance.FriendGameData.Count + 1, 100);
+            rewardLimitCount.text = string.Format("{0}/{1}", PlayFabManager.Instance.FriendGameData.Count + 1, GameSetting.PlayFabFriendLimitation);
         }
 
         NewFriendUpdated(null);
@@ -70,7 +70,7 @@ public class ReferralPage : MonoBehaviour
         {
             if (PlayFabHelper.GetFriendCodeRewardAvailability(data.PlayFabId))
             {
-                collectedGem += 10;
+                collectedGem += GameSetting.FriendReward;
                 PlayFabHelper.SetFriendCodeRewardAvailability(data.PlayFabId, false);
             }
         }
