@@ -16,8 +16,8 @@ public static class EditorTools {
 					}
 				}
 				else{
-					T obj1 = gameObj.GetComponent<T>();
-					function(obj1);
+					T component = gameObj.GetComponent<T>();
+					function(component);
 				}
 			}
 		}

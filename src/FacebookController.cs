@@ -425,10 +425,10 @@ public class FacebookController : MonoBehaviour {
 
 	protected IEnumerator DownLoadPicture(string id, string path)
 	{
-		var url = new WWW(path);
-		yield return url;
+		var www = new WWW(path);
+		yield return www;
 
-		var texture = url.texture;
+		var texture = www.texture;
 
 		try
 		{
