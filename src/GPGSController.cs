@@ -14,7 +14,7 @@ public class GPGSController : CalviNor.Singleton<GPGSController>
     /// Fixed file name that SaveToCloud opens and commits to, so every upload replaces one cloud
     /// slot.
     /// </summary>
-    public const string ICouldSaveName = "HelloKittyMusicParty";
+    public const string CloudSaveName = "HelloKittyMusicParty";
     private Texture2D savedImage = null;
     /// <summary>
     /// Static, so the platform is activated once per process even if InitGameService runs again.
@@ -366,7 +366,7 @@ public class GPGSController : CalviNor.Singleton<GPGSController>
     public void SaveToCloud()
     {
         ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
-        savedGameClient.OpenWithAutomaticConflictResolution(ICouldSaveName,
+        savedGameClient.OpenWithAutomaticConflictResolution(CloudSaveName,
            DataSource.ReadCacheOrNetwork,
            ConflictResolutionStrategy.UseLongestPlaytime,
            OnCloudSaveChecked);
