@@ -40,9 +40,8 @@ public class PGCloudSavedGameManager : CalviNor.Singleton<PGCloudSavedGameManage
 
 	public Dictionary<string,string> DecryptSavedGame(string data) {
 		byte[] bytes = System.Text.Encoding.ASCII.GetBytes (data);
-		Dictionary<string,string> saveData = DeserializeGameSave(bytes);
 
-		return saveData;
+		return DeserializeGameSave(bytes);
 	}
 
 	public void ApplySavedGame (Dictionary<string, string> data) {
@@ -185,8 +184,7 @@ public class PGCloudSavedGameManager : CalviNor.Singleton<PGCloudSavedGameManage
 
 	private Dictionary<string, string> DeserializeGameSave(byte[] data){
 		string savedGameData = System.Text.Encoding.ASCII.GetString (data);
-		Dictionary<string, string> deserializeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>> (savedGameData);
-		return deserializeObject;
+		return Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>> (savedGameData);
 	}
 	#endregion
 

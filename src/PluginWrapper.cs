@@ -650,8 +650,7 @@ public class PluginWrapper : MonoBehaviour
     #region Heyzap
     public bool HeyzapHasAdAvailable()
     {
-        bool available = Heyzap.HZIncentivizedAd.IsAvailable();
-        return available;
+        return Heyzap.HZIncentivizedAd.IsAvailable();
     }
     #endregion
 
@@ -1121,8 +1120,7 @@ public class PluginWrapper : MonoBehaviour
         {
             if (Muneris.MunerisClient.isReady())
             {
-                Muneris.AgeRating a = isValidAge ? Muneris.AgeRating.Adult : Muneris.AgeRating.UnderAge;
-                Muneris.MunerisClient.setAgeRating(a);
+                Muneris.MunerisClient.setAgeRating(isValidAge ? Muneris.AgeRating.Adult : Muneris.AgeRating.UnderAge);
                 break;
             }
             yield return new WaitForSeconds(0.5f);
