@@ -113,7 +113,7 @@ public class BonusEffectController : MonoBehaviour
 
     private void ExecuteEffect(BasicEffect bonus, float multiplier)
     {
-        EffectType type = (EffectType)bonus.EffectType; ;
+        EffectType type = (EffectType)bonus.EffectType;
         ActionSource source = (ActionSource)bonus.EffectSource;
 
         
@@ -194,7 +194,7 @@ public class BonusEffectController : MonoBehaviour
 		this.investmentBonusTotalTime = period;
 		GameSave.InvestmentEffectPeriod = period;
 		GameSave.InvestmentEffectModifier = modifier;
-		DataCenter.Instance.TemporaryInvestmentBonus = (double)modifier;
+		DataCenter.Instance.TemporaryInvestmentBonus = modifier;
 		this.CountDown.SetInvestmentCountDown(period, modifier, 1f);
 		this.CountDown.InvestmentCountDownStart();
 		// Marks the investment bonus as active and starts the shared countdown coroutine only if
@@ -217,7 +217,7 @@ public class BonusEffectController : MonoBehaviour
 		GameStartController.Instance.HideMainUI();
 		this.CountDown.SetTapCountDown(period, modifier, 1f);
 		this.CountDown.TapCountDownStart();
-		DataCenter.Instance.TemporaryTapBonus = (double)modifier;
+		DataCenter.Instance.TemporaryTapBonus = modifier;
 		this.StartThread(out this.isTapEffectCounting);
 	}
 
@@ -275,7 +275,7 @@ public class BonusEffectController : MonoBehaviour
             if (this.isInvestmentEffectCounting)
             {
                 GameSave.InvestmentEffectPeriod -= 1;
-                this.CountDown.SetInvestmentCountDown(GameSave.InvestmentEffectPeriod, GameSave.InvestmentEffectModifier, (float)GameSave.InvestmentEffectPeriod / this.investmentBonusTotalTime);
+                this.CountDown.SetInvestmentCountDown(GameSave.InvestmentEffectPeriod, GameSave.InvestmentEffectModifier, GameSave.InvestmentEffectPeriod / this.investmentBonusTotalTime);
 
                 Debug.Log("InvestmentEffectPeriod: " + GameSave.InvestmentEffectPeriod);
                 if (GameSave.InvestmentEffectPeriod <= 0)
@@ -289,7 +289,7 @@ public class BonusEffectController : MonoBehaviour
             if (this.isTapEffectCounting)
             {
                 GameSave.TapEffectPeriod -= 1;
-                this.CountDown.SetTapCountDown(GameSave.TapEffectPeriod, GameSave.TapEffectModifier, (float)GameSave.TapEffectPeriod / this.tapBonusTotalTime);
+                this.CountDown.SetTapCountDown(GameSave.TapEffectPeriod, GameSave.TapEffectModifier, GameSave.TapEffectPeriod / this.tapBonusTotalTime);
 
                 Debug.Log("TapEffectPeriod: " + GameSave.TapEffectPeriod);
                 if (GameSave.TapEffectPeriod <= 0)

@@ -49,7 +49,7 @@ public class GeneralEffect : MonoBehaviour
 
         for (int i = 0; i < shotTime.Count; i++)
         {
-            GameObject instance = Instantiate(effectObject) as GameObject;
+            GameObject instance = Instantiate(effectObject);
             Transform t = instance.transform;
             t.SetParent(transform);
             t.localPosition = Vector3.zero;

@@ -297,9 +297,9 @@ public class PlanetStyleController : MonoBehaviour
     private IEnumerator GyroscopeSkyColorEffect(string key)
     {
         float countTime = 0;
-        Color32 topFrom = (Color32)skyTop.color;
+        Color32 topFrom = skyTop.color;
         Color32 topTo = skyTopColorWithKey[key];
-        Color32 baseFrom = (Color32)skyBase.color;
+        Color32 baseFrom = skyBase.color;
         Color32 baseTo = skyBaseColorWithKey[key];
 
         Debug.Log(baseFrom + " to " + baseTo);
@@ -367,9 +367,9 @@ public class PlanetStyleController : MonoBehaviour
     private IEnumerator SkyColorEffect(string key)
     {
         float countTime = 0;
-        Color32 topFrom = (Color32)skyTop.color;
+        Color32 topFrom = skyTop.color;
         Color32 topTo = skyTopColorWithKey[key];
-        Color32 baseFrom = (Color32)skyBase.color;
+        Color32 baseFrom = skyBase.color;
         Color32 baseTo = skyBaseColorWithKey[key];
 
         currentColorTone = key;

@@ -38,7 +38,7 @@ public class TapEffectController : MonoBehaviour {
 
 	private void Init() {
 		for(int i = 0; i < initInstance; i++) {
-			var newInstance = (Transform)Transform.Instantiate(tapEffect);
+			var newInstance = Transform.Instantiate(tapEffect);
 			newInstance.parent = transform;
 			newInstance.name = "Effect" + i;
 			newInstance.localPosition = Vector3.zero;
@@ -91,7 +91,7 @@ public class TapEffectController : MonoBehaviour {
 		}
 		//Create new one
 		Debug.Log("Create new one");
-		var newInstance = (Transform)Transform.Instantiate(tapEffect);
+		var newInstance = Transform.Instantiate(tapEffect);
 		newInstance.parent = transform;
 		newInstance.name = "Effect" + tapEffects.Count;
 		newInstance.localPosition = Vector3.zero;
