@@ -503,11 +503,11 @@ public class PlanetController : MonoBehaviour
         int step = Mathf.Min(maxRotateStep, ((int)Mathf.Ceil(Mathf.Abs(target / FixedAngle))) * 2);
         enableDrag = false;
         isRotating = true;
-        float tem = scrollAngle;
+        float startAngle = scrollAngle;
         for (int i = 1; i <= step; ++i)
         {
             yield return new WaitForSeconds(updatePeroid);
-            scrollAngle = tem + target * animationCurve.Evaluate((float)i / step);
+            scrollAngle = startAngle + target * animationCurve.Evaluate((float)i / step);
             Debug.Log("RotateToBuilding: " + scrollAngle);
             RotatePlanet(scrollAngle);
         }
@@ -570,11 +570,11 @@ public class PlanetController : MonoBehaviour
         int step = Mathf.Min(maxRotateStep, ((int)Mathf.Ceil(Mathf.Abs(target / FixedAngle))) * 2);
         enableDrag = false;
         isRotating = true;
-        float tem = scrollAngle;
+        float startAngle = scrollAngle;
         for (int i = 1; i <= step; ++i)
         {
             yield return new WaitForSeconds(updatePeroid);
-            scrollAngle = tem + target * animationCurve.Evaluate((float)i / step);
+            scrollAngle = startAngle + target * animationCurve.Evaluate((float)i / step);
             Debug.Log("RotateToBuilding: " + scrollAngle);
             RotatePlanet(scrollAngle);
         }
