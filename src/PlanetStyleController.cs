@@ -131,8 +131,8 @@ public class PlanetStyleController : MonoBehaviour
     private float currentTime;
     private float delay;
 
-    private float changeSpeed = 0.02f;
-    private float changePeroid = 0.2f;
+    private float chordChangeInterval = 0.02f;
+    private float chordChangeDuration = 0.2f;
 
     private bool isPlayChordEffecy,
                  isPlayKeyEffect,
@@ -451,11 +451,11 @@ public class PlanetStyleController : MonoBehaviour
         Transform chordTransform = PlanetController.Instance.CurrentBaseBuilding.chordTextObject.transform;
         // 0.2 * 0.5 / 0.02 = 5 steps, so it shrinks over about 0.1 s, swaps the text, then grows
         // back over about 0.1 s.
-        var step = (int)(changePeroid * 0.5f / changeSpeed);
+        var step = (int)(chordChangeDuration * 0.5f / chordChangeInterval);
 
         for (var i = 1; i <= step; ++i)
         {
-            yield return new WaitForSeconds(changeSpeed);
+            yield return new WaitForSeconds(chordChangeInterval);
             if (BaseBuilding.Instance)
             {
                 BaseBuilding.Instance.chordTextObject.transform.localScale = Vector3.one * (step - i) / step;
@@ -466,7 +466,7 @@ public class PlanetStyleController : MonoBehaviour
 
         for (var i = 1; i <= step; ++i)
         {
-            yield return new WaitForSeconds(changeSpeed);
+            yield return new WaitForSeconds(chordChangeInterval);
             if (BaseBuilding.Instance)
             {
                 BaseBuilding.Instance.chordTextObject.transform.localScale = Vector3.one * i / step;
