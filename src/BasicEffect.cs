@@ -98,14 +98,14 @@ public class BasicEffect : GameDataObject
     /// <summary>
     /// Sets the same fields without JSON and leaves any subclass fields untouched.
     /// </summary>
-    public virtual void SetData(int id, string name, string desc, string iconName, int effectType, float pro, float effectValue, int effectPeriod, int effectSource, int rating)
+    public virtual void SetData(int id, string name, string desc, string iconName, int effectType, float probability, float effectValue, int effectPeriod, int effectSource, int rating)
     {
         this.id = id;
         this.name = name;
         this.description = desc;
         this.iconName = iconName;
         this.effectType = effectType;
-        this.probability = pro;
+        this.probability = probability;
         this.effectValue = effectValue;
         this.effectPeriod = effectPeriod;
         this.effectSource = effectSource;

@@ -58,7 +58,7 @@ public class GyroscopeTest : MonoBehaviour {
                     Debug.Log("increment step to:" + step);
 
                     // Each detected step is treated as one tap.
-                    Test();
+                    TapOnStep();
 
 					lastMeasuredStepTime = curTime;
 
@@ -124,7 +124,7 @@ public class GyroscopeTest : MonoBehaviour {
 		return direction / accDirList.Count;
 	}
 
-    private void Test()
+    private void TapOnStep()
     {
         ActionController.Instance.TapIncreasePerTap(ActionSource.Tap);
 
