@@ -46,7 +46,7 @@ namespace DalriTra
     private float currentInterval;//Interval between lastBeat & currentBeat
     private float beatInterval; //Interval between beats 60/tempo(잡아준 BPM을 초로 환산)
     public bool isMiss;
-    private float bpm;
+    private float guideInterval;
 
     private ushort MaxComboOfCurrentSong;
     private string CurrentSongName = string.Empty;
@@ -108,13 +108,13 @@ namespace DalriTra
     {
 	    // One value serves as both the guide spawn period and the expected beat interval, so
 	    // guides and rank ratios agree.
-	    bpm = 0.46874997f;
-	    InvokeRepeating("StartGuiding", 0, this.bpm);
-	    beatInterval = bpm;
+	    guideInterval = 0.46874997f;
+	    InvokeRepeating("StartGuiding", 0, this.guideInterval);
+	    beatInterval = guideInterval;
     }
 	  public void StopTutorial()
     {
-	    bpm = 0;
+	    guideInterval = 0;
 	    CancelInvoke("StartGuiding");
     }
 	  void OnSongStop()
