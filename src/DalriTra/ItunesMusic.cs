@@ -16,7 +16,7 @@ namespace DalriTra
 	public class ItunesMusic : MonoBehaviour
 	{
 
-		private const string topSongsApiUrlParl1 = "https://itunes.apple.com/";
+		private const string topSongsApiUrlPart1 = "https://itunes.apple.com/";
         private const string topSongsApiUrlPart2 = "/rss/topsongs/limit=10/json";
 
 		private const string searchApiUrl = "https://itunes.apple.com/search?term=";
@@ -187,8 +187,8 @@ namespace DalriTra
 
 				// The key lookup runs on its own coroutine without being waited for, so a row can
 				// appear before its key arrives.
-				IEnumerator getChordDatathread = getKeyData (_searchResult.Last<Song> ());
-				StartCoroutine (getChordDatathread);
+				IEnumerator getKeyDataThread = getKeyData (_searchResult.Last<Song> ());
+				StartCoroutine (getKeyDataThread);
 				Debug.Log ("result: " + node ["results"] [i] ["trackCensoredName"].Value + " - " + node ["results"] [i] ["artistName"].Value);
 				// From the 4th added song on, the loading popup is closed and the table refreshed
 				// after every song, so the first rows show without waiting for the whole list.
@@ -216,7 +216,7 @@ namespace DalriTra
 
 		private IEnumerator SendGetTopSongsQuery()
 		{
-			WWW apiResponse = new WWW(topSongsApiUrlParl1 + Singleton<GetCountryCodeBridge>.Instance.countryCode + topSongsApiUrlPart2);
+			WWW apiResponse = new WWW(topSongsApiUrlPart1 + Singleton<GetCountryCodeBridge>.Instance.countryCode + topSongsApiUrlPart2);
 			yield return apiResponse;
 			if (!string.IsNullOrEmpty(apiResponse.error))
 			{
@@ -271,8 +271,8 @@ namespace DalriTra
 						albumArt, 
 						node ["feed"] ["entry"] [i] ["id"] ["label"].Value));
 
-					IEnumerator getChordDatathread = getKeyData (_topSongs.Last<Song> ());
-					StartCoroutine (getChordDatathread);
+					IEnumerator getKeyDataThread = getKeyData (_topSongs.Last<Song> ());
+					StartCoroutine (getKeyDataThread);
 					Debug.Log ("song" + i + ": " + node ["feed"] ["entry"] [i] ["im:name"] ["label"].Value + " - " + node ["feed"] ["entry"] [i] ["im:artist"] ["label"].Value + " songId: " + node ["feed"] ["entry"] [i] ["id"] ["attributes"] ["im:id"].Value);
 					if (_topSongs.Count >= 4) {
 						
@@ -336,9 +336,8 @@ namespace DalriTra
 		/// Sends a batch of 1 to 30 songs. Any other count returns without a request, and the keys
 		/// stay as they were.
 		/// </summary>
-		public static IEnumerator getKeyDataOfMultipleSongs(List<Song> s, bool saveKey = false)
+		public static IEnumerator getKeyDataOfMultipleSongs(List<Song> songs, bool saveKey = false)
 		{
-			var songs = s;
 			if (songs.Count > 0 && songs.Count<31) {//jamn api batch query accept maximum 31 song
 				string queryJsonString = "[";
 				Dictionary<string, string> postHeader = new Dictionary<string, string>(); 
