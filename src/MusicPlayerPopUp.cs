@@ -118,8 +118,7 @@ public class MusicPlayerPopUp : SimplePopup, ITableViewDataSource
 		// selection.
 		ItunesPreviewPopupParam = new ItunesPreviewPopupParams(PopupManager.GetPopupPrefab(PopupManager.PopupPrefab.ItunesPreviewPopup));
 		// Dismissing the preview stops whatever stream the preview started.
-		MethodVoid simpleDismissAction = Singleton<PGAudioStreamPlayerBridge>.Instance.StopCurrentAudio;
-		ItunesPreviewPopupParam.simpleDismissAction = simpleDismissAction;
+		ItunesPreviewPopupParam.simpleDismissAction = Singleton<PGAudioStreamPlayerBridge>.Instance.StopCurrentAudio;
 	}
 
 	public void ShowTopButtons(bool show)
@@ -234,7 +233,7 @@ public class MusicPlayerPopUp : SimplePopup, ITableViewDataSource
 	/// </summary>
 	public int GetNumberOfRowsForTableView(TableView tableView)
 	{
-		if (activeSongList == MusicPlayerPopUp.SongListCategory.library && (bool)MusicPlayerNew.Instance)
+		if (activeSongList == MusicPlayerPopUp.SongListCategory.library && MusicPlayerNew.Instance)
 		{
 			if (searchResult != null)
 			{
@@ -369,12 +368,12 @@ public class MusicPlayerPopUp : SimplePopup, ITableViewDataSource
 			ItunesPreviewPopup.indexOfResumedSong = MusicPlayerNew.Instance.SongIndex;
 			MusicPlayerNew.Instance.Stop();
 			MenuController.Instance.HideMenu();
-			Song song2 = Parsing.instance.topList[index];
+			Song song = Parsing.instance.topList[index];
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			// Analytics value is artist and name joined by ";".
-			dictionary.Add("Track Name", song2.artist + ";" + song2.name);
+			dictionary.Add("Track Name", song.artist + ";" + song.name);
 			PluginWrapper.Instance.LogFlurryEvent("OurLikesTrack", dictionary);
-			ItunesPreviewPopupParam.song = song2;
+			ItunesPreviewPopupParam.song = song;
 			PopupManager.Instance.AddPopupToQueueAndShow(ItunesPreviewPopupParam);
 			CloseThisPopup();
 		}

@@ -737,8 +737,7 @@ namespace DalriTra
             {
                 for (int i = 0; i < results.Count; ++i)
                 {
-                    var duration = results[i].duration;
-                    songs.Add(new Song(results[i].id, results[i].assetURL, results[i].title, results[i].artist, results[i].album, duration.ToString()));
+                    songs.Add(new Song(results[i].id, results[i].assetURL, results[i].title, results[i].artist, results[i].album, results[i].duration.ToString()));
                     yield return 1;
                 }
             }
