@@ -85,7 +85,7 @@ public class UFO : BasicEncounter
 
 	private bool isTriggerVideo;
 
-	protected int feeDirection = 1;
+	protected int fleeDirection = 1;
 
 	public float PositionAngle
 	{
@@ -166,18 +166,18 @@ public class UFO : BasicEncounter
 	private void Update()
 	{
 		// Idle and Broken both stop the drift; only the fly-off branch can move an idle encounter.
-		if (ufoStatus != 0 && ufoStatus != UFOStatus.Broken)
+		if (ufoStatus != UFOStatus.Idle && ufoStatus != UFOStatus.Broken)
 		{
 			TimeDuration += Time.deltaTime;
 			if (ufoStatus == UFOStatus.Chasing || ufoStatus == UFOStatus.Flying)
 			{
 				int direction;
-				float num = AngleFromCenter(base.transform.eulerAngles.z, out direction);
+				float distanceFromCenter = AngleFromCenter(base.transform.eulerAngles.z, out direction);
 				// Drifts toward angle 0 at 10 degrees per second and stops within 5 degrees of it,
 				// so it settles near the centre instead of jittering around it.
-				if (num > 5f)
+				if (distanceFromCenter > 5f)
 				{
-					base.transform.Rotate(new Vector3(0f, 0f, direction) * Time.deltaTime * 10f);
+					base.transform.Rotate(new Vector3(0f, 0f, direction) * Time.deltaTime * xSpeed);
 				}
 			}
 			selfAngle = base.transform.localEulerAngles.z;
@@ -187,10 +187,10 @@ public class UFO : BasicEncounter
 		{
 			// The fly-off runs four times faster, at 40 degrees per second, and the encounter ends
 			// once it is 60 or more degrees from the centre.
-			base.transform.Rotate(new Vector3(0f, 0f, feeDirection) * Time.deltaTime * 10f * 4f);
-			int direction2;
-			float num2 = AngleFromCenter(base.transform.eulerAngles.z, out direction2);
-			if (num2 >= 60f)
+			base.transform.Rotate(new Vector3(0f, 0f, fleeDirection) * Time.deltaTime * xSpeed * 4f);
+			int direction;
+			float distanceFromCenter = AngleFromCenter(base.transform.eulerAngles.z, out direction);
+			if (distanceFromCenter >= 60f)
 			{
 				isGoingAway = false;
 				UIDisappear();
@@ -281,15 +281,14 @@ public class UFO : BasicEncounter
 		{
 			Debug.Log("UFO is ignored!");
 		}
-		else if (ufoStatus != 0 && ufoStatus != UFOStatus.Broken)
+		else if (ufoStatus != UFOStatus.Idle && ufoStatus != UFOStatus.Broken)
 		{
 			ufoStatus = UFOStatus.Broken;
 			if (cacheType == 0)
 			{
 				ufoFlowController.ChangeState("explode");
 			}
-			BoxCollider[] array = buttonDetect;
-			foreach (BoxCollider boxCollider in array)
+			foreach (BoxCollider boxCollider in buttonDetect)
 			{
 				boxCollider.enabled = false;
 			}
@@ -321,7 +320,7 @@ public class UFO : BasicEncounter
 			{
 				// The displayed value is scaled by the investment multiplier, which is never less
 				// than 1. For example, 2.5 with a multiplier of 4 shows 10.
-				double d = (double)basicEffect.EffectValue * Math.Max(1.0, DataCenter.Instance.BasicInvestmentIncrease);
+				double d = basicEffect.EffectValue * Math.Max(1.0, DataCenter.Instance.BasicInvestmentIncrease);
 				TapEffectController.Instance.PlayEffect(Calculation.GetSignificantDisplay(d, 3), ufoTransform.position, ExecuteEffect, false);
 				BurstEffect.Instance.Emit(ufoTransform.position);
 			}
@@ -344,11 +343,11 @@ public class UFO : BasicEncounter
 			if (cacheType == 0)
 			{
 				// The UFO leaves toward a random side; the car always leaves with +1.
-				feeDirection = ((UnityEngine.Random.Range(0, 100) % 2 == 0) ? 1 : (-1));
+				fleeDirection = ((UnityEngine.Random.Range(0, 100) % 2 == 0) ? 1 : (-1));
 			}
 			else
 			{
-				feeDirection = 1;
+				fleeDirection = 1;
 			}
 			isGoingAway = true;
 			// Idle stops the normal drift in Update, so only the fly-off branch moves it.
@@ -363,10 +362,10 @@ public class UFO : BasicEncounter
 			base.SetEncounter(assignedEffectId);
 			return;
 		}
-		int num = UnityEngine.Random.Range(0, 100);
+		int roll = UnityEngine.Random.Range(0, 100);
 		// About a 14% chance of the video car, and only while a video ad is available. Otherwise a
 		// UFO effect is drawn.
-		if (num < 14 && PluginWrapper.Instance.IsVideoAvailable)
+		if (roll < 14 && PluginWrapper.Instance.IsVideoAvailable)
 		{
 			innerType = 1;
 			base.SetEncounter(DataCenter.Instance.GetRandomEffectID(ActionSource.Mail, false));
@@ -401,10 +400,8 @@ public class UFO : BasicEncounter
 		// Arms a single video trigger so that repeated confirm taps cannot start more than one ad.
 		isTriggerVideo = true;
 		videoRewardId = CacheEffectId ;
-		CalviNor.MethodVoid simpleConfirmAction = triggerRewardVideo;
-		offerPopupParam.simpleConfirmAction = simpleConfirmAction;
-		CalviNor.MethodVoid simpleDismissAction = End;
-		offerPopupParam.simpleDismissAction = simpleDismissAction;
+		offerPopupParam.simpleConfirmAction = triggerRewardVideo;
+		offerPopupParam.simpleDismissAction = End;
 		CalviNor.PopupManager.Instance.AddPopupToQueueAndShow(offerPopupParam);
 	}
 
@@ -429,8 +426,7 @@ public class UFO : BasicEncounter
 		if (success)
 		{
 			rewardPopupParam.description = "txt_video_reward";
-			CalviNor.MethodVoid simpleDismissAction = GetReward;
-			rewardPopupParam.simpleDismissAction = simpleDismissAction;
+			rewardPopupParam.simpleDismissAction = GetReward;
 			// Reuses the icon from the offer popup, which is always built before the ad is
 			// requested.
 			rewardPopupParam.icon = offerPopupParam.icon;
@@ -443,8 +439,7 @@ public class UFO : BasicEncounter
 		else
 		{
 			rewardPopupParam.description = "txt_no_video";
-			CalviNor.MethodVoid simpleDismissAction2 = End;
-			rewardPopupParam.simpleDismissAction = simpleDismissAction2;
+			rewardPopupParam.simpleDismissAction = End;
 		}
 		rewardPopupParam.dismissText = "txt_ok";
 		CalviNor.PopupManager.Instance.showPopup(rewardPopupParam);
@@ -483,7 +478,7 @@ public class UFO : BasicEncounter
 		logEventParameter.Add("Current gems", GameSave.Gem.ToString());
 		PluginWrapper.Instance.LogFlurryEvent("ufo_skip", logEventParameter);
 		// An encounter that is already idle or being caught does not start a second fly-off.
-		if (ufoStatus != 0 && ufoStatus != UFOStatus.Catching)
+		if (ufoStatus != UFOStatus.Idle && ufoStatus != UFOStatus.Catching)
 		{
 			GoAway();
 		}
