@@ -58,7 +58,7 @@ public class Fortune : BasicEncounter
 
         Dictionary<string, string> params1 = new Dictionary<string, string>();
         // Logs the magnitude of the cash: 12,000 cash gives log10 ≈ 4.08, which rounds to 4.
-        params1.Add("Current cash digit", Mathf.RoundToInt((float) Math.Log10((double)DataCenter.Instance.RealTimeCash)).ToString());
+        params1.Add("Current cash digit", Mathf.RoundToInt((float) Math.Log10(DataCenter.Instance.RealTimeCash)).ToString());
         PluginWrapper.Instance.LogFlurryEvent("fortune_buttonPressed", params1);
 
     }
@@ -79,14 +79,14 @@ public class Fortune : BasicEncounter
     List<int> GenerateRandomEffectList(int amount, bool allowRepeat)
     {
         List<int> list = new List<int>();
-        int brokettCount = 20;
+        int retriesLeft = 20;
         while(list.Count < amount)
         {
             int id = DataCenter.Instance.GetRandomEffectID(ActionSource.EventCard);
             if(!allowRepeat && list.Contains(id))
             {
-                brokettCount--;
-                if(brokettCount <= 0)
+                retriesLeft--;
+                if(retriesLeft <= 0)
                 {
                     return this.defaultList;
                 }
