@@ -16,8 +16,8 @@ public class TaskMainGame : MonoBehaviour, TimerCallback {
 	private PopupParams taskPopupParam;
 	public Image Filter;
 
-	private bool preBool = false;
-	private bool nowBool = false;
+	private bool wasCompleted = false;
+	private bool isCompleted = false;
 
 	public Animator animator;
 
@@ -54,21 +54,21 @@ public class TaskMainGame : MonoBehaviour, TimerCallback {
 
 			if(Filter.fillAmount >= 1f)
 			{
-				nowBool = true;
+				isCompleted = true;
 				rewardImage.gameObject.SetActive(true); // ทำให้ปุ่มมึอึ้น
 			}
 			else
 			{
-				nowBool = false;
+				isCompleted = false;
 				rewardImage.gameObject.SetActive(false);
 			}
 			
-			// preBool holds the previous tick's state, so the sound and animation fire only on the
+			// wasCompleted holds the previous tick's state, so the sound and animation fire only on the
 			// change, not on every tick while complete.
-			if(preBool != nowBool)
+			if(wasCompleted != isCompleted)
 			{
-				preBool = nowBool;
-				if(preBool == true)
+				wasCompleted = isCompleted;
+				if(wasCompleted == true)
 				{
 					SoundManager.Instance.Play("taskCompleted2",false);
 					StartAnim();
