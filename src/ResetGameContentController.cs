@@ -13,7 +13,7 @@ public class ResetGameContentController : MonoBehaviour
     {
         // Spawns the opening decoration under this container with its local transform reset, then
         // plays its dissolve.
-        GameObject openDeco = Instantiate(Resources.Load<GameObject>("Prefab/ResetGame/Opendeco")) as GameObject;
+        GameObject openDeco = Instantiate(Resources.Load<GameObject>("Prefab/ResetGame/Opendeco"));
         Transform openDecoTran = openDeco.transform;
         openDecoTran.SetParent(transform);
         openDecoTran.localPosition = Vector3.zero;

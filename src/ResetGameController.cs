@@ -111,12 +111,12 @@ public class ResetGameController : QueueObject
 
     void ShowUI()
     {
-        GameObject gaNews = Instantiate(Resources.Load("Prefab/ResetGame/ResetGameUI")) as GameObject;
-        gaNews.transform.SetParent(transform);
-        gaNews.transform.localPosition = Vector3.zero;
-        gaNews.transform.localScale = Vector3.one;
+        GameObject newsObject = Instantiate(Resources.Load("Prefab/ResetGame/ResetGameUI")) as GameObject;
+        newsObject.transform.SetParent(transform);
+        newsObject.transform.localPosition = Vector3.zero;
+        newsObject.transform.localScale = Vector3.one;
 
-        ResetGameNews news = gaNews.GetComponent<ResetGameNews>();
+        ResetGameNews news = newsObject.GetComponent<ResetGameNews>();
         // The confirm listener is only added after the newspaper animation ends, so reset cannot
         // be confirmed while it is still playing.
         news.SetInformation(() =>
