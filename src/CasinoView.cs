@@ -11,13 +11,13 @@ public class CasinoView : MonoBehaviour {
 
 	private void OnEnable() {
 		// A value of zero or less means a free spin is ready now, so no timer is subscribed.
-		var countDown = GameSave.GameTimeCountDown <= 0;
-		if (!countDown) {
+		var isFreeSpinReady = GameSave.GameTimeCountDown <= 0;
+		if (!isFreeSpinReady) {
 			Timer.UpdateFunction += UpdateCountDown;
 			isCountingDown = true;
 			UpdateCountDown();
 		}
-		SetFreeSpinActive(countDown);
+		SetFreeSpinActive(isFreeSpinReady);
 
 	}
 
