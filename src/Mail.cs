@@ -51,16 +51,14 @@ public class Mail : BasicEncounter
 		if (success)
 		{
 			rewardPopupParams.Add ("description", Localization.Get("txt_video_reward"));
-			MethodVoid simpleDismissAction = new MethodVoid (this.GetReward);
-			rewardPopupParams.Add ("simpleDismissAction", simpleDismissAction);
+			rewardPopupParams.Add ("simpleDismissAction", new MethodVoid (this.GetReward));
 			// Uses the image stored in offerPopupParams, so Popup must have run first.
 			rewardPopupParams.Add ("image", offerPopupParams["image"]);
 		}
 		else
 		{
 			rewardPopupParams.Add ("description", Localization.Get("txt_no_video"));
-			MethodVoid simpleDismissAction = new MethodVoid (this.End);
-			rewardPopupParams.Add ("simpleDismissAction", simpleDismissAction);
+			rewardPopupParams.Add ("simpleDismissAction", new MethodVoid (this.End));
 		}
 
 		rewardPopupParams.Add ("dismissText", Localization.Get("txt_ok"));
