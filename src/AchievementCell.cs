@@ -37,7 +37,7 @@ public class AchievementCell : GameTableViewCell {
 		name.text = Localization.Get(achievementData.Name);
 		// The first twelve achievements name a building, taking the investment one row ahead, so
 		// row 0 shows investment 1.
-		if(rowNumber<12){
+		if(rowNumber<GameSetting.MaxBuildingCount){
 		description.text = string.Format(Localization.Get(achievementData.Description), achievementData.ConditionAmount,Localization.Get(DataCenter.Instance.InvestmentList[rowNumber+1].Name));
 		}else if(achievementData.Variables==1){
 			// Achievement 26 fills its placeholder with a fixed building name instead of the

@@ -235,7 +235,7 @@ public class AchievementController : QueueObject
 
 	private bool CheckAllInvestmentIfReachAmount(int amount)
 	{
-		for (int i = 0; i < investmentList.Count && i < 12; i++)
+		for (int i = 0; i < investmentList.Count && i < GameSetting.MaxBuildingCount; i++)
 		{
 			if (GameSave.GetInvestmentAmountByKey (investmentList [i]) < amount)
 			{

@@ -97,7 +97,7 @@ public class TaskController : QueueObject
             {
                 // Some task indexes are left out once the player has outgrown them or too few
                 // daily gems remain.
-                if (i == 0 && GameSave.HighestInvestmentLevel >= 12)
+                if (i == 0 && GameSave.HighestInvestmentLevel >= GameSetting.MaxBuildingCount)
                 {
                     continue;
                 }
