@@ -102,7 +102,6 @@ public class GeneralPopupAnimation : MonoBehaviour {
                     mCallback();
                 }
             }
-            mCallback = callback;
             mCurrentScale = target.localScale;
             mTargetScale = closeScale;
             mCallback = callback;

@@ -125,7 +125,7 @@ public class Loading : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1.5f);
 		
-		GameObject go = (GameObject)ReuseableObjectManager.Instantiate("Prefab/Popup/BirthdayPopup", Vector3.zero, Quaternion.identity);
+		GameObject go = ReuseableObjectManager.Instantiate("Prefab/Popup/BirthdayPopup", Vector3.zero, Quaternion.identity);
 	    go.transform.SetParent(transform, false);
 	    go.transform.localScale = Vector3.one;
 	    go.transform.localPosition = Vector3.zero;

@@ -94,7 +94,7 @@ public class RightHandSideButtonGroup : MonoBehaviour {
                 // The prefab path is built from the dictionary key, so each key needs a matching
                 // "SpecialEventButton_<key>" resource or the cast yields null and this line
                 // throws.
-                specialEventButton = (Resources.Load(rewardButtonResourcePath) as GameObject).ToInstantiate(layoutGroup.transform) as GameObject;
+                specialEventButton = (Resources.Load(rewardButtonResourcePath) as GameObject).ToInstantiate(layoutGroup.transform);
                 specialEventButton.transform.SetParent(layoutGroup.transform,false);
                 specialEventButtons[item.Key] = specialEventButton;
             } else {

@@ -54,7 +54,7 @@ public class RotateAnimation : MonoBehaviour {
             yield return new WaitForSeconds(updatePeroid);
             count++;
             // Progress wraps to 0 every step ticks, so the rotation loops indefinitely until Stop.
-            progress = (float)(count % step) / (float)step;
+            progress = (float)(count % step) / step;
             ui.localEulerAngles = VectorZ * speedCurve.Evaluate(progress) * 360;
         }
     }

@@ -152,7 +152,7 @@ public class TopPanelController : MonoBehaviour
 	public void ShowLeaderboard()
 	{		
 		PopupParams param = new PopupParams(PopupManager.PopupPrefab.SocialRankingPopup);
-                SimplePopup popup = PopupManager.Instance.AddPopupToQueueAndShow(param);
+                PopupManager.Instance.AddPopupToQueueAndShow(param);
         
 	}
 

@@ -172,14 +172,14 @@ public class UITweenPosition : MonoBehaviour
 		}
 		if(shown)
 		{
-			if(shownEvent != (UnityEvent)null)
+			if(shownEvent != null)
 			{
 				shownEvent.Invoke();
 			}
 		}
 		else
 		{
-			if(hidenEvent != (UnityEvent)null)
+			if(hidenEvent != null)
 			{
 				hidenEvent.Invoke();
 			}
