@@ -45,10 +45,10 @@ public class DateSelectionView : MonoBehaviour
 		InitScrollView (1, 12, 1, "00", prefab, date [1].content, false, Vector2.zero);
 
 		currentYear = DateTime.Today.Year;
-		float offset = currentYear - defaultYear;
+		float rowOffset = currentYear - defaultYear;
 		// Years run from this year down to 1900, so row 0 is the current year; the start offset
 		// places defaultYear in view, e.g. 2025 - 2000 = 25 rows, 2500 units.
-		InitScrollView (currentYear, 1900, -1, "0000", prefab, date [2].content, true, new Vector2 (0, cellHeight * offset));
+		InitScrollView (currentYear, 1900, -1, "0000", prefab, date [2].content, true, new Vector2 (0, cellHeight * rowOffset));
 	}
 
 	public void InitScrollView(int from, int to, int increase, string format, GameObject prefab, RectTransform content, bool isInitPosition, Vector2 position){

@@ -32,7 +32,7 @@ public class InformationBarController : MonoBehaviour
         Instance = this;
     }
 
-    public void Play(string s,float duration)
+    public void Play(string key,float duration)
     {
         if (!isPlaying)
         {
@@ -41,7 +41,7 @@ public class InformationBarController : MonoBehaviour
             transform.eulerAngles = new Vector3(0,0,50);
             FadeToColor(inColor);
         }
-        textLocalize.LocalizeByKey(s);
+        textLocalize.LocalizeByKey(key);
         this.duration = duration;
         timeCount = 0;
         isPlaying = true;

@@ -57,9 +57,9 @@ public class ScrollInput : MonoBehaviour, IPointerClickHandler, IEventSystemHand
             // gives column index 1.
             float part = Screen.width / 3f;
 
-            var o = ReuseableObjectManager.Instantiate("Prefab/tap_effect", Vector3.zero, Quaternion.identity);
-            o.transform.SetParent(TapEffectController.Instance.transform);
-            o.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition).VectorZZero();
+            var tapEffect = ReuseableObjectManager.Instantiate("Prefab/tap_effect", Vector3.zero, Quaternion.identity);
+            tapEffect.transform.SetParent(TapEffectController.Instance.transform);
+            tapEffect.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition).VectorZZero();
             ActionController.Instance.TapIncreasePerTap(ActionSource.Tap, (int)(eventData.pressPosition.x / part));
         }
         else

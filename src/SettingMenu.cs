@@ -149,11 +149,11 @@ public class SettingMenu : SimplePopup {
         UpdateLanguageSprite(index);
     }
     public void UpdateLanguageSprite(int index) {
-        int temp = 0;
+        int spriteIndex = 0;
         for (int i = 0; i < LanguageBg.Length; i++) {
             // Sprite 1 marks the selected language, sprite 0 the rest.
-            temp = index == i ? 1 : 0;
-            LanguageBg[i].sprite = LanguageBgSprite[temp];
+            spriteIndex = index == i ? 1 : 0;
+            LanguageBg[i].sprite = LanguageBgSprite[spriteIndex];
         }
     }
     #endregion

@@ -20,7 +20,7 @@ public class TopPanelController : MonoBehaviour
 	public static TopPanelController Instance;
 
 	string unit;
-	string s = string.Empty;
+	string perSecondText = string.Empty;
 	string taps = string.Empty;
 
 	void Awake()
@@ -43,9 +43,9 @@ public class TopPanelController : MonoBehaviour
 		TotalCapacity.text = Calculation.GetDecimalDisplay (double.Parse(GameSave.Cash), out unit, 3) + unit;
 		
 
-		// s holds the localised per-second suffix; at this point it is still empty until
+		// perSecondText holds the localised per-second suffix; at this point it is still empty until
 		// UpdateLocalization runs just below.
-		TotalCapacityPerSecond.text = Calculation.GetDecimalDisplay (ActionController.Instance.MainCurrencyIncreasePerSec, out unit, 3) + unit +s;
+		TotalCapacityPerSecond.text = Calculation.GetDecimalDisplay (ActionController.Instance.MainCurrencyIncreasePerSec, out unit, 3) + unit +perSecondText;
 		TotalGem.text = GameSave.Gem.ToString();
 
 		// Labels refresh on the next currency change, so the suffix shows up only after that
@@ -85,10 +85,10 @@ public class TopPanelController : MonoBehaviour
 		}
 		// Uses RealTimeCash rather than the saved cash string used in Start.
 		TotalCapacity.text = Calculation.GetDecimalDisplay (DataCenter.Instance.RealTimeCash, out unit, 3) + unit;
-		TotalCapacityPerSecond.text = Calculation.GetDecimalDisplay (ActionController.Instance.MainCurrencyIncreasePerSec, out unit, 3) + unit +s;
+		TotalCapacityPerSecond.text = Calculation.GetDecimalDisplay (ActionController.Instance.MainCurrencyIncreasePerSec, out unit, 3) + unit +perSecondText;
 		if(BonusStatTextsController.Instance.isShowing && BonusEffectController.IsTapEffectCounting)
 		{
-			BonusStatTextsController.Instance.BonusTPS.text = Calculation.GetSignificantDisplay(ActionController.Instance.MainCurrencyIncreaseByTapPerSecond,5)  + " " + s;
+			BonusStatTextsController.Instance.BonusTPS.text = Calculation.GetSignificantDisplay(ActionController.Instance.MainCurrencyIncreaseByTapPerSecond,5)  + " " + perSecondText;
 		}
 	}
 
@@ -99,7 +99,7 @@ public class TopPanelController : MonoBehaviour
 	
 	void UpdateLocalization()
 	{
-		s = CalviNor.Localization.Get ("txt_per_second");
+		perSecondText = CalviNor.Localization.Get ("txt_per_second");
 		taps	 = CalviNor.Localization.Get ("txt_tapSpeed");
 
 	}
