@@ -47,13 +47,13 @@ public class TimerText : MonoBehaviour
 		{
 			// Exactly 86400 seconds still falls to the clock format and shows 24:00:00; e.g. 90061
 			// shows 1d1h.
-			if(remainingTime > 86400) // has remaining day, show {0}d{1}h
+			if(remainingTime > Timer.TotalSecondOfDay) // has remaining day, show {0}d{1}h
             {
-				s = string.Format("{0:#0}d{1:#0}h", remainingTime / 86400, (remainingTime % 86400) / 3600);
+				s = string.Format("{0:#0}d{1:#0}h", remainingTime / Timer.TotalSecondOfDay, (remainingTime % Timer.TotalSecondOfDay) / Timer.HourTime);
 			}
 			else             //              show hh:mm:ss
             {
-                s = string.Format("{0:00}:{1:00}:{2:00}", remainingTime / 3600, (remainingTime % 3600) / 60, (remainingTime % 3600) % 60);
+                s = string.Format("{0:00}:{1:00}:{2:00}", remainingTime / Timer.HourTime, (remainingTime % Timer.HourTime) / TaskMainGame.SecondPerMinute, (remainingTime % Timer.HourTime) % TaskMainGame.SecondPerMinute);
             }
 			// showing addition text if applicable
 			if(additionalStringFormat != null)
