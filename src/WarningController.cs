@@ -68,7 +68,7 @@ public class WarningController : MonoBehaviour {
 		if(isPlaying) {
 			return;
 		}
-		// isStoping is never set here, so this branch does not run in the code shown.
+		// isStoping is never set, so this branch never runs.
 		if(isStoping) {
 			StopCoroutine(thread);
 		}
