@@ -31,9 +31,9 @@ public class PGBitArray {
 	{
 		// Rounds up, so a size of 33 allocates 2 ints. Spare high bits beyond size still exist in
 		// storage but are not reachable through the indexer.
-		int bitInt = Mathf.CeilToInt(size / (float)IntSize);
+		int intCount = Mathf.CeilToInt(size / (float)IntSize);
 		
-		IntValues = new int[bitInt];
+		IntValues = new int[intCount];
 		count = size;
 	}
 	
@@ -58,16 +58,16 @@ public class PGBitArray {
 				throw new IndexOutOfRangeException("Array index is out of range. Input index " + index + ".");
 			}
 			
-            int bitIndex = index / IntSize;
-			int valueIndex = index % IntSize;
+            int intIndex = index / IntSize;
+			int bitPosition = index % IntSize;
 			
 			if (value == true)
 			{
-				IntValues[bitIndex] |= one << valueIndex;
+				IntValues[intIndex] |= one << bitPosition;
 			}
 			else
 			{
-				IntValues[bitIndex] &= ~(one << valueIndex);
+				IntValues[intIndex] &= ~(one << bitPosition);
 			}
 		}
 	}
