@@ -54,12 +54,12 @@ public class Calculation
 		{
 			totalProbability += source [i].Probability;
 		}
-		float Random = UnityEngine.Random.Range (0, totalProbability);
+		float randomValue = UnityEngine.Random.Range (0, totalProbability);
 		float tempProbability = 0;
 		for (int i = 0; i < source.Count; i++)
 		{
 			tempProbability = tempProbability + source [i].Probability;
-			if (tempProbability >= Random)
+			if (tempProbability >= randomValue)
 			{
 				return (returnType == 0 ? source [i].Id : i);
 			}
@@ -134,24 +134,23 @@ public class Calculation
 
 		// Rounded to digit figures first, so a value that rounds up to the next power of ten takes its unit.
 		number = GetSignificantNumber (number, digit);
-		// numerator is the digit count; remainder is the digits before the unit (1 to 3);
-		// denominator indexes unitTerms. 1234567 gives 7 digits, remainder 1, unit "M", shown as
-		// "1.2346 M" with digit 5.
-		int numerator = (int)Math.Log10 (number) + 1;
-		int denominator = (numerator - 1) / 3 - 1;
-		int remainder = (numerator - 1) % 3 + 1;
+		// remainder is the digits before the unit (1 to 3). 1234567 gives 7 digits, remainder 1,
+		// unit "M", shown as "1.2346 M" with digit 5.
+		int digitCount = (int)Math.Log10 (number) + 1;
+		int unitIndex = (digitCount - 1) / 3 - 1;
+		int remainder = (digitCount - 1) % 3 + 1;
 
 		string unitString;
-		if (denominator < unitTerms.Length)
+		if (unitIndex < unitTerms.Length)
 		{
-			unitString = unitTerms [denominator];
+			unitString = unitTerms [unitIndex];
 		} else
 		{
 			// Values past the last suffix fall back to an exponent such as "E87".
-			unitString = "E" + (numerator - remainder);
+			unitString = "E" + (digitCount - remainder);
 		}
         
-		string result = Math.Round (number / Math.Pow (10, numerator - remainder), digit - remainder).ToString ();
+		string result = Math.Round (number / Math.Pow (10, digitCount - remainder), digit - remainder).ToString ();
 
 		// compensation for decimal drop
 		if(result.Length == remainder && remainder < digit)
@@ -160,7 +159,7 @@ public class Calculation
 		}
 
 
-		int displayDigit = Mathf.Min(numerator, digit);
+		int displayDigit = Mathf.Min(digitCount, digit);
 		if(result.Contains(".")) // if decimal has value need to compensate logically
 		{
 			
@@ -184,20 +183,20 @@ public class Calculation
 		}
 
 		number = GetSignificantNumber (number, digit);
-		int numerator = (int)Math.Log10 (number) + 1;
-		int denominator = (numerator - 1) / 3 - 1;
-		int remainder = (numerator - 1) % 3 + 1;
+		int digitCount = (int)Math.Log10 (number) + 1;
+		int unitIndex = (digitCount - 1) / 3 - 1;
+		int remainder = (digitCount - 1) % 3 + 1;
 
 		// assign the exponent
-		if (denominator < unitTerms.Length)
+		if (unitIndex < unitTerms.Length)
 		{
-			currencyUnit = unitTerms [denominator];
+			currencyUnit = unitTerms [unitIndex];
 		} else
 		{
-			currencyUnit = "E" + (numerator - remainder);
+			currencyUnit = "E" + (digitCount - remainder);
 		}
 
-		string result = Math.Round (number / Math.Pow (10, numerator - remainder), digit - remainder).ToString ();
+		string result = Math.Round (number / Math.Pow (10, digitCount - remainder), digit - remainder).ToString ();
 		// compensation for decimal drop
 		if(result.Length == remainder && remainder < digit)
 		{
@@ -205,7 +204,7 @@ public class Calculation
 		}
 
 
-		int displayDigit = Mathf.Min(numerator, digit);
+		int displayDigit = Mathf.Min(digitCount, digit);
 		if(result.Contains(".")) // if decimal has value need to compensate logically
 		{
 
@@ -232,23 +231,23 @@ public class Calculation
 			return Math.Round (number).ToString ();
 		}
 
-		int numerator = (int)Math.Log10 (number) + 1;
-		int denominator = (numerator - 1) / 3 - 1;
-		int remainder = (numerator - 1) % 3 + 1;
+		int digitCount = (int)Math.Log10 (number) + 1;
+		int unitIndex = (digitCount - 1) / 3 - 1;
+		int remainder = (digitCount - 1) % 3 + 1;
 
 		string unit;
 		// assign the exponent
-		if (denominator < unitTerms.Length)
+		if (unitIndex < unitTerms.Length)
 		{
-			unit = unitTerms [denominator];
+			unit = unitTerms [unitIndex];
 		} else
 		{
-			unit = "E" + (numerator - remainder);
+			unit = "E" + (digitCount - remainder);
 		}
 
 		// Unlike GetSignificantDisplay, this always keeps digit decimals whatever the
 		// leading-digit count. 1234567 with digit 3 gives "1.235".
-		string result = Math.Round (number / Math.Pow (10, numerator - remainder), digit).ToString ();
+		string result = Math.Round (number / Math.Pow (10, digitCount - remainder), digit).ToString ();
 
 		if (!result.Contains (".")) // if decimal has value need to compensate logically
 		{
@@ -281,11 +280,10 @@ public class Calculation
 
 	public static Vector2 Rotation2D(Vector2 point, float angle)
 	{
-		// Holds radians despite its name; the angle comes in as degrees.
-		float radius = AngleToRadians (angle);
+		float radians = AngleToRadians (angle);
 		Vector2 result = new Vector2 {
-			x = point.x * Mathf.Cos (radius) - point.y * Mathf.Sin (radius),
-			y = point.x * Mathf.Sin (radius) + point.y * Mathf.Cos (radius),
+			x = point.x * Mathf.Cos (radians) - point.y * Mathf.Sin (radians),
+			y = point.x * Mathf.Sin (radians) + point.y * Mathf.Cos (radians),
 		};
 
 		return result;
