@@ -948,7 +948,7 @@ public class DataCenter : QueueObject
 
         // The level is capped at 55 before indexing MinerList, so the list needs at least that
         // many entries, or as many as the saved level, whichever is smaller.
-        int level = Mathf.Min(GameSave.MinerLevel, 55);
+        int level = Mathf.Min(GameSave.MinerLevel, GameSetting.MaxBaseBuildingLevel);
 
         for (int i = 0; i < level; i++)
         {
@@ -963,7 +963,7 @@ public class DataCenter : QueueObject
         offlineContainerVolume = 0;
 
         // Same cap as for miners, here 20 containers.
-        int level = Mathf.Min(GameSave.OfflineContainerLevel, 20);
+        int level = Mathf.Min(GameSave.OfflineContainerLevel, GameSetting.MaxOfflineContainerLevel);
         for (int i = 0; i < level; i++)
         {
             offlineContainerVolume += OfflineContainerList[i].Modifier;

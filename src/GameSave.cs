@@ -829,7 +829,7 @@ public static class GameSave
 	{
 		// Ten buildings to start, one more per reset plus the version offset, capped at 12.
 		// Example: reset 1, offset 0 gives 11; reset 3 gives 13, which is capped to 12.
-		get { return Mathf.Min(12, 10 + GameResetNumber + GameVersionBuildingOffset);}
+		get { return Mathf.Min(GameSetting.MaxBuildingCount, 10 + GameResetNumber + GameVersionBuildingOffset);}
 	}
 
 	public static int TotalPeopleCount

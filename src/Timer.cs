@@ -179,7 +179,7 @@ public class Timer : MonoBehaviour
 			GameSave.GameTimeCountDown -= timeOffset;
 		}
 
-		if (timeOffset >= 60 && !GameSave.IsTutorial && !CrossPromotionPopup.IsShowing)
+		if (timeOffset >= GameSetting.MinimumOfflineClaimDuration && !GameSave.IsTutorial && !CrossPromotionPopup.IsShowing)
 		{
 			ActionController.Instance.OfflineClaimCalculation(timeOffset);
 		}
