@@ -407,8 +407,7 @@ public class ActionController : MonoBehaviour {
             foreach (var credit in PluginWrapper.Instance.CachedRemoteCredits.RemoteCreditList) {
                 switch (credit.ProductType) {
                     case "Gems":
-                        string source = "iap";
-                        if (credit.Source == source) {
+                        if (credit.Source == "iap") {
                             OnIAPSuccess(credit.Quantity, 0);
                         } else if (!string.IsNullOrEmpty(credit.Id)) {
                             //If this remote credit is a duplicated one. Log and return.

@@ -116,8 +116,7 @@ public class Alterbase : MonoBehaviour
     }
 
     protected virtual void OnStatusChanged(object result){
-        int count = (int)result;
-        VisualEffect(count);
+        VisualEffect((int)result);
     }
 
     protected virtual void OnGlobalEventReceived(object result) {

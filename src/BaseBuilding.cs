@@ -97,7 +97,7 @@ public class BaseBuilding : MonoBehaviour {
         }
         //buildings animations
         SkeletonAnimation skeletonAnimation = this.gameObject.GetComponent<SkeletonAnimation>();
-        if ((bool)skeletonAnimation)//in same cases animations not on main building but on child game object
+        if (skeletonAnimation)//in same cases animations not on main building but on child game object
         {
             skeletonAnimation.state.SetAnimation(0, isShow ? "music_idle" : "idle", true);
         }

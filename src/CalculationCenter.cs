@@ -281,12 +281,10 @@ public class Calculation
 	public static Vector2 Rotation2D(Vector2 point, float angle)
 	{
 		float radians = AngleToRadians (angle);
-		Vector2 result = new Vector2 {
+		return new Vector2 {
 			x = point.x * Mathf.Cos (radians) - point.y * Mathf.Sin (radians),
 			y = point.x * Mathf.Sin (radians) + point.y * Mathf.Cos (radians),
 		};
-
-		return result;
 	}
 
 	public static float AngleToRadians(float angle)

@@ -486,9 +486,8 @@ public class DataCenter : QueueObject
     }
     public int GainPremiumCurrency(int amount)
     {
-        int num = amount;
-        GameSave.Gem += num;
-        return num;
+        GameSave.Gem += amount;
+        return amount;
     }
 
     public double LoseMainCurrencyWithModifier(double modifier)

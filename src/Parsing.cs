@@ -47,8 +47,7 @@ public class Parsing : MonoBehaviour
         }
 
         PopupManager.Instance.ShowLoadingPopup(false, null, true, 10);
-        IEnumerator thread = getSongs();
-        StartCoroutine(thread);
+        StartCoroutine(getSongs());
     }
 
     private IEnumerator getSongs()
@@ -102,8 +101,7 @@ public class Parsing : MonoBehaviour
 
                         // The key lookup runs as its own coroutine and is not waited on, so
                         // loading goes on to the next track.
-                        IEnumerator getChordDatathread = ItunesMusic.getKeyData(_topList.Last(), false);
-                        StartCoroutine(getChordDatathread);
+                        StartCoroutine(ItunesMusic.getKeyData(_topList.Last(), false));
 
 						// From the fourth song on, the list is shown and the loading popup closed
 						// while the remaining album art keeps downloading; this repeats for each

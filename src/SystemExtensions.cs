@@ -183,8 +183,7 @@ public static class SystemExtensions
     /// <returns>instantiated object</returns>
     public static GameObject ToInstantiate(this GameObject prefab)
     {
-        GameObject copy = UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-        return copy;
+        return UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
     }
     /// <summary>
     /// instantiate a gameobject with desired info
