@@ -59,7 +59,7 @@ public static class SystemExtensions
     }
 
     //Unity calculation
-    public static void Shuttle<T>(this IList<T> list)
+    public static void Shuffle<T>(this IList<T> list)
     {
         int n = list.Count;
         while (n > 1)
