@@ -308,12 +308,12 @@ public class ActionController : MonoBehaviour {
 
             StartCoroutine(DelayShowPopup(simplePopupParams, delay, false));
         } else {
-            var i2sMsg = string.Format(Localization.Get("txt_remote_credit_gem"), quantity, msg);
+            var creditMessage = string.Format(Localization.Get("txt_remote_credit_gem"), quantity, msg);
 
             var simplePopupParams = new PopupParams(PopupManager.GetPopupPrefab(PopupManager.PopupPrefab.SimplePopup));
             simplePopupParams.title = "txt_notice";
             simplePopupParams.description = "txt_IAP_success";
-            simplePopupParams.description = i2sMsg;
+            simplePopupParams.description = creditMessage;
 
             StartCoroutine(DelayShowPopup(simplePopupParams, delay, true));
         }
