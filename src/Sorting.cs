@@ -3,7 +3,7 @@ public static class Sorting  {
 
 	public static T[] InsertionSort<T>(this T[] array, Comparer<T> comparer=null)
 	{
-		Comparer<T> defaultComparer = comparer==null ? Comparer<T>.Default : comparer;
+		Comparer<T> usedComparer = comparer==null ? Comparer<T>.Default : comparer;
 		for (int i = 1; i < array.Length; i++)
 		{
 			T item = array[i];
@@ -11,7 +11,7 @@ public static class Sorting  {
 			int ins;
 			for (ins = i - 1; ins >= 0; ins--)
 			{
-				if (defaultComparer.Compare(item, array[ins]) >0)
+				if (usedComparer.Compare(item, array[ins]) >0)
 				{
 					//move the existing element upfront
 					array[ins + 1] = array[ins];
