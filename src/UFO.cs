@@ -172,10 +172,10 @@ public class UFO : BasicEncounter
 			if (ufoStatus == UFOStatus.Chasing || ufoStatus == UFOStatus.Flying)
 			{
 				int direction;
-				float distanceFromCenter = AngleFromCenter(base.transform.eulerAngles.z, out direction);
+				float angleFromCenter = AngleFromCenter(base.transform.eulerAngles.z, out direction);
 				// Drifts toward angle 0 at 10 degrees per second and stops within 5 degrees of it,
 				// so it settles near the centre instead of jittering around it.
-				if (distanceFromCenter > 5f)
+				if (angleFromCenter > 5f)
 				{
 					base.transform.Rotate(new Vector3(0f, 0f, direction) * Time.deltaTime * xSpeed);
 				}
@@ -189,8 +189,8 @@ public class UFO : BasicEncounter
 			// once it is 60 or more degrees from the centre.
 			base.transform.Rotate(new Vector3(0f, 0f, fleeDirection) * Time.deltaTime * xSpeed * 4f);
 			int direction;
-			float distanceFromCenter = AngleFromCenter(base.transform.eulerAngles.z, out direction);
-			if (distanceFromCenter >= 60f)
+			float angleFromCenter = AngleFromCenter(base.transform.eulerAngles.z, out direction);
+			if (angleFromCenter >= 60f)
 			{
 				isGoingAway = false;
 				UIDisappear();
